@@ -1,0 +1,7 @@
+namespace DrasaRa.Bathyscapher.Model.Core.Configuration
+{
+    public interface IBaseEntity
+    {
+        int Id { get;}
+    }
+}

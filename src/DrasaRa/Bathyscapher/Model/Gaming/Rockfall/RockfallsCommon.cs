@@ -1,0 +1,17 @@
+using SimpleJSON;
+
+namespace DrasaRa.Bathyscapher.Model.Gaming.Rockfall
+{
+    public class RockfallsСommon
+    {
+        /// <summary>
+        /// Kilometer at which rockfalls begin.
+        /// </summary>
+        public readonly long kilometerOfStart;
+
+        public RockfallsСommon(JSONNode node)
+        {
+            this.kilometerOfStart = node["kilometer_of_start"].AsLong;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DrasaRa.Bathyscapher.Model
+{
+    public interface IPostInitiable
+    {
+        void PostInit();
+    }
+}

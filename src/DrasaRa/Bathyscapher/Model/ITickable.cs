@@ -1,0 +1,7 @@
+namespace DrasaRa.Bathyscapher.Model
+{
+    public interface ITickable
+    {
+        void Tick(float dt);
+    }
+}

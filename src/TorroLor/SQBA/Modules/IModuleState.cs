@@ -1,0 +1,9 @@
+namespace TorroLor.SQBA.Modules
+{
+	internal interface IModuleState
+	{
+        #region main properties
+		bool IsActive { get; }
+		#endregion
+	}
+}
