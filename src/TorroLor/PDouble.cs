@@ -1,0 +1,46 @@
+using System.Globalization;
+
+namespace TorroLor
+{
+	public struct PDouble
+	{
+		#region Fields
+
+		private readonly double value;
+
+		#endregion
+
+		#region Constructors
+
+		public PDouble(double value)
+		{
+			this.value = value;
+		}
+
+		#endregion
+
+		#region Methods
+
+		public static PDouble Parse(string text)
+		{
+			return new PDouble(double.Parse(text, CultureInfo.InvariantCulture));
+		}
+
+		public static explicit operator double(PDouble pDouble)
+		{
+			return pDouble.value;
+		}
+
+		public static explicit operator PDouble(double value)
+		{
+			return new PDouble(value);
+		}
+
+		public override string ToString()
+		{
+			return value.ToString("R", CultureInfo.InvariantCulture);
+		}
+
+		#endregion
+	}
+}

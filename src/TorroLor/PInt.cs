@@ -1,0 +1,48 @@
+using System.Globalization;
+
+namespace TorroLor
+{
+	public struct PInt
+	{
+		#region Fields
+
+		private readonly int value;
+
+		#endregion
+
+		#region Constructors
+
+		public PInt(int value)
+		{
+			this.value = value;
+		}
+
+		#endregion
+
+		#region Methods
+
+		public static bool TryParse(string text, out PInt result)
+		{
+			bool parsed = int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int value);
+			result = new PInt(value);
+			return parsed;
+		}
+
+		public static implicit operator int(PInt pInt)
+		{
+			return pInt.value;
+		}
+
+		public static implicit operator PInt(int value)
+		{
+			return new PInt(value);
+		}
+
+		public override string ToString()
+		{
+			return value.ToString(CultureInfo.InvariantCulture);
+		}
+
+		#endregion
+	}
+}
