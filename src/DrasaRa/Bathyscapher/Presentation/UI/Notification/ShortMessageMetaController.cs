@@ -1,6 +1,5 @@
 using TorroLor.GameCore;
 using TorroLor.GameCore.Features.BackPress;
-using TorroLor.GameCore.Features.PushNotifications;
 using DrasaRa.Bathyscapher.Model.Messaging;
 using I2.Loc;
 using System;

@@ -1,49 +1,17 @@
 using TorroLor;
 using DrasaRa.Bathyscapher.Model;
+using DrasaRa.Bathyscapher.Model.Alerting;
 using DrasaRa.Bathyscapher.Model.Gaming;
 using DrasaRa.Bathyscapher.Model.Gaming.Chests;
 using DrasaRa.Bathyscapher.Model.Gaming.Details;
 using DrasaRa.Bathyscapher.Model.Gaming.Shop;
-using DrasaRa.Bathyscapher.Presentation.Extensions;
 using DrasaRa.Bathyscapher.Presentation.Game;
 using DrasaRa.Bathyscapher.Presentation.UI.Screens.Artifacts;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Bathyscaphe;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.ChestReward;
 using DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.IOSPushNotifications;
 using DrasaRa.Bathyscapher.Presentation.UI.Screens.Landing;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.LuckyBonus;
 using DrasaRa.Bathyscapher.Presentation.UI.Screens.LuckyWheel;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Map;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.NewLocation;
 using DrasaRa.Bathyscapher.Presentation.UI.Screens.OxygenPumping;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.ProgressNotPreserved;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.PurchaseOfResources;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Repeller;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Rocket;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Shop;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.ShopPage;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.ShopPage.Generate;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.ShopPage.Pass;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.ShopPage.Subscriptions;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.ShopPage.Test;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.ShopPurchase;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Snaps;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Standard;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Standard.ProIncome;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Standard.ProIncome.Welcome;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Standard.Shop;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.Standard.Shop.Weapon;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.StormBegan;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.StormEnded;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.StormHelp;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.StormTow;
 using DrasaRa.Bathyscapher.Presentation.UI.Screens.Store;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.TutorialMessage;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.TutorialNewBathyscapheGift;
-using DrasaRa.Bathyscapher.Presentation.UI.Screens.TutorialPointer;
-using DrasaRa.Bathyscapher.Presentation.UI.UnsafeAd;
-using DrasaRa.Bathyscapher.ViewModel.UI.Screens;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,7 +22,7 @@ using Zenject;
 namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
 {
     [RequireComponent(typeof(RectTransform))]
-    public class ScreenSystem : MonoBehaviour
+    public class ScreenSystem : MonoBehaviour, IAlertingListener
     {
         private DiContainer container;
         private IScreenHub hub;
@@ -920,6 +888,15 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
             else {
                 sceneChanger.UnregisterSurfacingBlocker(this);
             }
+        }
+
+        void IAlertingListener.NotEnoughHardCurrency(CurrencyAmount needed, Block onSuccess, FailBlock onFail) {
+            ShowPurchase(needed, onSuccess, onFail);
+        }
+
+        void IAlertingListener.NotEnoughSoftCurrency(CurrencyAmount neededSoftCurrency, CurrencyAmount hardCost,
+            Block onSuccess, Block onSoftPlusHardPurchase, FailBlock onFail) {
+            ShowNotEnoughSoftCurrency(neededSoftCurrency, hardCost, onSuccess, onSoftPlusHardPurchase, onFail);
         }
     }
 }

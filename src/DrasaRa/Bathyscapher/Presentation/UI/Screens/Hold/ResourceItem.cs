@@ -2,7 +2,6 @@ using TorroLor;
 using DrasaRa.Bathyscapher.Audio;
 using DrasaRa.Bathyscapher.Model;
 using DrasaRa.Bathyscapher.Model.Gaming;
-using DrasaRa.Bathyscapher.Model.Gaming.Analytics;
 using DrasaRa.Bathyscapher.Model.Gaming.Details;
 using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
 using DrasaRa.Bathyscapher.Model.Shoping;

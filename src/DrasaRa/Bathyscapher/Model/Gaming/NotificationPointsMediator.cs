@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using DrasaRa.Bathyscapher.Model.Core.Configuration;
+using DrasaRa.Bathyscapher.Model.Gaming.Details;
+using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
+using DrasaRa.Common;
+using TorroLor;
+using UniRx;
+
+namespace DrasaRa.Bathyscapher.Model.Gaming
+{
+    /// <summary>
+    /// Gathers the reasons for notification dots and reports when any of them changes. It checks
+    /// every second whether the hold has all a not installed detail or a not owned vessel needs.
+    /// The program has no lucky wheel, artifact offers, clan news, map news or rewarded ads, so
+    /// those flags stay false.
+    /// </summary>
+    public class NotificationPointsMediator
+    {
+        private readonly Subject<Null> onChange = new Subject<Null>();
+        private readonly GameConfiguration configuration;
+        private readonly BathyscapheModule module;
+
+        public IObservable<Null> OnChange => onChange;
+
+        public bool AvailableDetail { get; private set; }
+
+        public bool AvailableBathyscaphe { get; private set; }
+
+        public bool LuckyWheelReady => false;
+
+        public bool ArtifactsReady => false;
+
+        public bool ClansNotification => false;
+
+        public bool MapNotification => false;
+
+        public bool AdsArtifactCanBeReady => false;
+
+        public NotificationPointsMediator(GameConfiguration configuration, IGamingManager gaming, GlobalDiscreteTimer timer)
+        {
+            this.configuration = configuration;
+            module = gaming.State.BathyscapheModule;
+            timer.OnSecondPassed.Subscribe(_ => Recalculate());
+            Recalculate();
+        }
+
+        private void Recalculate()
+        {
+            bool detail = false;
+            var installed = new HashSet<Detail.Base>();
+            foreach (Detail installedDetail in module.Bathyscaphe.InstalledDetails)
+            {
+                installed.Add(installedDetail.baseData);
+            }
+
+            foreach (Detail.Base baseData in configuration.data.details.Entities)
+            {
+                detail |= !installed.Contains(baseData) && HoldHas(baseData.craftPack);
+            }
+
+            bool bathyscaphe = false;
+            foreach (Bathyscaphe.Base baseData in configuration.data.bathyscaphes.Entities)
+            {
+                bool owned = module.Bathyscaphe.BaseData == baseData || module.OldBathyscaphes.Exists(b => b.BaseData == baseData);
+                bathyscaphe |= !owned && HoldHas(baseData.craftPack);
+            }
+
+            if (detail == AvailableDetail && bathyscaphe == AvailableBathyscaphe)
+            {
+                return;
+            }
+
+            AvailableDetail = detail;
+            AvailableBathyscaphe = bathyscaphe;
+            onChange.OnNext(null);
+        }
+
+        private bool HoldHas(IDictionary<int, ResourceAmount> pack)
+        {
+            ResourceStorage storage = module.ResourceStorage;
+            foreach (KeyValuePair<int, ResourceAmount> need in pack)
+            {
+                if (storage.GetResourceAmount(need.Key) < need.Value)
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+    }
+}

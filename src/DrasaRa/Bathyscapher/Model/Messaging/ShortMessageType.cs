@@ -1,0 +1,10 @@
+namespace DrasaRa.Bathyscapher.Model.Messaging
+{
+    public enum ShortMessageType
+    {
+        NewResource,
+        Rockfall,
+        NewFlag,
+        AdsArtifact
+    }
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using DrasaRa.Bathyscapher.Model.Core.Configuration;
+using DrasaRa.Bathyscapher.Model.Gaming;
+using DrasaRa.Bathyscapher.Model.Gaming.Details;
+using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
+using TorroLor;
+using UniRx;
+using UnityEngine;
+using Zenject;
+
+namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
+{
+    /// <summary>
+    /// The hold list: one row per resource in the hold, sliding in by index when the list opens,
+    /// and a pool of craft marks for the rows. The marks show what the vessels not owned yet and the
+    /// details not installed yet need; a selection narrows them to one vessel or detail.
+    /// </summary>
+    public class HoldInfiniteAdapter : MonoBehaviour
+    {
+        [SerializeField]
+        private ResourceItem itemPrefab;
+        [SerializeField]
+        private RectTransform content;
+        [SerializeField]
+        private MarkItem markPrefab;
+        [SerializeField]
+        private Color bathyscapheColor = Color.white;
+
+        private readonly List<ResourceItem> items = new List<ResourceItem>();
+        private readonly Stack<MarkItem> marksPool = new Stack<MarkItem>();
+        private readonly Subject<Null> onSelectionUpdate = new Subject<Null>();
+
+        private DiContainer container;
+        private GameConfiguration configuration;
+        private BathyscapheModule module;
+
+        public IObservable<Null> OnSelectionUpdate => onSelectionUpdate;
+
+        public Detail SelectedDetail { get; private set; }
+
+        public Model.Gaming.Bathyscaphe SelectedBathyscaphe { get; private set; }
+
+        public Color BathyscapheColor => bathyscapheColor;
+
+        public IEnumerable<Model.Gaming.Bathyscaphe> Bathyscaphes { get; private set; }
+
+        public IEnumerable<Detail> Details { get; private set; }
+
+        [Inject]
+        private void Inject(DiContainer container, GameConfiguration configuration, IGamingManager gaming)
+        {
+            this.container = container;
+            this.configuration = configuration;
+            module = gaming.State.BathyscapheModule;
+        }
+
+        /// <summary>
+        /// Rebuilds the rows for the hold's resources each time the list opens.
+        /// </summary>
+        private void OnEnable()
+        {
+            Bathyscaphes = FindNotOwnedBathyscaphes();
+            Details = FindNotInstalledDetails();
+
+            int index = 0;
+            foreach (Resource resource in module.ResourceStorage.Resources)
+            {
+                if (items.Count <= index)
+                {
+                    items.Add(container.InstantiatePrefabForComponent<ResourceItem>(itemPrefab, content));
+                }
+
+                ResourceItem item = items[index];
+                item.Adapter = this;
+                item.Resource = resource;
+
+                ResourceItemShowAnimator animator = item.GetComponent<ResourceItemShowAnimator>();
+                if (animator != null)
+                {
+                    animator.currentIndex = index;
+                    animator.Animate(content.rect.height);
+                }
+
+                index++;
+            }
+
+            for (int i = index; i < items.Count; i++)
+            {
+                items[i].Resource = null;
+            }
+        }
+
+        /// <summary>
+        /// Narrows the marks to one vessel or one detail; both null shows them all.
+        /// </summary>
+        public void Select(Model.Gaming.Bathyscaphe bathyscaphe, Detail detail)
+        {
+            SelectedBathyscaphe = bathyscaphe;
+            SelectedDetail = detail;
+            onSelectionUpdate.OnNext(null);
+        }
+
+        public MarkItem TakeMark()
+        {
+            MarkItem mark = marksPool.Count > 0 ? marksPool.Pop() : Instantiate(markPrefab);
+            mark.gameObject.SetActive(true);
+            return mark;
+        }
+
+        public void ReturnMark(MarkItem mark)
+        {
+            mark.gameObject.SetActive(false);
+            mark.RectTransform.SetParent(transform, false);
+            marksPool.Push(mark);
+        }
+
+        public void UpdateAllItemsAmount()
+        {
+            foreach (ResourceItem item in items)
+            {
+                if (item.Resource != null)
+                {
+                    item.UpdatePriceCountAndButtons();
+                }
+            }
+        }
+
+        private List<Model.Gaming.Bathyscaphe> FindNotOwnedBathyscaphes()
+        {
+            var result = new List<Model.Gaming.Bathyscaphe>();
+            foreach (Model.Gaming.Bathyscaphe.Base baseData in configuration.data.bathyscaphes.Entities)
+            {
+                if (module.Bathyscaphe.BaseData != baseData && !module.OldBathyscaphes.Exists(b => b.BaseData == baseData))
+                {
+                    result.Add(new Model.Gaming.Bathyscaphe(baseData, configuration.data.details));
+                }
+            }
+
+            return result;
+        }
+
+        private List<Detail> FindNotInstalledDetails()
+        {
+            var installed = new HashSet<Detail.Base>();
+            foreach (Detail detail in module.Bathyscaphe.InstalledDetails)
+            {
+                installed.Add(detail.baseData);
+            }
+
+            var result = new List<Detail>();
+            foreach (Detail.Base baseData in configuration.data.details.Entities)
+            {
+                if (!installed.Contains(baseData))
+                {
+                    result.Add(new Detail(baseData));
+                }
+            }
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
+{
+    public enum ScreenType
+    {
+        Landing,
+        Store,
+        Hold,
+        OxygenPumping,
+        ChestReward,
+        Shop,
+        ShipsWheel,
+        StormHelp,
+        Subscription,
+        Artifacts,
+        LuckyWheel,
+        NewLocation,
+        Statistic,
+        StormBegan,
+        StormEnded,
+        StormTow,
+        OdometerReset,
+        LuckyBonus,
+        BathyscapheOffer,
+        TutorialMessage,
+        TutorialPointer,
+        IOSPushNotifications,
+        Map,
+        ProgressNotPreserved,
+        PurchaseOfResources,
+        TutorialNewBathyscapheGift,
+        Repeller,
+        Rocket
+    }
+}
