@@ -1,0 +1,26 @@
+// Stand-in for Unity's engine (UnityEngine.Networking download/upload handlers), not the engine rebuilt: plain byte holders.
+using System.Text;
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler
+    {
+        public byte[] data { get; internal set; }
+
+        public string text => data is null ? "" : Encoding.UTF8.GetString(data);
+    }
+
+    public class DownloadHandlerBuffer : DownloadHandler { }
+
+    public class UploadHandler
+    {
+        public byte[] data { get; protected set; }
+
+        public string contentType { get; set; }
+    }
+
+    public class UploadHandlerRaw : UploadHandler
+    {
+        public UploadHandlerRaw(byte[] data) => this.data = data;
+    }
+}

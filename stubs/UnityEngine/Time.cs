@@ -1,0 +1,30 @@
+// Stand-in for Unity's engine (UnityEngine.Time), not the engine rebuilt: the clock the host's frame loop advances.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        /// <summary>Scaled seconds of the current frame.</summary>
+        public static float deltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static int frameCount { get; private set; }
+        public static float timeScale { get; set; } = 1f;
+
+        internal static void Advance(float seconds)
+        {
+            frameCount++;
+            unscaledDeltaTime = seconds;
+            unscaledTime += seconds;
+            deltaTime = seconds * timeScale;
+            time += deltaTime;
+        }
+
+        internal static void Reset()
+        {
+            deltaTime = time = unscaledDeltaTime = unscaledTime = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+        }
+    }
+}
