@@ -49,16 +49,20 @@ namespace UnityEngine
         // Scenes are never unloaded by this stand-in, so every object already survives a scene load.
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T FindObjectOfType<T>() where T : Object
+        /// <summary>The first object or component of type T on an active GameObject, in creation order.</summary>
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+        /// <summary>Every object or component of type T on active GameObjects, in creation order (the host reads the UI with it).</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
+            var found = new List<T>();
             foreach (var go in Lifecycle.gameObjects.ToArray())
             {
-                if (go.destroyed || !go.activeInHierarchy) continue;
-                if (go is T t) return t;
-                foreach (var c in go.components)
-                    if (c is T found && !c.destroyed && (!(c is Behaviour b) || b.enabled)) return found;
+                if (!go.activeInHierarchy) continue;
+                if (go is T t) found.Add(t);
+                found.AddRange(go.GetComponents<T>());
             }
-            return null;
+            return found.ToArray();
         }
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);

@@ -78,14 +78,14 @@ namespace UnityEngine
                 if (mb.isActiveAndEnabled) Lifecycle.Send(mb, "OnApplicationQuit", null);
         }
 
-        /// <summary>Destroys every object (OnDisable/OnDestroy run) and clears time, input, hooks and pending requests (a fresh start for the host).</summary>
+        /// <summary>Destroys every object (OnDisable/OnDestroy run) and clears time, input, the BeforeAwake hook and pending requests
+        /// (a fresh start for the host); OnFrame subscribers stay.</summary>
         public static void Reset()
         {
             Lifecycle.DestroyAll();
             Time.Reset();
             Input.Clear();
             Object.BeforeAwake = null;
-            OnFrame = null;
             QuitRequested = false;
             Networking.UnityWebRequest.AbandonAll();
         }

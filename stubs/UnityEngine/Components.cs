@@ -1,0 +1,53 @@
+// Stand-in for Unity's engine (canvas group, particles, 2D colliders, audio), not rendering, physics or audio rebuilt: plain data holders.
+namespace UnityEngine
+{
+    public sealed class CanvasGroup : Behaviour
+    {
+        [field: SerializeField] public float alpha { get; set; } = 1f;
+        [field: SerializeField] public bool interactable { get; set; } = true;
+        [field: SerializeField] public bool blocksRaycasts { get; set; } = true;
+    }
+
+    /// <summary>Records whether it plays; nothing is emitted.</summary>
+    public sealed class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play() => isPlaying = true;
+
+        public void Stop() => isPlaying = false;
+    }
+
+    /// <summary>Triggers are delivered by the host with SendMessage("OnTriggerEnter2D", collider).</summary>
+    public class Collider2D : Behaviour
+    {
+        [field: SerializeField] public Vector2 offset { get; set; }
+        [field: SerializeField] public bool isTrigger { get; set; }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        [field: SerializeField] public Vector2 size { get; set; } = Vector2.one;
+    }
+
+    public sealed class AudioClip : Object { }
+
+    /// <summary>Records what it would play; no sound is made.</summary>
+    public sealed class AudioSource : Behaviour
+    {
+        [field: SerializeField] public AudioClip clip { get; set; }
+        [field: SerializeField] public float volume { get; set; } = 1f;
+        [field: SerializeField] public bool loop { get; set; }
+        [field: SerializeField] public bool mute { get; set; }
+
+        public bool isPlaying { get; private set; }
+
+        public AudioClip lastPlayedOneShot { get; private set; }
+
+        public void Play() => isPlaying = clip != null;
+
+        public void Stop() => isPlaying = false;
+
+        public void PlayOneShot(AudioClip clip) => lastPlayedOneShot = clip;
+    }
+}

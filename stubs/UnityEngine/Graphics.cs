@@ -1,0 +1,59 @@
+// Stand-in for Unity's engine (textures, sprites, shaders, materials), not the renderer rebuilt: plain data holders.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Texture2D : Object
+    {
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public int width { get; }
+        public int height { get; }
+    }
+
+    public sealed class Sprite : Object
+    {
+        Sprite() { }
+
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
+            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name };
+    }
+
+    public sealed class Shader : Object
+    {
+        Shader() { }
+
+        public static Shader Find(string name) => new Shader { name = name };
+    }
+
+    /// <summary>A shared asset: a colour set on it is seen by everything that uses it.</summary>
+    public class Material : Object
+    {
+        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+            name = shader?.name;
+        }
+
+        public Material(Material source) : this(source.shader)
+        {
+            foreach (var c in source.colors) colors[c.Key] = c.Value;
+        }
+
+        public Shader shader { get; }
+
+        public void SetColor(string name, Color value) => colors[name] = value;
+
+        public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
+    }
+}
