@@ -68,7 +68,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
         /// <summary>Clones a GameObject hierarchy (or the one owning a component) under <paramref name="parent"/>, keeping local values;
-        /// serialized fields are copied and references into the cloned hierarchy re-pointed to the clones. Active clones are awakened.</summary>
+        /// serialized fields are copied (shallow) and references into the cloned hierarchy re-pointed to the clones. Active clones are awakened.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -108,10 +108,18 @@ namespace UnityEngine
             for (var t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+                        || !Serializable(f.FieldType)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }
+
+        // What Unity serializes: primitives, strings, enums, engine values and objects, [Serializable] types, arrays and lists of them.
+        static bool Serializable(Type t) =>
+            t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsValueType && t.Namespace == "UnityEngine")
+            || (t.IsArray ? Serializable(t.GetElementType())
+                : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? Serializable(t.GetGenericArguments()[0])
+                : t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System"));
 
         static object Remap(object value, Dictionary<Object, Object> map)
         {
