@@ -47,15 +47,15 @@ namespace UnityEngine
         /// <summary>Injection hook, then Awake (once), then OnEnable if still active and enabled.</summary>
         internal static void Wake(MonoBehaviour mb)
         {
-            if (!mb.awakened)
+            if (!mb.m_Awakened)
             {
-                mb.awakened = true;
+                mb.m_Awakened = true;
                 Object.BeforeAwake?.Invoke(mb);
                 Call(mb, "Awake");
             }
-            if (!mb.enableSent && mb.isActiveAndEnabled)
+            if (!mb.m_EnableSent && mb.isActiveAndEnabled)
             {
-                mb.enableSent = true;
+                mb.m_EnableSent = true;
                 Call(mb, "OnEnable");
             }
         }
@@ -63,18 +63,18 @@ namespace UnityEngine
         static void Disable(MonoBehaviour mb)
         {
             mb.StopAllCoroutines();
-            if (!mb.enableSent) return;
-            mb.enableSent = false;
+            if (!mb.m_EnableSent) return;
+            mb.m_EnableSent = false;
             Call(mb, "OnDisable");
         }
 
         internal static void EnabledChanged(MonoBehaviour mb)
         {
-            if (mb.gameObject is null || !mb.gameObject.activeInHierarchy || !mb.awakened) return;
+            if (mb.gameObject is null || !mb.gameObject.activeInHierarchy || !mb.m_Awakened) return;
             if (mb.enabled) Wake(mb);
-            else if (mb.enableSent)
+            else if (mb.m_EnableSent)
             {
-                mb.enableSent = false;
+                mb.m_EnableSent = false;
                 Call(mb, "OnDisable");
             }
         }
@@ -131,7 +131,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Disable(mb);
-                    if (mb.awakened) Call(mb, "OnDestroy");
+                    if (mb.m_Awakened) Call(mb, "OnDestroy");
                     behaviours.Remove(mb);
                 }
                 c.destroyed = true;

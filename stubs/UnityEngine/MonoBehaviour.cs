@@ -6,8 +6,8 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        internal bool awakened, started, enableSent;
-        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+        internal bool m_Awakened, m_Started, m_EnableSent;
+        internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
         /// <summary>Runs the routine synchronously up to its first yield; the frame loop resumes it (scaled time). It dies when the object is deactivated or destroyed.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -18,7 +18,7 @@ namespace UnityEngine
                 return null;
             }
             var c = new Coroutine(routine);
-            coroutines.Add(c);
+            m_Coroutines.Add(c);
             c.Advance();
             return c;
         }
@@ -27,13 +27,13 @@ namespace UnityEngine
         {
             if (routine is null) return;
             routine.done = true;
-            coroutines.Remove(routine);
+            m_Coroutines.Remove(routine);
         }
 
         public void StopAllCoroutines()
         {
-            foreach (var c in coroutines) c.done = true;
-            coroutines.Clear();
+            foreach (var c in m_Coroutines) c.done = true;
+            m_Coroutines.Clear();
         }
     }
 }

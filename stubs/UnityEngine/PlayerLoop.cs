@@ -25,22 +25,22 @@ namespace UnityEngine
             Networking.UnityWebRequest.CompleteFinished();
             var list = Lifecycle.behaviours.ToArray();
             foreach (var mb in list)
-                if (!mb.started && mb.isActiveAndEnabled && mb.awakened)
+                if (!mb.m_Started && mb.isActiveAndEnabled && mb.m_Awakened)
                 {
-                    mb.started = true;
+                    mb.m_Started = true;
                     Lifecycle.Call(mb, "Start");
                 }
             foreach (var mb in list)
-                if (mb.started && mb.isActiveAndEnabled) Lifecycle.Call(mb, "Update");
+                if (mb.m_Started && mb.isActiveAndEnabled) Lifecycle.Call(mb, "Update");
             foreach (var mb in list)
-                foreach (var c in mb.coroutines.ToArray())
+                foreach (var c in mb.m_Coroutines.ToArray())
                 {
                     if (c.Ready) c.Advance();
-                    if (c.done) mb.coroutines.Remove(c);
+                    if (c.done) mb.m_Coroutines.Remove(c);
                 }
             OnFrame?.Invoke();
             foreach (var mb in list)
-                if (mb.started && mb.isActiveAndEnabled) Lifecycle.Call(mb, "LateUpdate");
+                if (mb.m_Started && mb.isActiveAndEnabled) Lifecycle.Call(mb, "LateUpdate");
             Lifecycle.FlushDestroyed();
             Input.EndFrame();
         }
