@@ -1,5 +1,3 @@
-using UnityEngine.Purchasing;
-
 namespace TorroLor.SQBA.Modules.Purchasing
 {
 	/// <summary>
