@@ -1,0 +1,9 @@
+// Stand-in for UniRx's FloatReactiveProperty: a ReactiveProperty<float>.
+namespace UniRx
+{
+    public class FloatReactiveProperty : ReactiveProperty<float>
+    {
+        public FloatReactiveProperty() { }
+        public FloatReactiveProperty(float initialValue) : base(initialValue) { }
+    }
+}
