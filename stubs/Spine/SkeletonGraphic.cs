@@ -1,0 +1,21 @@
+// Stand-in for Spine.Unity's SkeletonGraphic: a UI skeleton whose AnimationState exists once it has awoken (the renderer is not rebuilt).
+using UnityEngine;
+
+namespace Spine.Unity
+{
+    public class SkeletonGraphic : MonoBehaviour
+    {
+        /// <summary>Animation set on track 0 when the skeleton initializes (empty: none).</summary>
+        public string startingAnimation = "";
+        public bool startingLoop = true;
+
+        public AnimationState AnimationState { get; private set; }
+
+        private void Awake()
+        {
+            AnimationState = new AnimationState();
+            if (!string.IsNullOrEmpty(startingAnimation))
+                AnimationState.SetAnimation(0, startingAnimation, startingLoop);
+        }
+    }
+}
