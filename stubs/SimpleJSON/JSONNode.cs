@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace SimpleJSON
@@ -54,7 +55,7 @@ namespace SimpleJSON
         public override string ToString()
         {
             var ms = new MemoryStream();
-            using (var w = new Utf8JsonWriter(ms)) Write(w);
+            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping })) Write(w);
             return Encoding.UTF8.GetString(ms.ToArray());
         }
 

@@ -1,9 +1,9 @@
 // Stand-in for Spine.Unity's SkeletonGraphic: a UI skeleton whose AnimationState exists once it has awoken (the renderer is not rebuilt).
-using UnityEngine;
+using UnityEngine.UI;
 
 namespace Spine.Unity
 {
-    public class SkeletonGraphic : MonoBehaviour
+    public class SkeletonGraphic : MaskableGraphic
     {
         /// <summary>Animation set on track 0 when the skeleton initializes (empty: none).</summary>
         public string startingAnimation = "";

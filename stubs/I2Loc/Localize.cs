@@ -1,0 +1,42 @@
+// Stand-in for I2.Loc's Localize: puts the translation of its term (with parameters and modifier) into the Text on its GameObject.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace I2.Loc
+{
+    public class Localize : MonoBehaviour
+    {
+        public enum TermModification { DontModify, ToUpper, ToLower }
+
+        [SerializeField]
+        private string mTerm = "";
+
+        public TermModification PrimaryTermModifier = TermModification.DontModify;
+
+        public string Term { get { return mTerm; } }
+
+        public void SetTerm(string primary)
+        {
+            mTerm = primary;
+            OnLocalize();
+        }
+
+        /// <summary>Writes the translation into the Text; an unknown term leaves the text as it is.</summary>
+        public void OnLocalize()
+        {
+            var text = GetComponent<Text>();
+            var translation = LocalizationManager.GetTranslation(mTerm);
+            if (text == null || translation == null) return;
+            var parameters = GetComponent<LocalizationParamsManager>();
+            if (parameters != null) translation = LocalizationManager.ApplyParameters(translation, parameters.parameters);
+            if (PrimaryTermModifier == TermModification.ToUpper) translation = translation.ToUpperInvariant();
+            else if (PrimaryTermModifier == TermModification.ToLower) translation = translation.ToLowerInvariant();
+            text.text = translation;
+        }
+
+        private void OnEnable()
+        {
+            if (!string.IsNullOrEmpty(mTerm)) OnLocalize();
+        }
+    }
+}
