@@ -16,13 +16,7 @@ namespace I2.Loc
         public static string GetTranslation(string term)
         {
             string text;
-            return TryGetTranslation(term, out text) ? text : null;
-        }
-
-        public static bool TryGetTranslation(string term, out string translation)
-        {
-            translation = null;
-            return term != null && Terms.TryGetValue(term, out translation);
+            return term != null && Terms.TryGetValue(term, out text) ? text : null;
         }
 
         static Dictionary<string, string> Terms

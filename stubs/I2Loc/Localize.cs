@@ -6,14 +6,12 @@ namespace I2.Loc
 {
     public class Localize : MonoBehaviour
     {
-        public enum TermModification { DontModify, ToUpper, ToLower }
+        public enum TermModification { DontModify, ToUpper }
 
         [SerializeField]
         private string mTerm = "";
 
         public TermModification PrimaryTermModifier = TermModification.DontModify;
-
-        public string Term { get { return mTerm; } }
 
         public void SetTerm(string primary)
         {
@@ -30,7 +28,6 @@ namespace I2.Loc
             var parameters = GetComponent<LocalizationParamsManager>();
             if (parameters != null) translation = LocalizationManager.ApplyParameters(translation, parameters.parameters);
             if (PrimaryTermModifier == TermModification.ToUpper) translation = translation.ToUpperInvariant();
-            else if (PrimaryTermModifier == TermModification.ToLower) translation = translation.ToLowerInvariant();
             text.text = translation;
         }
 

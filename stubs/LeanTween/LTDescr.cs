@@ -42,7 +42,6 @@ public class LTDescr
     public LTDescr setOnUpdate(Action<float> onUpdate) { this.onUpdate = onUpdate; return this; }
 
     LTDescr Ease(Func<float, float> f) { ease = f; return this; }
-    public LTDescr setEaseLinear() { return Ease(t => t); }
     public LTDescr setEaseInQuad() { return Ease(t => t * t); }
     public LTDescr setEaseOutQuad() { return Ease(t => 1f - (1f - t) * (1f - t)); }
     public LTDescr setEaseInOutQuad() { return Ease(t => t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t)); }

@@ -26,7 +26,6 @@ namespace SimpleJSON
         public virtual void Add(JSONNode item) { }
         public virtual void Add(string key, JSONNode item) { this[key] = item; }
         public virtual bool HasKey(string key) { return false; }
-        public virtual JSONNode Remove(string key) { return null; }
 
         public bool IsNull { get { return Tag == JSONNodeType.NullValue || Tag == JSONNodeType.None; } }
 
@@ -92,11 +91,6 @@ namespace SimpleJSON
         public static implicit operator JSONNode(float n) { return new JSONData(JSONNodeType.Number, n.ToString("R", Inv)); }
         public static implicit operator JSONNode(double n) { return new JSONData(JSONNodeType.Number, n.ToString("R", Inv)); }
         public static implicit operator string(JSONNode n) { return n == null ? null : n.Value; }
-        public static implicit operator int(JSONNode n) { return n == null ? 0 : n.AsInt; }
-        public static implicit operator long(JSONNode n) { return n == null ? 0 : n.AsLong; }
-        public static implicit operator float(JSONNode n) { return n == null ? 0 : n.AsFloat; }
-        public static implicit operator double(JSONNode n) { return n == null ? 0 : n.AsDouble; }
-        public static implicit operator bool(JSONNode n) { return n != null && n.AsBool; }
 
         /// <summary>A node equals null when it is a C# null, a JSON null or a missing key.</summary>
         public static bool operator ==(JSONNode a, object b)

@@ -22,12 +22,6 @@ namespace SimpleJSON
         public override void Add(string key, JSONNode item) { this[key] = item; }
         public override bool HasKey(string key) { return items.ContainsKey(key); }
 
-        public override JSONNode Remove(string key)
-        {
-            JSONNode n;
-            return items.Remove(key, out n) ? n : null;
-        }
-
         internal override void Write(Utf8JsonWriter w)
         {
             w.WriteStartObject();

@@ -11,7 +11,6 @@ namespace UniRx
 
         public int Count { get { return inner.Count; } }
         public bool IsReadOnly { get { return false; } }
-        public bool IsDisposed { get { return inner.IsDisposed; } }
         public void Add(IDisposable item) { inner.Add(item); }
         public bool Remove(IDisposable item) { return inner.Remove(item); }
         public void Clear() { inner.Clear(); }

@@ -6,6 +6,5 @@ namespace UniRx
         public Pair(T previous, T current) { Previous = previous; Current = current; }
         public T Previous { get; }
         public T Current { get; }
-        public override string ToString() { return "(" + Previous + ", " + Current + ")"; }
     }
 }

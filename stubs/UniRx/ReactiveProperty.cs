@@ -5,7 +5,7 @@ using System.Reactive.Subjects;
 
 namespace UniRx
 {
-    public class ReactiveProperty<T> : IReactiveProperty<T>, IDisposable
+    public class ReactiveProperty<T> : IReadOnlyReactiveProperty<T>, IDisposable
     {
         readonly BehaviorSubject<T> subject;
         T value;
@@ -26,6 +26,5 @@ namespace UniRx
 
         public IDisposable Subscribe(IObserver<T> observer) { return subject.Subscribe(observer); }
         public void Dispose() { subject.OnCompleted(); }
-        public override string ToString() { return value == null ? "null" : value.ToString(); }
     }
 }

@@ -9,6 +9,5 @@ namespace UniRx
         public bool Equals(Unit other) { return true; }
         public override bool Equals(object obj) { return obj is Unit; }
         public override int GetHashCode() { return 0; }
-        public override string ToString() { return "()"; }
     }
 }

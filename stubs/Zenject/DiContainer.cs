@@ -43,11 +43,6 @@ namespace Zenject
             return instance;
         }
 
-        public bool HasBinding(Type contract)
-        {
-            return providers.ContainsKey(contract);
-        }
-
         public T Resolve<T>()
         {
             return (T)Resolve(typeof(T));
