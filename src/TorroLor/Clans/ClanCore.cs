@@ -4,6 +4,7 @@ using UnityEngine;
 using TorroLor.GameCore;
 using TorroLor.GameCore.Features.CoreDefaults;
 using TorroLor.GameCore.Features.CoreDefaults.Analytics;
+using IAnalyticsAdapter = TorroLor.GameCore.Features.CoreDefaults.Analytics.IAnalyticsAdapter;
 using TorroLor.GameCore.Features.Referals;
 using TorroLor.Referals;
 using TorroLor.GameCore.Features.GameServer;
