@@ -32,8 +32,8 @@ namespace TorroLor.Clans.Controller.Panels
 
 		public void Close()
 		{
-			Destroy(gameObject);
 			controller.PanelClosed(this);
+			Destroy(gameObject);
 		}
 
 		#endregion

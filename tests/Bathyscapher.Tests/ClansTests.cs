@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using GameServer;
+using SimpleJSON;
+using TorroLor;
+using TorroLor.Clans;
+using TorroLor.Clans.Controller.Panels.Landing;
+using TorroLor.Clans.Controller.Panels.PlayerRegister;
+using TorroLor.Clans.Model;
+using TorroLor.Clans.Model.Timeline;
+using TorroLor.Clans.Networking;
+using TorroLor.GameCore;
+using TorroLor.GameCore.Features.Clans;
+using TorroLor.GameCore.Features.CoreDefaults;
+using IAnalyticsAdapter = TorroLor.GameCore.Features.CoreDefaults.Analytics.IAnalyticsAdapter;
+using AdditionalProps = TorroLor.GameCore.Features.CoreDefaults.Analytics.AdditionalProps;
+using TorroLor.GameCore.Features.GameServer;
+using TorroLor.GameCore.Features.Referals;
+using TorroLor.GameServer;
+using TorroLor.Referals;
+using UniRx;
+using UnityEngine;
+using Xunit;
+
+namespace Bathyscapher.Tests
+{
+    /// <summary>ClanCore as ClansFeature creates it, against the game server stand-in on a free loopback port.</summary>
+    [Collection("Engine")]
+    public class ClansTests
+    {
+        const string Secret = "clans-test-secret";
+        static readonly string Url;
+        static readonly ServerHost Server;
+        static readonly TestGame Game = new TestGame();
+        static readonly ClanCore Core;
+
+        static ClansTests()
+        {
+            var socket = new TcpListener(IPAddress.Loopback, 0);
+            socket.Start();
+            Url = "http://127.0.0.1:" + ((IPEndPoint)socket.LocalEndpoint).Port + "/";
+            socket.Stop();
+            Server = new ServerHost(Url, Secret);
+            Server.Start();
+
+            var config = new ClansConfiguration { Server = Url, Secret = Secret };
+            config.Panels.Landing = Prefab<LandingClanPanel>();
+            config.Panels.PlayerRegister = Prefab<PlayerRegisterClanPanel>();
+            var parameters = new ClanParams(JSON.Parse("{\"create_clan_cost\": 100, \"update_player_cost\": 10}"));
+            BBGC.Features.Register(new GameServerFeature(Url, Secret, Game.Player));
+            BBGC.Features.Register(new ClansFeature(new ClanFullSettings(config, parameters, null, null, null)));
+            Core = BBGC.Features.GetFeature<ClansFeature>().Core;
+            Core.ConnectWithGame(Game, Game);
+        }
+
+        [Fact]
+        public void ClanLifeRunsThroughTheServer()
+        {
+            Core.InitState(JSON.Parse("{\"status\": 3}"));
+            Game.Hard = 500;
+            Ok((s, f) => Core.RegisterPlayer("Captain", null, "DE", s, f));
+            Assert.True(Core.State.Initialized);
+            Ok((s, f) => Core.UpdatePlayerRequest("Skipper", null, "DE", s, f));
+            Assert.Equal("Skipper", Game.Player.Nickname);
+            Ok((s, f) => Core.CreateClanRequest(new ClanEdit { title = "Deep Divers", country = "DE", isOpen = true }, s, f));
+            Assert.Equal(390, Game.Hard);
+            Assert.Equal(ClanRole.Administrator, Core.State.User.Role);
+            string clanId = Core.State.Clan.Id;
+
+            var mate = new ServerConnection(Url, Secret, 1);
+            mate.PlayerKeyAcquired("p2");
+            Ok((s, f) => new GameServerFeature(Url, Secret, new LocalPlayer("p2")).RegisterPlayer("Mate", null, "DE", s, f));
+            Assert.True(Get<NetworkSuccessAnswer>((s, f) => mate.JoinToClan("p2", clanId, 5, s, f)).success);
+            Ok(Core.Validate);
+            Assert.Equal("Mate", Core.State.ProfileCache.GetProfile("p2").nickname);
+            Ok((s, f) => Core.PromotePlayer("p2", s, f));
+            Assert.Equal(ClanRole.Moderator, Core.State.Clan.GetUser("p2").Role);
+            Ok((s, f) => Core.KickFromClan("p2", s, f));
+            Assert.Null(Core.State.Clan.GetUser("p2"));
+            var kicked = Get<ClanUserAnswer>((s, f) => mate.GetClanUser("p2", "p2", s, f));
+            Assert.Equal((UserStatus.Kicked, "p1", "Deep Divers"), (kicked.status, kicked.kickerId, kicked.clanTitle));
+
+            Get<NetworkSuccessAnswer>((s, f) => Core.SendMessage("Hello, divers", s, f));
+            var feed = Get<List<FeedItem>>((s, f) => Core.GetTimeline(1, s, f));
+            Assert.Equal("Hello, divers", feed[0].text);
+            Assert.Equal(feed[0].id, Core.State.LastFeedItemId);
+
+            Assert.Equal(1, Get<TopResponse>((s, f) => Core.GetWorldTop(1, s, f)).ownPlace);
+            Assert.Contains(Get<TopResponse>((s, f) => Core.GetLocalTop(1, "DE", s, f)).clans, c => c.Id == clanId);
+            Assert.Empty(Get<TopResponse>((s, f) => Core.GetLocalTop(1, "FR", s, f)).clans);
+            Assert.Equal(clanId, Get<List<Clan>>((s, f) => Core.SearchClan(new ClanSearch { title = "divers" }, 1, s, f)).Single().Id);
+
+            Ok((s, f) => Core.LeaveClan(s, f));
+            Assert.Equal((UserStatus.ClanDisbanded, "p1", "Deep Divers"), (Core.State.UserStatus, Core.State.KickerId, Core.State.ClanTitle));
+            Assert.Null(Core.State.Clan);
+            Assert.Empty(Get<TopResponse>((s, f) => Core.GetNewbiesTop(1, s, f)).clans);
+        }
+
+        [Fact]
+        public void InviteRewardIsTakenOnceAndAddsCurrency()
+        {
+            Server.World.AddReferral("p1", "friend-1", 2);
+            BBGC.Features.Register(new ReferalsFeature(new ReferalsProgram(Url, Secret, 25)));
+            Game.Hard = 0;
+            Assert.Equal(2, Get<RewardTakeAnswer>((s, f) => Core.TakeInviteReward(new RewardedItem("friend-1"), s, f)).rewardCount);
+            Assert.Equal(50, Game.Hard);
+            Assert.Equal(30, Fails((s, f) => Core.TakeInviteReward(new RewardedItem("friend-1"), a => s(), f)));
+        }
+
+        [Fact]
+        public void RefusalsFailWithoutARequest()
+        {
+            var refused = new List<string>();
+            FailBlock No(string what) => (c, m) => refused.Add(what);
+            Core.InitState(JSON.Parse("{\"status\": 3}"));
+            Core.UpdatePlayerRequest("x", null, null, null, No("not registered"));
+            Core.GetClan(null, null, No("null clan"));
+            Core.JoinClan(null, null, No("null clan"));
+            Core.LeaveClan(null, No("not in a clan"));
+            Core.SwitchPushes(true, null, No("not in a clan"));
+            Core.GetTimeline(1, null, No("not in a clan"));
+
+            Core.InitState(JSON.Parse("{\"registered\": true, \"status\": 0, \"user\": {\"id\": \"p1\", \"clan_id\": \"c9\", \"role\": 1}, " +
+                "\"clan\": {\"id\": \"c9\", \"title\": \"T\", \"users\": [{\"id\": \"p1\", \"clan_id\": \"c9\", \"role\": 1}]}}"));
+            Core.SendMessage("", null, No("empty message"));
+            Core.CreateClanRequest(new ClanEdit { title = "Other" }, null, No("in a clan"));
+            Core.PromotePlayer("p2", null, No("not a moderator"));
+            Core.KickFromClan("p2", null, No("not a moderator"));
+            Core.GetIncomingPlayers(null, No("not a moderator"));
+            Core.DeleteClan(null, No("not an administrator"));
+            Assert.Equal(12, refused.Count);
+        }
+
+        [Fact]
+        public void StateIsSavedAndRestored()
+        {
+            var state = new State();
+            state.FromJson(JSON.Parse("{\"registered\": true, \"initialized\": true, \"validated\": true, \"status\": 0, \"last_feed\": 7, \"unread\": 2, " +
+                "\"user\": {\"id\": \"p1\", \"clan_id\": \"c1\", \"role\": 2, \"pushes\": true}, \"clan_icon\": {\"type\": 0, \"index\": 3}, " +
+                "\"clan\": {\"id\": \"c1\", \"title\": \"T\", \"score\": 40, \"users\": [{\"id\": \"p1\", \"role\": 2}, {\"id\": \"p3\", \"role\": 0}]}}"));
+            Assert.True(state.IsUserInClan);
+            Assert.Equal(1, state.JoinRequestsCount);
+            var restored = new State();
+            restored.FromJson(JSON.Parse(state.ToJSon().ToString()));
+            Assert.Equal(state.ToJSon().ToString(), restored.ToJSon().ToString());
+            Assert.Equal((true, 7L, 2L, 40L), (restored.Validated, restored.LastFeedItemId, restored.UnreadedMessageCount, restored.Clan.Score));
+        }
+
+        [Fact]
+        public void ShowOpensThePanelOfTheRegistrationState()
+        {
+            var root = new GameObject("root", typeof(RectTransform)).GetComponent<RectTransform>();
+            var shown = new List<bool>();
+            using (Core.OnClansShowStateChanged.Subscribe(shown.Add))
+            {
+                Core.InitState(JSON.Parse("{\"status\": 3}"));
+                Core.Show(root);
+                root.GetComponentInChildren<PlayerRegisterClanPanel>().Close();
+                Core.InitState(JSON.Parse("{\"status\": 3, \"registered\": true, \"initialized\": true}"));
+                Core.Show(root);
+                Assert.True(BBGC.Features.GetFeature<ClansFeature>().Core.IsClansShowed);
+                root.GetComponentInChildren<LandingClanPanel>().Close();
+            }
+            Assert.Equal(new[] { false, true, false, true, false }, shown);
+        }
+
+        static T Prefab<T>() where T : Component
+        {
+            var go = new GameObject(typeof(T).Name, typeof(RectTransform));
+            go.SetActive(false);
+            return go.AddComponent<T>();
+        }
+
+        static long Fails(Action<Block, FailBlock> call)
+        {
+            long? code = null;
+            call(() => code = 0, (c, m) => code = c);
+            Assert.True(PlayerLoop.RunUntil(() => code != null));
+            return code.Value;
+        }
+
+        static void Ok(Action<Block, FailBlock> call) => Assert.Equal(0, Fails(call));
+
+        static T Get<T>(Action<Block<T>, FailBlock> call)
+        {
+            T result = default(T);
+            Ok((s, f) => call(answer => { result = answer; s(); }, f));
+            return result;
+        }
+
+        /// <summary>The game's side for the SDK: the player, a hard-currency purse and analytics that only count.</summary>
+        class TestGame : IGameAdapter, IAnalyticsAdapter
+        {
+            public readonly LocalPlayer Player = new LocalPlayer("p1");
+            public double Hard;
+            public string PlayerKey => Player.Id;
+            public string PlayerId => Player.Id;
+            public long Score => Player.Score;
+
+            public void RegisterPlayer(string nickname, string iconJson, string country, Block onSuccess, FailBlock onFail) =>
+                BBGC.Features.GetFeature<GameServerFeature>().RegisterPlayer(nickname, iconJson, country, onSuccess, onFail);
+
+            public void UpdatePlayer(string nickname, string iconJson, string country, Block onSuccess, FailBlock onFail) =>
+                BBGC.Features.GetFeature<GameServerFeature>().UpdatePlayer(nickname, iconJson, country, onSuccess, onFail);
+
+            public void PrepareForSpendCurrency(PDouble cost, Block onSuccess, FailBlock onFail)
+            {
+                if (Hard >= (double)cost) onSuccess(); else onFail((long)GameErrorCodes.NotEnoughMoney, null);
+            }
+
+            public void SpendCurrency(PDouble cost, PlaceOfSpendResources place) => Hard -= (double)cost;
+            public void AddCurrency(PDouble amount) => Hard += (double)amount;
+            public void PostEvent(string eventName, Dictionary<string, object> data, AdditionalProps additionalProps = default) { }
+            public void AddUserProfileCounter(string attributeKey, double delta) { }
+        }
+    }
+}
