@@ -49,7 +49,7 @@ namespace Bathyscapher.Tests
             var config = new ClansConfiguration { Server = Url, Secret = Secret };
             config.Panels.Landing = Prefab<LandingClanPanel>();
             config.Panels.PlayerRegister = Prefab<PlayerRegisterClanPanel>();
-            var parameters = new ClanParams(JSON.Parse("{\"create_clan_cost\": 100, \"update_player_cost\": 10}"));
+            var parameters = new ClanParams(JSON.Parse("{\"create_clan_cost\": 100, \"update_player_cost\": 10, \"update_clan_cost\": 50}"));
             BBGC.Features.Register(new GameServerFeature(Url, Secret, Game.Player));
             BBGC.Features.Register(new ClansFeature(new ClanFullSettings(config, parameters, null, null, null)));
             Core = BBGC.Features.GetFeature<ClansFeature>().Core;
@@ -65,9 +65,11 @@ namespace Bathyscapher.Tests
             Assert.True(Core.State.Initialized);
             Ok((s, f) => Core.UpdatePlayerRequest("Skipper", null, "DE", s, f));
             Assert.Equal("Skipper", Game.Player.Nickname);
-            Ok((s, f) => Core.CreateClanRequest(new ClanEdit { title = "Deep Divers", country = "DE", isOpen = true }, s, f));
+            Ok((s, f) => Core.CreateClanRequest(new ClanEdit { title = "Deep Divers", country = "DE" }, s, f));
             Assert.Equal(390, Game.Hard);
             Assert.Equal(ClanRole.Administrator, Core.State.User.Role);
+            Ok((s, f) => Core.SwitchPushes(true, s, f));
+            Assert.True(Core.State.User.PushesEnabled);
             string clanId = Core.State.Clan.Id;
 
             var mate = new ServerConnection(Url, Secret, 1);
@@ -76,8 +78,14 @@ namespace Bathyscapher.Tests
             Assert.True(Get<NetworkSuccessAnswer>((s, f) => mate.JoinToClan("p2", clanId, 5, s, f)).success);
             Ok(Core.Validate);
             Assert.Equal("Mate", Core.State.ProfileCache.GetProfile("p2").nickname);
+            Assert.Equal(1, Core.State.JoinRequestsCount);
+            Assert.Equal("p2", Get<ClanUser[]>(Core.GetIncomingPlayers).Single().Id);
             Ok((s, f) => Core.PromotePlayer("p2", s, f));
-            Assert.Equal(ClanRole.Moderator, Core.State.Clan.GetUser("p2").Role);
+            Ok((s, f) => Core.PromotePlayer("p2", s, f));
+            Ok((s, f) => Core.DemotePlayer("p2", s, f));
+            Assert.Equal((ClanRole.Member, 0), (Core.State.Clan.GetUser("p2").Role, Core.State.JoinRequestsCount));
+            Ok((s, f) => Core.UpdateClanRequest(new ClanEdit { title = "Deep Divers", country = "DE", isOpen = true }, s, f));
+            Assert.Equal(340, Game.Hard);
             Ok((s, f) => Core.KickFromClan("p2", s, f));
             Assert.Null(Core.State.Clan.GetUser("p2"));
             var kicked = Get<ClanUserAnswer>((s, f) => mate.GetClanUser("p2", "p2", s, f));
