@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using GameServer;
 using SimpleJSON;
 using TorroLor;
@@ -28,7 +29,7 @@ using Xunit;
 namespace Bathyscapher.Tests
 {
     /// <summary>ClanCore as ClansFeature creates it, against the game server stand-in on a free loopback port.</summary>
-    [Collection("Engine")]
+    [Collection("Billing")] // with the other tests that register BBGC features and run the frame loop
     public class ClansTests
     {
         const string Secret = "clans-test-secret";
@@ -51,6 +52,8 @@ namespace Bathyscapher.Tests
             config.Panels.PlayerRegister = Prefab<PlayerRegisterClanPanel>();
             var parameters = new ClanParams(JSON.Parse("{\"create_clan_cost\": 100, \"update_player_cost\": 10, \"update_clan_cost\": 50}"));
             BBGC.Features.Register(new GameServerFeature(Url, Secret, Game.Player));
+            // ClanCore is one a process: drop one another test may have made against no server.
+            typeof(ClanCore).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             BBGC.Features.Register(new ClansFeature(new ClanFullSettings(config, parameters, null, null, null)));
             Core = BBGC.Features.GetFeature<ClansFeature>().Core;
             Core.ConnectWithGame(Game, Game);
