@@ -9,7 +9,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Effects {
 		public PaywallRepairTimeEffect(Base baseData, float power, float time, NotificationSpace space) : base(baseData, power, time, space) {
 		}
 
-		protected override void ApplyTo(PaywallManager recipient) {
+		protected override void ApplyTo(PaywallProcessor recipient) {
 			float original = recipient.recalculatingOverrideWorkTime;
 			// A negative value means no override is set. Otherwise the shortest time wins: with an
 			// override of 30 and power 20, the result is 20.

@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using DrasaRa.Bathyscapher.Model.Core.Configuration;
+using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
+using UniRx;
+
+namespace DrasaRa.Bathyscapher.Model.Gaming
+{
+    /// <summary>
+    /// The player's vessel, the vessels it replaced, and its hold.
+    /// </summary>
+    public class BathyscapheModule
+    {
+        public Bathyscaphe Bathyscaphe => bathyscaphe.Value;
+
+        public List<Bathyscaphe> OldBathyscaphes { get; } = new List<Bathyscaphe>();
+
+        /// <summary>
+        /// Emits the installed vessel on subscribe and each newly installed one after.
+        /// </summary>
+        public IObservable<Bathyscaphe> OnBathyscapheInstalled => bathyscaphe;
+
+        public ResourceStorage ResourceStorage { get; private set; }
+
+        /// <summary>
+        /// Installs the first vessel of the configuration.
+        /// </summary>
+        public BathyscapheModule(GameConfiguration configuration, ResourceStorage storage)
+        {
+            ResourceStorage = storage;
+            foreach (Bathyscaphe.Base baseData in configuration.data.bathyscaphes.Entities)
+            {
+                bathyscaphe.Value = new Bathyscaphe(baseData, configuration.data.details);
+                break;
+            }
+        }
+
+        private readonly ReactiveProperty<Bathyscaphe> bathyscaphe = new ReactiveProperty<Bathyscaphe>();
+    }
+}

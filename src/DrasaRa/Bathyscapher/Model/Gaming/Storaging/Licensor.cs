@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using DrasaRa.Bathyscapher.Model.Core.Providing;
+using DrasaRa.Bathyscapher.Model.Saving;
+using SimpleJSON;
+using TorroLor;
+
+namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
+{
+    /// <summary>
+    /// Keeps the licences from the configuration and which of them are bought.
+    /// </summary>
+    public class Licensor : IEncodable
+    {
+        private readonly Dictionary<int, License> licenses = new Dictionary<int, License>();
+        private readonly HashSet<int> bought = new HashSet<int>();
+        private readonly IShopingProvider shop;
+
+        public Licensor(JSONNode node, IShopingProvider shop, JSONNode saveData)
+        {
+            this.shop = shop;
+            foreach (JSONNode licenseNode in node.Children)
+            {
+                var license = new License(licenseNode);
+                licenses[license.Id] = license;
+            }
+            if (saveData != null)
+            {
+                foreach (JSONNode id in saveData.Children)
+                    bought.Add(id.AsInt);
+            }
+        }
+
+        public License GetLicenseById(int id)
+        {
+            License license;
+            return licenses.TryGetValue(id, out license) ? license : null;
+        }
+
+        public bool IsBought(License license)
+        {
+            return license != null && bought.Contains(license.Id);
+        }
+
+        public void BuyLicenseBySoftCurrency(int licenseId, Block onSuccess, FailBlock onFail = null)
+        {
+            License license = GetLicenseById(licenseId);
+            if (license == null || IsBought(license))
+                return;
+
+            shop.SpendSoftCurrency(license.baseData.softPrice, () => OnBought(license, onSuccess), onFail);
+        }
+
+        public void BuyLicenseByHardCurrency(int licenseId, Block onSuccess, FailBlock onFail = null)
+        {
+            License license = GetLicenseById(licenseId);
+            if (license == null || IsBought(license))
+                return;
+
+            shop.SpendHardCurrency(license.baseData.hardPrice, () => OnBought(license, onSuccess), onFail);
+        }
+
+        JSONNode IEncodable.ToJSON()
+        {
+            var ids = new JSONArray();
+            foreach (int id in bought)
+                ids.Add(id);
+            return ids;
+        }
+
+        private void OnBought(License license, Block onSuccess)
+        {
+            bought.Add(license.Id);
+            onSuccess.SafeInvoke();
+        }
+    }
+}

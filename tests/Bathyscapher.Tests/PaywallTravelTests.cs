@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using Billing;
+using DrasaRa.Bathyscapher.Model.Core.Configuration;
+using DrasaRa.Bathyscapher.Model.Core.Providing;
+using DrasaRa.Bathyscapher.Model.Gaming.Effects;
+using DrasaRa.Bathyscapher.Model.Gaming;
+using DrasaRa.Bathyscapher.Model.Gaming.Shop;
+using DrasaRa.Bathyscapher.Model.Saving;
+using DrasaRa.Bathyscapher.Model.Shoping;
+using DrasaRa.Bathyscapher.Model.Tutorial;
+using SimpleJSON;
+using TorroLor.Clans;
+using TorroLor.GameCore;
+using TorroLor.GameCore.Features.Clans;
+using UniRx;
+using Xunit;
+
+namespace Bathyscapher.Tests
+{
+    // Configuration: paywall session 900..1200 s, penalty 600 s, period 300 s for 5 hard, allowable offline 300 s;
+    // oxygen 7200 s; level 1 gives 0.07/s into a hold of 100; location 1 has 4 flags over 10..90 km;
+    // rockfalls from km 20 every 10 km, every 3rd hard.
+    [Collection("Billing")]
+    public class PaywallTravelTests
+    {
+        private readonly ShopingManager shop;
+        private readonly GamingManager gaming;
+
+        public PaywallTravelTests() : this(null)
+        {
+        }
+
+        static PaywallTravelTests()
+        {
+            BBGC.Features.Register(new ClansFeature(new ClanFullSettings(new ClansConfiguration { Server = "http://localhost" }, new ClanParams(JSON.Parse("{}")), null, null, null)));
+        }
+
+        private PaywallTravelTests(JSONNode save)
+        {
+            var configuration = GameConfiguration.Load();
+            shop = new ShopingManager(configuration);
+            gaming = new GamingManager(configuration, save, new TestRepository(shop));
+        }
+
+        private double Distance => gaming.State.Journey.Distance;
+
+        private float Speed => gaming.State.BathyscapheModule.Bathyscaphe.Speed;
+
+        [Fact]
+        public void PaywallEnablesBlocksTravelAndIsBoughtOff()
+        {
+            PaywallProcessor paywall = gaming.State.PaywallManager.CurrentPaywall;
+            gaming.Tick(1200);
+            Assert.True(paywall.IsEnabled);
+
+            double distance = Distance;
+            gaming.Tick(100);
+            Assert.Equal(500, paywall.PenaltyTimer);
+            Assert.Equal(distance, Distance);
+
+            bool bought = false;
+            paywall.PurchasePaywall(() => bought = true, null);
+            Assert.False(bought);
+
+            shop.AddHardCurrency(7);
+            paywall.PurchasePaywall(() => bought = true, null);
+            Assert.True(bought);
+            Assert.Equal(200, paywall.PenaltyTimer);
+            Assert.Equal(2, (double)shop.CurrentHardCurrency);
+
+            BillingStore.PayNextPurchase();
+            shop.BuySubscription(new ShopSubscription(JSON.Parse("{\"iap\":\"s\",\"duration\":60,\"features\":[\"REPAIR_KIT\"]}")), null, null, null);
+            paywall.PurchasePaywall(null, null);
+            Assert.False(paywall.IsEnabled);
+            Assert.Equal(2, (double)shop.CurrentHardCurrency);
+        }
+
+        [Fact]
+        public void LongAbsenceAppliesThePenalty()
+        {
+            var game = new PaywallTravelTests(JSON.Parse("{\"pwll\":{\"sssn_tmr\":1200}}")).gaming;
+            game.OfflineTick(400);
+            Assert.Equal(200, game.State.PaywallManager.CurrentPaywall.PenaltyTimer);
+            Assert.Equal(0, game.State.OfflineStatistic.MilesPassed);
+        }
+
+        [Fact]
+        public void DistanceGrowsWithSpeedAndReportsFlagsAndHardRockfall()
+        {
+            var flags = new List<int>();
+            int hardRockfalls = 0;
+            gaming.State.Journey.LocationFlagsProcessor.OnCollectedFlagsChange.Subscribe(f => flags.Add(f));
+            gaming.State.Rockfall.OnStartHardRockfall.Subscribe(_ => hardRockfalls++);
+
+            gaming.State.EffectProcessor.CreateEffect(1, 2f, 10000f, NotificationSpace.InGame);
+            gaming.Tick(0);
+            gaming.Tick(100);
+            Assert.Equal(2 * 0.01 * 100, Distance, 6);
+            Assert.Empty(flags);
+
+            gaming.Tick((float)((45 - Distance) / Speed));
+            Assert.Equal(45, Distance, 3);
+            Assert.Equal(new[] { 1 }, flags);
+            Assert.Equal(1, hardRockfalls);
+        }
+
+        [Fact]
+        public void AbsenceProducesTheOfflineStatistic()
+        {
+            gaming.OfflineTick(10000);
+            IOfflineStatistic statistic = gaming.State.OfflineStatistic;
+
+            Assert.True(statistic.HasOfflineInfo);
+            Assert.Equal(7200, statistic.OxygenEndTime);
+            Assert.Equal(100 / 0.07, statistic.StorageFillTime, 1);
+            Assert.Equal(100, (double)statistic.ResourceCollected, 3);
+            Assert.Equal(72, statistic.MilesPassed);
+            statistic.Showed();
+            Assert.False(statistic.HasOfflineInfo);
+        }
+
+        // The shop is the only provider the paywall and storage ask for.
+        private class TestRepository : IProvidersRepository
+        {
+            public TestRepository(IShopingProvider shop) => ShopingProvider = shop;
+            public IShopingProvider ShopingProvider { get; }
+            public GameConfiguration GameConfiguration => null;
+            public IPlayerProvider PlayerProvider => null;
+            public IGamingManagerProvider GamingManagerProvider => null;
+            public IAlertingProvider AlertingProvider => null;
+            public IAdvertisementProvider AdvertisementProvider => null;
+            public ISaveProvider SaveProvider => null;
+            public PropertiesManager PropertiesManager => null;
+            public TutorialManager TutorialManager => null;
+        }
+    }
+}
