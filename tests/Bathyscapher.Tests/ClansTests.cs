@@ -4,6 +4,10 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using DrasaRa.Bathyscapher.Model.Clans;
+using DrasaRa.Bathyscapher.Model.Core.Configuration;
+using DrasaRa.Bathyscapher.Model.Core.Providing;
+using DrasaRa.Bathyscapher.Model.Shoping;
 using GameServer;
 using SimpleJSON;
 using TorroLor;
@@ -16,8 +20,6 @@ using TorroLor.Clans.Networking;
 using TorroLor.GameCore;
 using TorroLor.GameCore.Features.Clans;
 using TorroLor.GameCore.Features.CoreDefaults;
-using IAnalyticsAdapter = TorroLor.GameCore.Features.CoreDefaults.Analytics.IAnalyticsAdapter;
-using AdditionalProps = TorroLor.GameCore.Features.CoreDefaults.Analytics.AdditionalProps;
 using TorroLor.GameCore.Features.GameServer;
 using TorroLor.GameCore.Features.Referals;
 using TorroLor.GameServer;
@@ -35,7 +37,8 @@ namespace Bathyscapher.Tests
         const string Secret = "clans-test-secret";
         static readonly string Url;
         static readonly ServerHost Server;
-        static readonly TestGame Game = new TestGame();
+        static readonly TestPlayer Player = new TestPlayer();
+        static readonly ShopingManager Shop = new ShopingManager(GameConfiguration.Load());
         static readonly ClanCore Core;
 
         static ClansTests()
@@ -51,25 +54,27 @@ namespace Bathyscapher.Tests
             config.Panels.Landing = Prefab<LandingClanPanel>();
             config.Panels.PlayerRegister = Prefab<PlayerRegisterClanPanel>();
             var parameters = new ClanParams(JSON.Parse("{\"create_clan_cost\": 100, \"update_player_cost\": 10, \"update_clan_cost\": 50}"));
-            BBGC.Features.Register(new GameServerFeature(Url, Secret, Game.Player));
+            BBGC.Features.Register(new GameServerFeature(Url, Secret, Player.Player));
             // ClanCore is one a process: drop one another test may have made against no server.
             typeof(ClanCore).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             BBGC.Features.Register(new ClansFeature(new ClanFullSettings(config, parameters, null, null, null)));
             Core = BBGC.Features.GetFeature<ClansFeature>().Core;
-            Core.ConnectWithGame(Game, Game);
+            var game = new ClansGameAdapter(Player, Shop);
+            Core.ConnectWithGame(game, game);
         }
 
         [Fact]
         public void ClanLifeRunsThroughTheServer()
         {
             Core.InitState(JSON.Parse("{\"status\": 3}"));
-            Game.Hard = 500;
+            Shop.SpendHardCurrency(Shop.CurrentHardCurrency);
+            Shop.AddHardCurrency(500);
             Ok((s, f) => Core.RegisterPlayer("Captain", null, "DE", s, f));
             Assert.True(Core.State.Initialized);
             Ok((s, f) => Core.UpdatePlayerRequest("Skipper", null, "DE", s, f));
-            Assert.Equal("Skipper", Game.Player.Nickname);
+            Assert.Equal("Skipper", Player.Player.Nickname);
             Ok((s, f) => Core.CreateClanRequest(new ClanEdit { title = "Deep Divers", country = "DE" }, s, f));
-            Assert.Equal(390, Game.Hard);
+            Assert.Equal(390, Hard);
             Assert.Equal(ClanRole.Administrator, Core.State.User.Role);
             Ok((s, f) => Core.SwitchPushes(true, s, f));
             Assert.True(Core.State.User.PushesEnabled);
@@ -88,7 +93,7 @@ namespace Bathyscapher.Tests
             Ok((s, f) => Core.DemotePlayer("p2", s, f));
             Assert.Equal((ClanRole.Member, 0), (Core.State.Clan.GetUser("p2").Role, Core.State.JoinRequestsCount));
             Ok((s, f) => Core.UpdateClanRequest(new ClanEdit { title = "Deep Divers", country = "DE", isOpen = true }, s, f));
-            Assert.Equal(340, Game.Hard);
+            Assert.Equal(340, Hard);
             Ok((s, f) => Core.KickFromClan("p2", s, f));
             Assert.Null(Core.State.Clan.GetUser("p2"));
             var kicked = Get<ClanUserAnswer>((s, f) => mate.GetClanUser("p2", "p2", s, f));
@@ -115,9 +120,9 @@ namespace Bathyscapher.Tests
         {
             Server.World.AddReferral("p1", "friend-1", 2);
             BBGC.Features.Register(new ReferalsFeature(new ReferalsProgram(Url, Secret, 25)));
-            Game.Hard = 0;
+            Shop.SpendHardCurrency(Shop.CurrentHardCurrency);
             Assert.Equal(2, Get<RewardTakeAnswer>((s, f) => Core.TakeInviteReward(new RewardedItem("friend-1"), s, f)).rewardCount);
-            Assert.Equal(50, Game.Hard);
+            Assert.Equal(50, Hard);
             Assert.Equal(30, Fails((s, f) => Core.TakeInviteReward(new RewardedItem("friend-1"), a => s(), f)));
         }
 
@@ -133,6 +138,9 @@ namespace Bathyscapher.Tests
             Core.LeaveClan(null, No("not in a clan"));
             Core.SwitchPushes(true, null, No("not in a clan"));
             Core.GetTimeline(1, null, No("not in a clan"));
+            Core.InitState(JSON.Parse("{\"registered\": true, \"status\": 3}"));
+            Shop.SpendHardCurrency(Shop.CurrentHardCurrency);
+            Core.CreateClanRequest(new ClanEdit { title = "Poor" }, null, (c, m) => refused.Add(c == (long)GameErrorCodes.NotEnoughMoney ? "no money" : m));
 
             Core.InitState(JSON.Parse("{\"registered\": true, \"status\": 0, \"user\": {\"id\": \"p1\", \"clan_id\": \"c9\", \"role\": 1}, " +
                 "\"clan\": {\"id\": \"c9\", \"title\": \"T\", \"users\": [{\"id\": \"p1\", \"clan_id\": \"c9\", \"role\": 1}]}}"));
@@ -142,7 +150,8 @@ namespace Bathyscapher.Tests
             Core.KickFromClan("p2", null, No("not a moderator"));
             Core.GetIncomingPlayers(null, No("not a moderator"));
             Core.DeleteClan(null, No("not an administrator"));
-            Assert.Equal(12, refused.Count);
+            Assert.Equal(13, refused.Count);
+            Assert.Contains("no money", refused);
         }
 
         [Fact]
@@ -202,30 +211,14 @@ namespace Bathyscapher.Tests
             return result;
         }
 
-        /// <summary>The game's side for the SDK: the player, a hard-currency purse and analytics that only count.</summary>
-        class TestGame : IGameAdapter, IAnalyticsAdapter
+        static double Hard => (double)Shop.CurrentHardCurrency;
+
+        class TestPlayer : IPlayerProvider
         {
-            public readonly LocalPlayer Player = new LocalPlayer("p1");
-            public double Hard;
-            public string PlayerKey => Player.Id;
-            public string PlayerId => Player.Id;
-            public long Score => Player.Score;
-
-            public void RegisterPlayer(string nickname, string iconJson, string country, Block onSuccess, FailBlock onFail) =>
-                BBGC.Features.GetFeature<GameServerFeature>().RegisterPlayer(nickname, iconJson, country, onSuccess, onFail);
-
-            public void UpdatePlayer(string nickname, string iconJson, string country, Block onSuccess, FailBlock onFail) =>
-                BBGC.Features.GetFeature<GameServerFeature>().UpdatePlayer(nickname, iconJson, country, onSuccess, onFail);
-
-            public void PrepareForSpendCurrency(PDouble cost, Block onSuccess, FailBlock onFail)
-            {
-                if (Hard >= (double)cost) onSuccess(); else onFail((long)GameErrorCodes.NotEnoughMoney, null);
-            }
-
-            public void SpendCurrency(PDouble cost, PlaceOfSpendResources place) => Hard -= (double)cost;
-            public void AddCurrency(PDouble amount) => Hard += (double)amount;
-            public void PostEvent(string eventName, Dictionary<string, object> data, AdditionalProps additionalProps = default) { }
-            public void AddUserProfileCounter(string attributeKey, double delta) { }
+            public bool IsPlayerValidated => true;
+            public LocalPlayer Player { get; } = new LocalPlayer("p1");
+            public IObservable<Null> OnPlayerValidated { get; } = new Subject<Null>();
+            public void UpdatePlayer(Block onSuccess = null, FailBlock onFail = null) => onSuccess.SafeInvoke();
         }
     }
 }
