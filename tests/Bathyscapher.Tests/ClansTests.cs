@@ -7,6 +7,7 @@ using System.Reflection;
 using DrasaRa.Bathyscapher.Model.Clans;
 using DrasaRa.Bathyscapher.Model.Core.Configuration;
 using DrasaRa.Bathyscapher.Model.Core.Providing;
+using DrasaRa.Bathyscapher.Model.Gaming;
 using DrasaRa.Bathyscapher.Model.Shoping;
 using GameServer;
 using SimpleJSON;
@@ -170,7 +171,7 @@ namespace Bathyscapher.Tests
         }
 
         [Fact]
-        public void ShowOpensThePanelOfTheRegistrationState()
+        public void ShowOpensThePanelOfTheRegistrationStateAndPausesThePaywall()
         {
             var root = new GameObject("root", typeof(RectTransform)).GetComponent<RectTransform>();
             var shown = new List<bool>();
@@ -181,8 +182,11 @@ namespace Bathyscapher.Tests
                 root.GetComponentInChildren<PlayerRegisterClanPanel>().Close();
                 Core.InitState(JSON.Parse("{\"status\": 3, \"registered\": true, \"initialized\": true}"));
                 Core.Show(root);
-                Assert.True(BBGC.Features.GetFeature<ClansFeature>().Core.IsClansShowed);
+                var paywall = new PaywallProcessor(null, null, new PaywallProcessor.Base(GameConfiguration.Load().Node["paywall"]), null);
+                paywall.Tick(5, false);
                 root.GetComponentInChildren<LandingClanPanel>().Close();
+                paywall.Tick(5, false);
+                Assert.Equal(5, paywall.SessionTimer);
             }
             Assert.Equal(new[] { false, true, false, true, false }, shown);
         }
