@@ -20,14 +20,14 @@ namespace TorroLor.Clans.Model
 			return new PredefinedIcon();
 		}
 
-		/// <returns>The icon written in the JSON, or null when there is none.</returns>
+		/// <returns>The icon written in the JSON (an object or its text), or null when there is none.</returns>
 		internal static Icon FromJson(JSONNode json)
 		{
+			if (json != null && json.Tag == JSONNodeType.String) {
+				json = string.IsNullOrEmpty(json.Value) ? null : JSONNode.Parse(json.Value);
+			}
 			if (json == null) {
 				return null;
-			}
-			if (json.Tag == JSONNodeType.String) {
-				json = JSONNode.Parse(json.Value);
 			}
 			return new PredefinedIcon(json["index"].AsInt);
 		}
