@@ -56,7 +56,7 @@ namespace Bathyscapher.Tests
             config.Panels.PlayerRegister = Prefab<PlayerRegisterClanPanel>();
             var parameters = new ClanParams(JSON.Parse("{\"create_clan_cost\": 100, \"update_player_cost\": 10, \"update_clan_cost\": 50}"));
             BBGC.Features.Register(new GameServerFeature(Url, Secret, Player.Player));
-            // ClanCore is one a process: drop one another test may have made against no server.
+            // ClanCore is one per process: drop one that another test may have made without a server.
             typeof(ClanCore).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             BBGC.Features.Register(new ClansFeature(new ClanFullSettings(config, parameters, null, null, null)));
             Core = BBGC.Features.GetFeature<ClansFeature>().Core;
