@@ -86,7 +86,7 @@ namespace Bathyscapher.Tests
             Assert.True(Vessel.MagnetEnabled.Value);
             var storage = game.State.BathyscapheModule.ResourceStorage;
             Assert.Equal(1f, storage.RewardCoefficientRecalc, 3);
-            Assert.Equal(3f, storage.GetRecalcSellMultiplierForResource(1), 3);
+            Assert.Equal(30.0, (double)storage.GetSellResourcePrice(storage.Licensor.GetLicenseById(1), 1, 10), 3);
             Assert.Equal(0.5f, game.Journey.ChestsProcessor.GoldAdd);
             PaywallProcessor paywall = game.State.PaywallManager.CurrentPaywall;
             paywall.Enable();
