@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using Billing;
 using DrasaRa.Bathyscapher.Model.Core.Configuration;
-using DrasaRa.Bathyscapher.Model.Core.Providing;
 using DrasaRa.Bathyscapher.Model.Gaming.Effects;
 using DrasaRa.Bathyscapher.Model.Gaming;
 using DrasaRa.Bathyscapher.Model.Gaming.Shop;
-using DrasaRa.Bathyscapher.Model.Saving;
 using DrasaRa.Bathyscapher.Model.Shoping;
-using DrasaRa.Bathyscapher.Model.Tutorial;
 using SimpleJSON;
 using TorroLor.Clans;
 using TorroLor.GameCore;
@@ -117,21 +114,6 @@ namespace Bathyscapher.Tests
             Assert.Equal(72, statistic.MilesPassed);
             statistic.Showed();
             Assert.False(statistic.HasOfflineInfo);
-        }
-
-        // The shop is the only provider the paywall and storage ask for.
-        private class TestRepository : IProvidersRepository
-        {
-            public TestRepository(IShopingProvider shop) => ShopingProvider = shop;
-            public IShopingProvider ShopingProvider { get; }
-            public GameConfiguration GameConfiguration => null;
-            public IPlayerProvider PlayerProvider => null;
-            public IGamingManagerProvider GamingManagerProvider => null;
-            public IAlertingProvider AlertingProvider => null;
-            public IAdvertisementProvider AdvertisementProvider => null;
-            public ISaveProvider SaveProvider => null;
-            public PropertiesManager PropertiesManager => null;
-            public TutorialManager TutorialManager => null;
         }
     }
 }
