@@ -29,6 +29,11 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
 
         public Licensor Licensor { get; }
 
+        /// <summary>
+        /// The resources the hold ever had, in order of arrival.
+        /// </summary>
+        public IReadOnlyList<Resource> Resources => resources;
+
         public ResourceAmount Capacity { get; }
 
         public ResourceAmount TotalAmount
