@@ -5,7 +5,9 @@ using DrasaRa.Bathyscapher.Model.Gaming;
 using DrasaRa.Bathyscapher.Model.Gaming.Shop;
 using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
 using DrasaRa.Bathyscapher.Presentation.Game;
+using DrasaRa.Bathyscapher.Model.Messaging;
 using DrasaRa.Bathyscapher.Presentation.UI;
+using DrasaRa.Bathyscapher.Presentation.UI.Notification;
 using DrasaRa.Bathyscapher.Presentation.UI.DropItems;
 using DrasaRa.Bathyscapher.Presentation.UI.OfflineStatistic;
 using DrasaRa.Bathyscapher.Presentation.UI.Screens;
@@ -14,6 +16,8 @@ using DrasaRa.Bathyscapher.Presentation.UI.Screens.Landing;
 using DrasaRa.Bathyscapher.Presentation.UI.ShopButton;
 using DrasaRa.Bathyscapher.Views;
 using SimpleJSON;
+using TorroLor.GameCore;
+using TorroLor.GameCore.Features.BackPress;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -119,6 +123,48 @@ namespace Bathyscapher.Tests
 
             Field<Button>(rows[1], "purchaseButton").onClick.Invoke();
             Assert.Equal(1, system.GetScreenCount(QueueType.Extra));
+        }
+
+        [Fact]
+        public void ModelEventsQueueShortMessagesThatSlideInHoldAndGiveWayToTheNext()
+        {
+            using var scene = new UiScene();
+            var panel = UiScene.Build<ShortMessageController>("Message");
+            UiScene.Set(panel, "readyMessages", new List<ShortMessage>
+            {
+                new ShortMessage { type = ShortMessageType.NewResource, titleKey = "MESSAGE_NEW_RESOURCE", textKey = "MESSAGE_NEW_RESOURCE_TEXT", spriteName = "resource" },
+                new ShortMessage { type = ShortMessageType.AdsArtifact, titleKey = "MESSAGE_ADS_ARTIFACT", textKey = "MESSAGE_ADS_ARTIFACT_TEXT", spriteName = "boost" }
+            });
+            var grip = UiScene.Build<TelegraphAnimator>("Telegraph", panel.transform);
+            UiScene.Active(grip.gameObject);
+            scene.Container.Inject(panel);
+            UiScene.Active(UiScene.Add<ShortMessageMetaController>(UiScene.Make("Meta"), "shortMessageController", panel).gameObject);
+            UiScene.Active(UiScene.Make("Notices")).AddComponent<NotificationMessagesController>();
+            var title = Field<Text>(panel, "title");
+            var rect = panel.GetComponent<RectTransform>();
+
+            scene.Gaming.State.BathyscapheModule.ResourceStorage.AddResourcePack(new Dictionary<int, ResourceAmount> { [3] = 1 });
+            scene.Gaming.State.ArtifactProcessor.Activate(2);
+            UiScene.Run(0.1f);
+            Assert.True(panel.gameObject.activeSelf);
+            Assert.Equal("NEW RESOURCE", title.text);
+            Assert.True(rect.anchoredPosition.x > 0);
+            UiScene.Run(1.4f);
+            Assert.Equal(0f, rect.anchoredPosition.x);
+            Assert.NotEqual(0f, Field<GameObject>(grip, "grip").transform.localEulerAngles.z);
+
+            Field<Button>(panel, "closeButton").onClick.Invoke();
+            Assert.Equal(ScreenType.Hold, scene.Screens.GetComponentInChildren<Screen>().Type);
+            UiScene.Run(0.5f);
+            Assert.Equal("BOOST ON", title.text);
+            UiScene.Run(6f);
+            Assert.False(panel.gameObject.activeSelf);
+
+            scene.Gaming.State.ArtifactProcessor.Activate(2);
+            UiScene.Run(1.5f);
+            Assert.True(BBGC.Features.GetFeature<BackPressFeature>().BackPress());
+            UiScene.Run(0.5f);
+            Assert.False(panel.gameObject.activeSelf);
         }
 
         private static T Field<T>(object target, string name) =>
