@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DrasaRa.Bathyscapher.Audio;
 using DrasaRa.Bathyscapher.Model.Gaming;
 using DrasaRa.Bathyscapher.Model.Gaming.Details;
 using DrasaRa.Bathyscapher.Model.Gaming.Effects;
@@ -8,9 +7,7 @@ using DrasaRa.Bathyscapher.Model.Tutorial;
 using DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes;
 using DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects;
 using DrasaRa.Bathyscapher.Presentation.Game.Oceans.Decoration;
-using DrasaRa.Bathyscapher.SceneLoading;
 using DrasaRa.Bathyscapher.Views.FX;
-using DrasaRa.Common.CameraUtils;
 using SimpleJSON;
 using Spine.Unity;
 using UniRx;
@@ -48,7 +45,7 @@ namespace Bathyscapher.Tests
         {
             using var scene = new UiScene();
             var (vessel, storage) = Vessel(scene);
-            var collector = vessel.AddComponent<ItemsCollector>();
+            vessel.AddComponent<ItemsCollector>();
             vessel.SetActive(true);
 
             var resource = Resource(1, 60);
