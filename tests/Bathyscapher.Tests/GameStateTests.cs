@@ -4,7 +4,9 @@ using DrasaRa.Bathyscapher.Model.Core.Configuration;
 using DrasaRa.Bathyscapher.Model.Gaming;
 using DrasaRa.Bathyscapher.Model.Gaming.Artifacts;
 using DrasaRa.Bathyscapher.Model.Gaming.Effects;
+using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
 using DrasaRa.Bathyscapher.Model.Saving;
+using DrasaRa.Bathyscapher.Model.Shoping;
 using SimpleJSON;
 using TorroLor.Clans;
 using TorroLor.GameCore;
@@ -20,12 +22,15 @@ namespace Bathyscapher.Tests
     public class GameStateTests
     {
         private readonly GamingManager game;
+        private readonly ShopingManager shop;
 
         public GameStateTests()
         {
             if (BBGC.Features.GetFeature<ClansFeature>() == null)
                 BBGC.Features.Register(new ClansFeature(new ClanFullSettings(new ClansConfiguration(), new ClanParams(JSON.Parse("{}")), null, null, null)));
-            game = new GamingManager(GameConfiguration.Load(), null, null);
+            GameConfiguration configuration = GameConfiguration.Load();
+            shop = new ShopingManager(configuration);
+            game = new GamingManager(configuration, null, new TestRepository(shop));
         }
 
         private EffectProcessor Effects => game.State.EffectProcessor;
@@ -85,7 +90,8 @@ namespace Bathyscapher.Tests
             Assert.Equal(1.5, Vessel.ExtractionSpeedParam.Value, 3);
             Assert.True(Vessel.MagnetEnabled.Value);
             var storage = game.State.BathyscapheModule.ResourceStorage;
-            Assert.Equal(1f, storage.RewardCoefficientRecalc, 3);
+            Assert.True(storage.TryGiveSoftRewardForPack(new Dictionary<int, ResourceAmount> { [1] = 10 }));
+            Assert.Equal(1.0, (double)shop.CurrentSoftCurrency, 3);
             Assert.Equal(30.0, (double)storage.GetSellResourcePrice(storage.Licensor.GetLicenseById(1), 1, 10), 3);
             Assert.Equal(0.5f, game.Journey.ChestsProcessor.GoldAdd);
             PaywallProcessor paywall = game.State.PaywallManager.CurrentPaywall;
@@ -101,7 +107,7 @@ namespace Bathyscapher.Tests
             game.Tick(10);
 
             JSONNode save = JSON.Parse(((IEncodable)game).ToJSON().ToString());
-            var loaded = new GamingManager(GameConfiguration.Load(), save, null);
+            var loaded = new GamingManager(GameConfiguration.Load(), save, new TestRepository(shop));
             loaded.Tick(0.5f);
 
             Effect speed = Assert.Single(loaded.State.EffectProcessor.BathyscapheEffects.TempEffects);
