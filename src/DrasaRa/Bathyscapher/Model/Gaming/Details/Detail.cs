@@ -14,7 +14,6 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Details
         public class Base : BaseEntity
         {
             public readonly DetailType type;
-            public readonly int level;
 
             /// <summary>
             /// Resources needed to craft it, by resource id.
@@ -24,7 +23,6 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Details
             public Base(JSONNode node) : base(node)
             {
                 type = (DetailType)Enum.Parse(typeof(DetailType), node["type"].Value, true);
-                level = node["level"].AsInt;
                 craftPack = ReadPack(node["craft_pack"]);
             }
 
@@ -43,8 +41,6 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Details
         public readonly Base baseData;
 
         public DetailType Type => baseData.type;
-
-        public int Level => baseData.level;
 
         public Detail(Base baseData)
         {
