@@ -47,7 +47,10 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
             }
         }
 
-        public bool IsFull => TotalAmount >= Capacity;
+        /// <summary>
+        /// A hold filled with fractional amounts can fall a rounding error short of the capacity.
+        /// </summary>
+        public bool IsFull => (double)(Capacity - TotalAmount) < 1e-9;
 
         /// <summary>
         /// Fires once for each resource the hold never had before.
