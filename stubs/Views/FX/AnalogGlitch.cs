@@ -1,11 +1,8 @@
+// Stand-in for the camera's analog glitch image effect: the renderer is not rebuilt, so it only holds the values it would draw with.
 using UnityEngine;
 
 namespace DrasaRa.Bathyscapher.Views.FX
 {
-    /// <summary>
-    /// The analog glitch image effect of the camera; the renderer is not rebuilt, so it only holds
-    /// the values it would draw with.
-    /// </summary>
     public class AnalogGlitch : MonoBehaviour
     {
         [Range(0f, 1f)]
