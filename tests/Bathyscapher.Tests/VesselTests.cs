@@ -41,7 +41,7 @@ namespace Bathyscapher.Tests
         }
 
         [Fact]
-        public void TouchedResourceIsStoredUnlessTheTutorialMustAnnounceItOrTheHoldIsFull()
+        public void TouchedResourceIsStoredUnlessTheTutorialMustAnnounceItOrTheHoldIsFullOrThePaywallIsOn()
         {
             using var scene = new UiScene();
             var (vessel, storage) = Vessel(scene);
@@ -68,6 +68,12 @@ namespace Bathyscapher.Tests
             storage.TakeoutResource(1, 50f);
             Touch(tutorialVessel, Resource(1, 5));
             Assert.Equal(1, announced);
+            Assert.InRange((double)storage.GetResourceAmount(1), 49, 51);
+
+            scene.Gaming.State.PaywallManager.CurrentPaywall.Enable();
+            var blocked = Resource(1, 5);
+            Touch(vessel, blocked);
+            Assert.False(blocked == null);
             Assert.InRange((double)storage.GetResourceAmount(1), 49, 51);
         }
 
