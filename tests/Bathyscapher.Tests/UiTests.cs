@@ -76,7 +76,7 @@ namespace Bathyscapher.Tests
             var system = scene.Screens;
             var storage = scene.Gaming.State.BathyscapheModule.ResourceStorage;
             var shop = scene.Game.ShopingManager;
-            storage.AddResourcePack(new Dictionary<int, ResourceAmount> { [1] = 40, [2] = 10 });
+            storage.AddResourcePack(new Dictionary<int, ResourceAmount> { [1] = 40, [2] = 10, [3] = 1 });
             var drops = scene.Drops;
             var item = UiScene.Build<ResourceItem>("Row");
             Field<Component>(item, "partialSaleButton").gameObject.AddComponent<CanvasGroup>();
@@ -86,7 +86,7 @@ namespace Bathyscapher.Tests
             adapter.gameObject.SetActive(true);
 
             var rows = Field<RectTransform>(adapter, "content").GetComponentsInChildren<ResourceItem>();
-            Assert.Equal(2, rows.Length);
+            Assert.Equal(3, rows.Length);
             UiScene.Run(0.45f);
             Assert.Equal(0f, rows[0].GetComponent<RectTransform>().anchoredPosition.y);
             Assert.InRange(rows[1].GetComponent<RectTransform>().anchoredPosition.y, -99f, -1f);
@@ -116,6 +116,11 @@ namespace Bathyscapher.Tests
             Assert.Equal(9, (double)storage.GetResourceAmount(2), 0);
             Field<Button>(rows[1], "partialSaleButton").onClick.Invoke();
             Assert.Equal(4.5, (double)storage.GetResourceAmount(2), 1);
+
+            shop.AddHardCurrency(50);
+            Field<Button>(rows[2], "buyLicenseHardButton").onClick.Invoke();
+            Assert.Equal(0, (double)shop.CurrentHardCurrency);
+            Assert.True(rows[2].SellButton.gameObject.activeSelf);
 
             Field<Button>(rows[1], "purchaseButton").onClick.Invoke();
             Assert.Equal(1, system.GetScreenCount(QueueType.Extra));
