@@ -134,7 +134,9 @@ namespace Bathyscapher.Tests
             UiScene.Set(panel, "readyMessages", new List<ShortMessage>
             {
                 new ShortMessage { type = ShortMessageType.NewResource, titleKey = "MESSAGE_NEW_RESOURCE", textKey = "MESSAGE_NEW_RESOURCE_TEXT", spriteName = "resource" },
-                new ShortMessage { type = ShortMessageType.AdsArtifact, titleKey = "MESSAGE_ADS_ARTIFACT", textKey = "MESSAGE_ADS_ARTIFACT_TEXT", spriteName = "boost" }
+                new ShortMessage { type = ShortMessageType.AdsArtifact, titleKey = "MESSAGE_ADS_ARTIFACT", textKey = "MESSAGE_ADS_ARTIFACT_TEXT", spriteName = "boost" },
+                new ShortMessage { type = ShortMessageType.NewFlag, titleKey = "MESSAGE_NEW_FLAG", textKey = "MESSAGE_NEW_FLAG_TEXT", spriteName = "flag" },
+                new ShortMessage { type = ShortMessageType.Rockfall, titleKey = "MESSAGE_ROCKFALL", textKey = "MESSAGE_ROCKFALL_TEXT", spriteName = "rockfall" }
             });
             var grip = UiScene.Build<TelegraphAnimator>("Telegraph", panel.transform);
             UiScene.Active(grip.gameObject);
@@ -166,6 +168,12 @@ namespace Bathyscapher.Tests
             Assert.True(BBGC.Features.GetFeature<BackPressFeature>().BackPress());
             UiScene.Run(0.5f);
             Assert.False(panel.gameObject.activeSelf);
+
+            scene.Gaming.Tick(4500f); // to km 45: the first flag, then the hard rockfall of km 40
+            UiScene.Run(0.1f);
+            Assert.Equal("FLAG FOUND", title.text);
+            UiScene.Run(6.5f);
+            Assert.Equal("ROCKFALL", title.text);
         }
 
         private static T Field<T>(object target, string name) =>
