@@ -21,8 +21,6 @@ namespace UnityEngine
             set => dataPath = value;
         }
 
-        public static bool isPlaying => true;
-
         public static event Action quitting;
 
         /// <summary>Sends OnApplicationQuit to active behaviours, raises <see cref="quitting"/> and asks the host's loop to stop.</summary>

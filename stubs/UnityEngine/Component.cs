@@ -13,14 +13,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() => Owner.GetComponent<T>();
 
-        public Component GetComponent(System.Type type) => Owner.GetComponent(type);
-
         public T[] GetComponents<T>() => Owner.GetComponents<T>();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => Owner.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Owner.GetComponentsInChildren<T>(includeInactive);
-
-        public void SendMessage(string methodName, object value = null) => Owner.SendMessage(methodName, value);
     }
 }

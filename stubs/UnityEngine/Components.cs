@@ -4,8 +4,6 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         [field: SerializeField] public float alpha { get; set; } = 1f;
-        [field: SerializeField] public bool interactable { get; set; } = true;
-        [field: SerializeField] public bool blocksRaycasts { get; set; } = true;
     }
 
     /// <summary>Records whether it plays; nothing is emitted.</summary>
@@ -22,7 +20,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         [field: SerializeField] public Vector2 offset { get; set; }
-        [field: SerializeField] public bool isTrigger { get; set; }
     }
 
     public class BoxCollider2D : Collider2D
@@ -36,17 +33,10 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [field: SerializeField] public AudioClip clip { get; set; }
-        [field: SerializeField] public float volume { get; set; } = 1f;
-        [field: SerializeField] public bool loop { get; set; }
-        [field: SerializeField] public bool mute { get; set; }
 
         public bool isPlaying { get; private set; }
 
         public AudioClip lastPlayedOneShot { get; private set; }
-
-        public void Play() => isPlaying = clip != null;
-
-        public void Stop() => isPlaying = false;
 
         public void PlayOneShot(AudioClip clip) => lastPlayedOneShot = clip;
     }

@@ -8,9 +8,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
     }
 }

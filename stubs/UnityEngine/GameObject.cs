@@ -10,8 +10,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
 
         public GameObject(string name, params Type[] components) : this(name, false)

@@ -45,11 +45,6 @@ namespace UnityEngine
             name = shader?.name;
         }
 
-        public Material(Material source) : this(source.shader)
-        {
-            foreach (var c in source.colors) colors[c.Key] = c.Value;
-        }
-
         public Shader shader { get; }
 
         public void SetColor(string name, Color value) => colors[name] = value;

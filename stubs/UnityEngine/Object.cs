@@ -10,8 +10,6 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int lastId;
-        int id = ++lastId;
         string objectName;
         internal bool destroyed;
 
@@ -19,8 +17,6 @@ namespace UnityEngine
         public static Action<MonoBehaviour> BeforeAwake;
 
         public virtual string name { get => objectName; set => objectName = value; }
-
-        public int GetInstanceID() => id;
 
         public override string ToString() => name + " (" + GetType().Name + ")";
 
@@ -33,8 +29,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-
-        public static implicit operator bool(Object o) => !IsNull(o);
 
         public override bool Equals(object other) => other is null ? destroyed : ReferenceEquals(this, other);
 
@@ -75,9 +69,7 @@ namespace UnityEngine
             var source = original as GameObject ?? (original as Component)?.gameObject;
             if (source is null)
             {
-                var copy = (Object)original.MemberwiseClone();
-                copy.id = ++lastId;
-                return (T)copy;
+                return (T)original.MemberwiseClone();
             }
             var map = new Dictionary<Object, Object>();
             var root = CloneObjects(source, map);

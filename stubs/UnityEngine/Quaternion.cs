@@ -18,8 +18,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
-
         static Quaternion Axis(float degrees, int axis)
         {
             double h = degrees * Math.PI / 360.0;

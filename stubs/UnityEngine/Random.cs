@@ -5,10 +5,6 @@ namespace UnityEngine
     {
         static System.Random random = new System.Random();
 
-        public static void InitState(int seed) => random = new System.Random(seed);
-
-        public static float value => (float)random.NextDouble();
-
         /// <summary>A float between min and max, both inclusive.</summary>
         public static float Range(float min, float max) => min + (max - min) * (float)(random.Next(0, int.MaxValue) / (double)(int.MaxValue - 1));
 

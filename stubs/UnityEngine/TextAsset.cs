@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset(string text) => bytes = Encoding.UTF8.GetBytes(text ?? "");
-
         internal TextAsset(byte[] data) => bytes = data;
 
         public byte[] bytes { get; }

@@ -29,8 +29,6 @@ namespace UnityEngine
             set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-
         public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Vector3 position
@@ -75,10 +73,6 @@ namespace UnityEngine
 
         /// <summary>The last sibling draws over its siblings.</summary>
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public int GetSiblingIndex() => parentTransform?.children.IndexOf(this) ?? 0;
 
         public void SetSiblingIndex(int index)
         {

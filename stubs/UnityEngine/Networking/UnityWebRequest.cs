@@ -10,7 +10,7 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
 
         static readonly HttpClient client = new HttpClient();
         static readonly List<UnityWebRequest> running = new List<UnityWebRequest>();
@@ -41,21 +41,6 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
         public Result result { get; private set; }
         public bool isDone { get; private set; }
-        public bool isNetworkError => result == Result.ConnectionError;
-        public bool isHttpError => result == Result.ProtocolError;
-
-        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null);
-
-        public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, "DELETE", new DownloadHandlerBuffer(), null);
-
-        public static UnityWebRequest Post(string uri, string postData, string contentType) =>
-            WithBody(uri, "POST", postData, contentType);
-
-        public static UnityWebRequest Put(string uri, string bodyData) => WithBody(uri, "PUT", bodyData, "application/octet-stream");
-
-        static UnityWebRequest WithBody(string uri, string method, string body, string contentType) =>
-            new UnityWebRequest(uri, method, new DownloadHandlerBuffer(),
-                new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(body ?? "")) { contentType = contentType });
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
 

@@ -18,8 +18,6 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
-
         [SerializeField] float m_Value;
         [SerializeField] float m_MinValue;
         [SerializeField] float m_MaxValue = 1f;
@@ -29,19 +27,11 @@ namespace UnityEngine.UI
 
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
 
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-
-        /// <summary>Clamped to [minValue, maxValue]; a change is reported through onValueChanged.</summary>
+        /// <summary>Clamped to [minValue, maxValue].</summary>
         public float value
         {
             get => m_Value;
-            set
-            {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (v == m_Value) return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
+            set => m_Value = Mathf.Clamp(value, minValue, maxValue);
         }
     }
 }
