@@ -12,7 +12,6 @@ public class LTDescr
     internal Action onStart;
     internal Action<float> apply;
     internal Action onComplete;
-    internal Action<float> onUpdate;
 
     internal LTDescr(GameObject target, float time)
     {
@@ -30,7 +29,6 @@ public class LTDescr
         if (!started) { started = true; if (onStart != null) onStart(); }
         float ratio = time > 0f ? Math.Min(1f, (passed - delay) / time) : 1f;
         if (apply != null) apply(ease(ratio));
-        if (onUpdate != null) onUpdate(ratio);
         if (ratio < 1f) return false;
         done = true;
         if (onComplete != null) onComplete();
@@ -39,7 +37,6 @@ public class LTDescr
 
     public LTDescr setDelay(float delay) { this.delay = delay; return this; }
     public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
-    public LTDescr setOnUpdate(Action<float> onUpdate) { this.onUpdate = onUpdate; return this; }
 
     LTDescr Ease(Func<float, float> f) { ease = f; return this; }
     public LTDescr setEaseInQuad() { return Ease(t => t * t); }

@@ -9,18 +9,7 @@ namespace SimpleJSON
         readonly List<JSONNode> items = new List<JSONNode>();
 
         public override JSONNodeType Tag { get { return JSONNodeType.Array; } }
-        public override int Count { get { return items.Count; } }
         public override IEnumerable<JSONNode> Children { get { return items.ToArray(); } }
-
-        public override JSONNode this[int index]
-        {
-            get { return index >= 0 && index < items.Count ? items[index] : new JSONLazyCreator(); }
-            set
-            {
-                if (index >= 0 && index < items.Count) items[index] = value ?? new JSONNull();
-                else Add(value);
-            }
-        }
 
         public override void Add(JSONNode item) { items.Add(item ?? new JSONNull()); }
 

@@ -10,7 +10,6 @@ namespace SimpleJSON
 
         public JSONData(JSONNodeType tag, string text) { this.tag = tag; this.text = text; }
         public JSONData(bool b) : this(JSONNodeType.Boolean, b ? "true" : "false") { }
-        public JSONData(string s) : this(JSONNodeType.String, s) { }
 
         public override JSONNodeType Tag { get { return tag; } }
         public override string Value { get { return text; } set { text = value; } }

@@ -16,15 +16,12 @@ namespace SimpleJSON
 
         public abstract JSONNodeType Tag { get; }
 
-        /// <summary>Missing keys and indices give a node that equals null and reads as 0 / "" / false.</summary>
+        /// <summary>Missing keys give a node that equals null and reads as 0 / "" / false.</summary>
         public virtual JSONNode this[string key] { get { return new JSONLazyCreator(); } set { } }
-        public virtual JSONNode this[int index] { get { return new JSONLazyCreator(); } set { } }
-        public virtual int Count { get { return 0; } }
         public virtual IEnumerable<string> Keys { get { return Enumerable.Empty<string>(); } }
         public virtual IEnumerable<JSONNode> Children { get { return Enumerable.Empty<JSONNode>(); } }
         public virtual string Value { get { return ""; } set { } }
         public virtual void Add(JSONNode item) { }
-        public virtual void Add(string key, JSONNode item) { this[key] = item; }
         public virtual bool HasKey(string key) { return false; }
 
         public bool IsNull { get { return Tag == JSONNodeType.NullValue || Tag == JSONNodeType.None; } }
@@ -44,7 +41,6 @@ namespace SimpleJSON
             get { bool v; return bool.TryParse(Value, out v) ? v : AsDouble != 0.0; }
         }
         public JSONArray AsArray { get { return this as JSONArray; } }
-        public JSONObject AsObject { get { return this as JSONObject; } }
 
         public IEnumerator<JSONNode> GetEnumerator() { return Children.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

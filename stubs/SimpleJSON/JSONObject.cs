@@ -9,7 +9,6 @@ namespace SimpleJSON
         readonly OrderedDictionary<string, JSONNode> items = new OrderedDictionary<string, JSONNode>();
 
         public override JSONNodeType Tag { get { return JSONNodeType.Object; } }
-        public override int Count { get { return items.Count; } }
         public override IEnumerable<string> Keys { get { return new List<string>(items.Keys); } }
         public override IEnumerable<JSONNode> Children { get { return new List<JSONNode>(items.Values); } }
 
@@ -19,7 +18,6 @@ namespace SimpleJSON
             set { items[key] = value ?? new JSONNull(); }
         }
 
-        public override void Add(string key, JSONNode item) { this[key] = item; }
         public override bool HasKey(string key) { return items.ContainsKey(key); }
 
         internal override void Write(Utf8JsonWriter w)

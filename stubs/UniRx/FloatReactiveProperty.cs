@@ -4,6 +4,5 @@ namespace UniRx
     public class FloatReactiveProperty : ReactiveProperty<float>
     {
         public FloatReactiveProperty() { }
-        public FloatReactiveProperty(float initialValue) : base(initialValue) { }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Zenject's binder returned by DiContainer.Bind<T>(): FromInstance, To<T>(), AsSingle.
+// Stand-in for Zenject's binder returned by DiContainer.Bind<T>(): FromInstance, AsSingle.
 using System;
 
 namespace Zenject
@@ -17,13 +17,6 @@ namespace Zenject
         public ConcreteBinderGeneric<TContract> FromInstance(TContract instance)
         {
             container.SetProvider(typeof(TContract), () => instance);
-            return this;
-        }
-
-        /// <summary>Resolving TContract gives the one TConcrete the container builds (constructor parameters resolved, then injected).</summary>
-        public ConcreteBinderGeneric<TContract> To<TConcrete>() where TConcrete : TContract
-        {
-            container.SetProvider(typeof(TContract), () => container.Single(typeof(TConcrete)));
             return this;
         }
 

@@ -43,11 +43,6 @@ namespace Zenject
             return instance;
         }
 
-        public T Resolve<T>()
-        {
-            return (T)Resolve(typeof(T));
-        }
-
         public object Resolve(Type contract)
         {
             Func<object> provider;

@@ -29,7 +29,7 @@ namespace Bathyscapher.Tests
         public void ScreensOpenInTheirLayersAndCloseBackToThePreviousOne()
         {
             using var scene = new UiScene();
-            var changer = scene.Container.Resolve<SceneChanger>();
+            var changer = (SceneChanger)scene.Container.Resolve(typeof(SceneChanger));
             var system = scene.Screens;
             Screen top = null;
             system.OnScreenOnTop.Subscribe(s => top = s);
