@@ -11,7 +11,7 @@ namespace SimpleJSON
         public override JSONNodeType Tag { get { return JSONNodeType.Array; } }
         public override IEnumerable<JSONNode> Children { get { return items.ToArray(); } }
 
-        public override void Add(JSONNode item) { items.Add(item ?? new JSONNull()); }
+        public void Add(JSONNode item) { items.Add(item ?? new JSONNull()); }
 
         internal override void Write(Utf8JsonWriter w)
         {

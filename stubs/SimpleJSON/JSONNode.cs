@@ -21,7 +21,6 @@ namespace SimpleJSON
         public virtual IEnumerable<string> Keys { get { return Enumerable.Empty<string>(); } }
         public virtual IEnumerable<JSONNode> Children { get { return Enumerable.Empty<JSONNode>(); } }
         public virtual string Value { get { return ""; } set { } }
-        public virtual void Add(JSONNode item) { }
         public virtual bool HasKey(string key) { return false; }
 
         public bool IsNull { get { return Tag == JSONNodeType.NullValue || Tag == JSONNodeType.None; } }

@@ -32,10 +32,6 @@ namespace UnityEngine
     /// <summary>Records what it would play; no sound is made.</summary>
     public sealed class AudioSource : Behaviour
     {
-        [field: SerializeField] public AudioClip clip { get; set; }
-
-        public bool isPlaying { get; private set; }
-
         public AudioClip lastPlayedOneShot { get; private set; }
 
         public void PlayOneShot(AudioClip clip) => lastPlayedOneShot = clip;

@@ -70,8 +70,7 @@ namespace UnityEngine
                 return rt;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) is null) AddComponent(t);
+                if (GetComponent(req.m_Type0) is null) AddComponent(req.m_Type0);
             var c = Attach((Component)Activator.CreateInstance(type, true));
             if (c is MonoBehaviour mb && activeInHierarchy) Lifecycle.Wake(mb);
             return c;

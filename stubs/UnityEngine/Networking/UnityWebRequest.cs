@@ -25,12 +25,6 @@ namespace UnityEngine.Networking
             this.method = method;
         }
 
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) : this(url, method)
-        {
-            this.downloadHandler = downloadHandler;
-            this.uploadHandler = uploadHandler;
-        }
-
         public string url { get; set; }
         public string method { get; set; }
         public DownloadHandler downloadHandler { get; set; }
