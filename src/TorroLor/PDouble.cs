@@ -21,11 +21,6 @@ namespace TorroLor
 
 		#region Methods
 
-		public static PDouble Parse(string text)
-		{
-			return new PDouble(double.Parse(text, CultureInfo.InvariantCulture));
-		}
-
 		public static explicit operator double(PDouble pDouble)
 		{
 			return pDouble.value;

@@ -21,13 +21,6 @@ namespace TorroLor
 
 		#region Methods
 
-		public static bool TryParse(string text, out PInt result)
-		{
-			bool parsed = int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int value);
-			result = new PInt(value);
-			return parsed;
-		}
-
 		public static implicit operator int(PInt pInt)
 		{
 			return pInt.value;

@@ -6,7 +6,6 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Effects {
 	/// </summary>
 	[Flags]
 	public enum NotificationSpace {
-		None = 0,
 		Tray = 1,
 		InGame = 2,
 		WithShader = 4
