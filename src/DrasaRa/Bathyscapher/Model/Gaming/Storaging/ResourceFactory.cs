@@ -1,7 +1,8 @@
 namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
 {
     /// <summary>
-    /// Makes the floating resources. Part of the game state; nothing reads it beyond its type yet.
+    /// The factory of the floating resources, which makes none here: part of the game state,
+    /// and nothing reads it beyond its type.
     /// </summary>
     public class ResourceFactory
     {
