@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine (UnityEngine.Application), not the engine rebuilt: the save folder and quitting.
-using System;
 using System.IO;
 using System.Reflection;
 
@@ -21,15 +20,12 @@ namespace UnityEngine
             set => dataPath = value;
         }
 
-        public static event Action quitting;
-
-        /// <summary>Sends OnApplicationQuit to active behaviours, raises <see cref="quitting"/> and asks the host's loop to stop.</summary>
+        /// <summary>Sends OnApplicationQuit to active behaviours and asks the host's loop to stop.</summary>
         public static void Quit()
         {
             if (PlayerLoop.QuitRequested) return;
             PlayerLoop.QuitRequested = true;
             PlayerLoop.SendQuit();
-            quitting?.Invoke();
         }
     }
 }

@@ -29,11 +29,9 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object { }
 
-    /// <summary>Records what it would play; no sound is made.</summary>
+    /// <summary>No sound is made.</summary>
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip lastPlayedOneShot { get; private set; }
-
-        public void PlayOneShot(AudioClip clip) => lastPlayedOneShot = clip;
+        public void PlayOneShot(AudioClip clip) { }
     }
 }

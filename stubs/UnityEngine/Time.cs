@@ -6,25 +6,19 @@ namespace UnityEngine
         /// <summary>Scaled seconds of the current frame.</summary>
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
 
         internal static void Advance(float seconds)
         {
             frameCount++;
-            unscaledDeltaTime = seconds;
-            unscaledTime += seconds;
-            deltaTime = seconds * timeScale;
+            deltaTime = seconds;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
-            deltaTime = time = unscaledDeltaTime = unscaledTime = 0f;
+            deltaTime = time = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 }

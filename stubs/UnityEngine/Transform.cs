@@ -21,22 +21,13 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
-        public Quaternion localRotation { get => Quaternion.Euler(localEulerAngles); set => localEulerAngles = value.eulerAngles; }
-
-        public Quaternion rotation
-        {
-            get => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
-            set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
-        }
-
         public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
+        /// <summary>World position from the parents' positions and scales; rotations are left out.</summary>
         public Vector3 position
         {
-            get => parentTransform is null ? localPosition
-                : parentTransform.position + parentTransform.rotation * Vector3.Scale(parentTransform.lossyScale, localPosition);
-            set => localPosition = parentTransform is null ? value
-                : Divide(Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position), parentTransform.lossyScale);
+            get => parentTransform is null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition);
+            set => localPosition = parentTransform is null ? value : Divide(value - parentTransform.position, parentTransform.lossyScale);
         }
 
         // A zero scale (hidden object) keeps the local value at 0 instead of dividing by zero.
@@ -50,13 +41,11 @@ namespace UnityEngine
         {
             bool wasActive = gameObject.activeInHierarchy;
             var pos = position;
-            var rot = rotation;
             var scale = lossyScale;
             SetParentSilently(parent);
             if (worldPositionStays)
             {
                 position = pos;
-                rotation = rot;
                 localScale = parent is null ? scale : Divide(scale, parent.lossyScale);
             }
             bool active = gameObject.activeInHierarchy;
