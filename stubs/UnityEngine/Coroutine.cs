@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine (coroutines and what they yield), not the engine rebuilt.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -17,64 +16,34 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        object waitingFor;
+        readonly IEnumerator routine;
         float resumeAt;
         int lastFrame;
         internal bool done;
 
-        internal Coroutine(IEnumerator routine) => stack.Push(routine);
+        internal Coroutine(IEnumerator routine) => this.routine = routine;
 
-        internal bool Ready => !done && waitingFor switch
-        {
-            null => Time.frameCount > lastFrame,
-            WaitForSeconds _ => Time.time >= resumeAt,
-            Coroutine c => c.done,
-            AsyncOperation op => op.isDone,
-            _ => Time.frameCount > lastFrame
-        };
+        /// <summary>After yield null the next frame; after WaitForSeconds once that much scaled time has passed.</summary>
+        internal bool Ready => !done && Time.frameCount > lastFrame && Time.time >= resumeAt;
 
         internal void Advance()
         {
             lastFrame = Time.frameCount;
-            while (stack.Count > 0)
+            try { done = !routine.MoveNext(); }
+            catch (Exception e)
             {
-                bool more;
-                try { more = stack.Peek().MoveNext(); }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    break;
-                }
-                if (!more)
-                {
-                    stack.Pop();
-                    continue;
-                }
-                waitingFor = stack.Peek().Current;
-                if (waitingFor is IEnumerator nested)
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-                if (waitingFor is WaitForSeconds w) resumeAt = Time.time + w.seconds;
-                return;
+                Debug.LogException(e);
+                done = true;
             }
-            done = true;
+            if (!done && routine.Current is WaitForSeconds w) resumeAt = Time.time + w.seconds;
         }
     }
 
-    /// <summary>An operation that finishes inside the frame loop; a coroutine may yield it.</summary>
+    /// <summary>An operation that finishes inside the frame loop.</summary>
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get; private set; }
-
         public event Action<AsyncOperation> completed;
 
-        internal void Finish()
-        {
-            isDone = true;
-            completed?.Invoke(this);
-        }
+        internal void Finish() => completed?.Invoke(this);
     }
 }

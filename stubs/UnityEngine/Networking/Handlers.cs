@@ -15,8 +15,6 @@ namespace UnityEngine.Networking
     public class UploadHandler
     {
         public byte[] data { get; protected set; }
-
-        public string contentType { get; set; }
     }
 
     public class UploadHandlerRaw : UploadHandler

@@ -2,8 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
@@ -25,16 +23,13 @@ namespace UnityEngine.Networking
             this.method = method;
         }
 
-        public string url { get; set; }
-        public string method { get; set; }
+        public string url { get; }
+        public string method { get; }
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
-        /// <summary>Seconds; 0 waits as long as HttpClient does.</summary>
-        public int timeout { get; set; }
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get; private set; }
-        public bool isDone { get; private set; }
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
 
@@ -43,24 +38,19 @@ namespace UnityEngine.Networking
         {
             if (operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent");
             var message = new HttpRequestMessage(new HttpMethod(method), url);
-            if (uploadHandler?.data != null)
-            {
-                message.Content = new ByteArrayContent(uploadHandler.data);
-                if (uploadHandler.contentType != null) message.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(uploadHandler.contentType);
-            }
+            if (uploadHandler?.data != null) message.Content = new ByteArrayContent(uploadHandler.data);
             foreach (var h in headers)
                 if (!message.Headers.TryAddWithoutValidation(h.Key, h.Value)) message.Content?.Headers.TryAddWithoutValidation(h.Key, h.Value);
-            var cancel = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource();
-            task = Send(message, cancel.Token);
-            operation = new UnityWebRequestAsyncOperation(this);
+            task = Send(message);
+            operation = new UnityWebRequestAsyncOperation();
             running.Add(this);
             return operation;
         }
 
-        static async Task<(int, string, byte[])> Send(HttpRequestMessage message, CancellationToken token)
+        static async Task<(int, string, byte[])> Send(HttpRequestMessage message)
         {
-            using var response = await client.SendAsync(message, token).ConfigureAwait(false);
-            return ((int)response.StatusCode, response.ReasonPhrase, await response.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false));
+            using var response = await client.SendAsync(message).ConfigureAwait(false);
+            return ((int)response.StatusCode, response.ReasonPhrase, await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false));
         }
 
         internal static void CompleteFinished()
@@ -88,19 +78,13 @@ namespace UnityEngine.Networking
             else
             {
                 result = Result.ConnectionError;
-                error = task.IsCanceled ? "Request timeout" : task.Exception?.GetBaseException().Message;
+                error = task.Exception?.GetBaseException().Message;
             }
-            isDone = true;
             operation.Finish();
         }
 
         public void Dispose() => running.Remove(this);
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) => webRequest = request;
-
-        public UnityWebRequest webRequest { get; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 }
