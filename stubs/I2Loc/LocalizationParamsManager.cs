@@ -8,10 +8,9 @@ namespace I2.Loc
     {
         internal readonly Dictionary<string, string> parameters = new Dictionary<string, string>();
 
-        public void SetParameterValue(string paramName, string paramValue, bool localize = true)
+        public void SetParameterValue(string paramName, string paramValue)
         {
             parameters[paramName] = paramValue;
-            if (!localize) return;
             var target = GetComponent<Localize>();
             if (target != null) target.OnLocalize();
         }

@@ -7,11 +7,5 @@ namespace Spine
     {
         /// <summary>Indexed by track number; empty tracks are null.</summary>
         public List<TrackEntry> Tracks { get; } = new List<TrackEntry>();
-
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
-        {
-            while (Tracks.Count <= trackIndex) Tracks.Add(null);
-            return Tracks[trackIndex] = new TrackEntry(animationName, loop);
-        }
     }
 }

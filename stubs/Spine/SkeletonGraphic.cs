@@ -7,7 +7,6 @@ namespace Spine.Unity
     {
         /// <summary>Animation set on track 0 when the skeleton initializes (empty: none).</summary>
         public string startingAnimation = "";
-        public bool startingLoop = true;
 
         public AnimationState AnimationState { get; private set; }
 
@@ -15,7 +14,7 @@ namespace Spine.Unity
         {
             AnimationState = new AnimationState();
             if (!string.IsNullOrEmpty(startingAnimation))
-                AnimationState.SetAnimation(0, startingAnimation, startingLoop);
+                AnimationState.Tracks.Add(new TrackEntry());
         }
     }
 }

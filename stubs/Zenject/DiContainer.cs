@@ -1,4 +1,4 @@
-// Stand-in for Zenject's DiContainer: bindings, Resolve, Inject ([Inject] members, base types first) and prefab instantiation with injection.
+// Stand-in for Zenject's DiContainer: bindings, Resolve, Inject ([Inject] methods, base types first) and prefab instantiation with injection.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,24 +76,15 @@ namespace Zenject
             return InstantiatePrefab(prefab, parent).GetComponent<T>();
         }
 
-        /// <summary>Fills [Inject] fields and calls [Inject] methods, base types first; each object only once (by any container).</summary>
+        /// <summary>Calls [Inject] methods, base types first; each object only once (by any container).</summary>
         public void Inject(object target)
         {
             if (target == null) return;
-            lock (injected)
-            {
-                object seen;
-                if (injected.TryGetValue(target, out seen)) return;
-                injected.Add(target, null);
-            }
+            if (!injected.TryAdd(target, null)) return;
             var chain = new List<Type>();
             for (var t = target.GetType(); t != null && t != typeof(object); t = t.BaseType) chain.Insert(0, t);
             foreach (var t in chain)
             {
-                foreach (var f in t.GetFields(Members).Where(f => f.IsDefined(typeof(InjectAttribute), false)))
-                    f.SetValue(target, Resolve(f.FieldType));
-                foreach (var p in t.GetProperties(Members).Where(p => p.IsDefined(typeof(InjectAttribute), false)))
-                    p.SetValue(target, Resolve(p.PropertyType));
                 foreach (var m in t.GetMethods(Members).Where(m => m.IsDefined(typeof(InjectAttribute), false)))
                     m.Invoke(target, m.GetParameters().Select(p => Resolve(p.ParameterType)).ToArray());
             }

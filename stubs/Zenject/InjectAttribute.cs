@@ -1,9 +1,9 @@
-// Stand-in for Zenject's [Inject]: marks methods (any access, also inherited) and fields the container fills.
+// Stand-in for Zenject's [Inject]: marks methods (any access, also inherited) the container calls.
 using System;
 
 namespace Zenject
 {
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Field | AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Method)]
     public class InjectAttribute : Attribute
     {
     }
