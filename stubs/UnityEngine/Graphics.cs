@@ -5,26 +5,14 @@ namespace UnityEngine
 {
     public class Texture2D : Object
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
-        public int width { get; }
-        public int height { get; }
+        public Texture2D(int width, int height) { }
     }
 
     public sealed class Sprite : Object
     {
         Sprite() { }
 
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
     }
 
     public sealed class Shader : Object
@@ -39,13 +27,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
-        public Material(Shader shader)
-        {
-            this.shader = shader;
-            name = shader?.name;
-        }
-
-        public Shader shader { get; }
+        public Material(Shader shader) => name = shader?.name;
 
         public void SetColor(string name, Color value) => colors[name] = value;
 

@@ -6,7 +6,6 @@ namespace UnityEngine
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         /// <summary>The position relative to the anchors; it is the x and y of localPosition (anchors and pivots centred).</summary>
         public Vector2 anchoredPosition
@@ -15,7 +14,7 @@ namespace UnityEngine
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
 
-        /// <summary>Size = sizeDelta plus the anchors' share of the parent rect; the origin sits at minus the pivot.</summary>
+        /// <summary>Size = sizeDelta plus the anchors' share of the parent rect; the origin sits at minus half the size (pivot centred).</summary>
         public Rect rect
         {
             get
@@ -23,7 +22,7 @@ namespace UnityEngine
                 var parentSize = parent is RectTransform p ? p.rect.size : Vector2.zero;
                 float w = sizeDelta.x + parentSize.x * (anchorMax.x - anchorMin.x);
                 float h = sizeDelta.y + parentSize.y * (anchorMax.y - anchorMin.y);
-                return new Rect(-pivot.x * w, -pivot.y * h, w, h);
+                return new Rect(-w / 2f, -h / 2f, w, h);
             }
         }
 
@@ -34,7 +33,6 @@ namespace UnityEngine
             rt.anchorMin = anchorMin;
             rt.anchorMax = anchorMax;
             rt.sizeDelta = sizeDelta;
-            rt.pivot = pivot;
         }
     }
 }
