@@ -6,13 +6,13 @@ namespace SimpleJSON
     public class JSONData : JSONNode
     {
         readonly JSONNodeType tag;
-        string text;
+        readonly string text;
 
         public JSONData(JSONNodeType tag, string text) { this.tag = tag; this.text = text; }
         public JSONData(bool b) : this(JSONNodeType.Boolean, b ? "true" : "false") { }
 
         public override JSONNodeType Tag { get { return tag; } }
-        public override string Value { get { return text; } set { text = value; } }
+        public override string Value { get { return text; } }
 
         internal override void Write(Utf8JsonWriter w)
         {

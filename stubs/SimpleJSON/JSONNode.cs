@@ -20,7 +20,7 @@ namespace SimpleJSON
         public virtual JSONNode this[string key] { get { return new JSONLazyCreator(); } set { } }
         public virtual IEnumerable<string> Keys { get { return Enumerable.Empty<string>(); } }
         public virtual IEnumerable<JSONNode> Children { get { return Enumerable.Empty<JSONNode>(); } }
-        public virtual string Value { get { return ""; } set { } }
+        public virtual string Value { get { return ""; } }
         public virtual bool HasKey(string key) { return false; }
 
         public bool IsNull { get { return Tag == JSONNodeType.NullValue || Tag == JSONNodeType.None; } }
