@@ -61,14 +61,11 @@ namespace UnityEngine
         }
 
         /// <summary>The last sibling draws over its siblings.</summary>
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if (parentTransform is null) return;
-            var list = parentTransform.children;
-            list.Remove(this);
-            list.Insert(System.Math.Clamp(index, 0, list.Count), this);
+            parentTransform.children.Remove(this);
+            parentTransform.children.Add(this);
         }
 
         internal virtual void CopyValuesTo(Transform target)

@@ -51,9 +51,9 @@ namespace Zenject
             return provider();
         }
 
-        /// <summary>Clones the prefab (a GameObject, or the GameObject of a component) under the parent; every MonoBehaviour
-        /// of the clone is injected by this container, active ones right before their Awake.</summary>
-        public GameObject InstantiatePrefab(Object prefab, Transform parent = null)
+        /// <summary>Clones the prefab (a GameObject, or the GameObject of a component) under the parent and returns the clone's T;
+        /// every MonoBehaviour of the clone is injected by this container, active ones right before their Awake.</summary>
+        public T InstantiatePrefabForComponent<T>(Object prefab, Transform parent = null)
         {
             var previous = Object.BeforeAwake;
             Object.BeforeAwake = mb => Inject(mb);
@@ -68,12 +68,7 @@ namespace Zenject
                 Object.BeforeAwake = previous;
             }
             foreach (var mb in clone.GetComponentsInChildren<MonoBehaviour>(true)) Inject(mb);
-            return clone;
-        }
-
-        public T InstantiatePrefabForComponent<T>(Object prefab, Transform parent = null)
-        {
-            return InstantiatePrefab(prefab, parent).GetComponent<T>();
+            return clone.GetComponent<T>();
         }
 
         /// <summary>Calls [Inject] methods, base types first; each object only once (by any container).</summary>
