@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace TorroLor
 {
 	public struct PDouble
@@ -29,11 +27,6 @@ namespace TorroLor
 		public static explicit operator PDouble(double value)
 		{
 			return new PDouble(value);
-		}
-
-		public override string ToString()
-		{
-			return value.ToString("R", CultureInfo.InvariantCulture);
 		}
 
 		#endregion

@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace TorroLor
 {
 	public struct PInt
@@ -29,11 +27,6 @@ namespace TorroLor
 		public static implicit operator PInt(int value)
 		{
 			return new PInt(value);
-		}
-
-		public override string ToString()
-		{
-			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
 		#endregion
