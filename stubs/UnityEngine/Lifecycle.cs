@@ -60,9 +60,10 @@ namespace UnityEngine
             }
         }
 
-        static void Disable(MonoBehaviour mb)
+        /// <summary>OnDisable if OnEnable was sent; coroutines die with the object's deactivation, not with enabled = false.</summary>
+        static void Disable(MonoBehaviour mb, bool deactivated = true)
         {
-            mb.StopAllCoroutines();
+            if (deactivated) mb.StopAllCoroutines();
             if (!mb.m_EnableSent) return;
             mb.m_EnableSent = false;
             Call(mb, "OnDisable");
@@ -72,11 +73,7 @@ namespace UnityEngine
         {
             if (mb.gameObject is null || !mb.gameObject.activeInHierarchy || !mb.m_Awakened) return;
             if (mb.enabled) Wake(mb);
-            else if (mb.m_EnableSent)
-            {
-                mb.m_EnableSent = false;
-                Call(mb, "OnDisable");
-            }
+            else Disable(mb, false);
         }
 
         /// <summary>The object became active in the hierarchy: wake its behaviours, then its active children, depth first.</summary>

@@ -66,11 +66,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            var source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source is null)
-            {
-                return (T)original.MemberwiseClone();
-            }
+            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             var root = CloneObjects(source, map);
             foreach (var pair in map)
