@@ -14,7 +14,7 @@ namespace UnityEngine
         internal bool destroyed;
 
         /// <summary>Called for every MonoBehaviour right before its Awake (once), so a container (Zenject) can inject first.</summary>
-        public static Action<MonoBehaviour> BeforeAwake;
+        internal static Action<MonoBehaviour> BeforeAwake;
 
         public virtual string name { get => objectName; set => objectName = value; }
 

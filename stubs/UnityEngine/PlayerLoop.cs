@@ -13,10 +13,10 @@ namespace UnityEngine
     public static class PlayerLoop
     {
         /// <summary>Raised every frame after Update and coroutines, before LateUpdate.</summary>
-        public static event Action OnFrame;
+        internal static event Action OnFrame;
 
-        /// <summary>Set by Application.Quit; the host stops stepping.</summary>
-        public static bool QuitRequested { get; internal set; }
+        /// <summary>Set by Application.Quit; Run and RunUntil stop stepping.</summary>
+        internal static bool QuitRequested;
 
         public static void Step(float deltaTime)
         {
