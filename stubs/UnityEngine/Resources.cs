@@ -19,12 +19,7 @@ namespace UnityEngine
             return file is null ? null : (T)(Object)new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
         }
 
-        /// <summary>Nothing is cached by this stand-in, so unloading finishes at once.</summary>
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            op.Finish();
-            return op;
-        }
+        /// <summary>Nothing is cached by this stand-in, so there is nothing to unload.</summary>
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 }
