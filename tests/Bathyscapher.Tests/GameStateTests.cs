@@ -27,7 +27,7 @@ namespace Bathyscapher.Tests
         public GameStateTests()
         {
             if (BBGC.Features.GetFeature<ClansFeature>() == null)
-                BBGC.Features.Register(new ClansFeature(new ClanFullSettings(new ClansConfiguration(), new ClanParams(JSON.Parse("{}")), null, null, null)));
+                BBGC.Features.Register(new ClansFeature(new ClanFullSettings(new ClansConfiguration { Server = "http://localhost" }, new ClanParams(JSON.Parse("{}")), null, null, null)));
             GameConfiguration configuration = GameConfiguration.Load();
             shop = new ShopingManager(configuration);
             game = new GamingManager(configuration, null, new TestRepository(shop));
@@ -115,6 +115,7 @@ namespace Bathyscapher.Tests
             Bathyscaphe vessel = loaded.State.BathyscapheModule.Bathyscaphe;
             Assert.Equal(2f, vessel.SpeedFactor);
             Assert.True(vessel.MagnetEnabled.Value);
+            Assert.Equal(10.5f, loaded.State.PaywallManager.CurrentPaywall.SessionTimer, 3);
         }
 
         [Fact]
