@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DrasaRa.Bathyscapher.Model.Core.Configuration;
+using DrasaRa.Bathyscapher.Model.Gaming.Details;
 using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
 using UniRx;
 
@@ -34,6 +36,13 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
                 break;
             }
         }
+
+        /// <summary>
+        /// The installed vessel or one it replaced.
+        /// </summary>
+        public bool Owns(Bathyscaphe.Base vessel) => Bathyscaphe.BaseData == vessel || OldBathyscaphes.Exists(b => b.BaseData == vessel);
+
+        public bool HasInstalled(Detail.Base detail) => Bathyscaphe.InstalledDetails.Any(d => d.baseData == detail);
 
         private readonly ReactiveProperty<Bathyscaphe> bathyscaphe = new ReactiveProperty<Bathyscaphe>();
     }

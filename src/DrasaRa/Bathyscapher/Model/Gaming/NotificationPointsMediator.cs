@@ -48,22 +48,15 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
         private void Recalculate()
         {
             bool detail = false;
-            var installed = new HashSet<Detail.Base>();
-            foreach (Detail installedDetail in module.Bathyscaphe.InstalledDetails)
-            {
-                installed.Add(installedDetail.baseData);
-            }
-
             foreach (Detail.Base baseData in configuration.data.details.Entities)
             {
-                detail |= !installed.Contains(baseData) && HoldHas(baseData.craftPack);
+                detail |= !module.HasInstalled(baseData) && HoldHas(baseData.craftPack);
             }
 
             bool bathyscaphe = false;
             foreach (Bathyscaphe.Base baseData in configuration.data.bathyscaphes.Entities)
             {
-                bool owned = module.Bathyscaphe.BaseData == baseData || module.OldBathyscaphes.Exists(b => b.BaseData == baseData);
-                bathyscaphe |= !owned && HoldHas(baseData.craftPack);
+                bathyscaphe |= !module.Owns(baseData) && HoldHas(baseData.craftPack);
             }
 
             if (detail == AvailableDetail && bathyscaphe == AvailableBathyscaphe)

@@ -131,7 +131,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
             var result = new List<Model.Gaming.Bathyscaphe>();
             foreach (Model.Gaming.Bathyscaphe.Base baseData in configuration.data.bathyscaphes.Entities)
             {
-                if (module.Bathyscaphe.BaseData != baseData && !module.OldBathyscaphes.Exists(b => b.BaseData == baseData))
+                if (!module.Owns(baseData))
                 {
                     result.Add(new Model.Gaming.Bathyscaphe(baseData, configuration.data.details));
                 }
@@ -142,16 +142,10 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
 
         private List<Detail> FindNotInstalledDetails()
         {
-            var installed = new HashSet<Detail.Base>();
-            foreach (Detail detail in module.Bathyscaphe.InstalledDetails)
-            {
-                installed.Add(detail.baseData);
-            }
-
             var result = new List<Detail>();
             foreach (Detail.Base baseData in configuration.data.details.Entities)
             {
-                if (!installed.Contains(baseData))
+                if (!module.HasInstalled(baseData))
                 {
                     result.Add(new Detail(baseData));
                 }
