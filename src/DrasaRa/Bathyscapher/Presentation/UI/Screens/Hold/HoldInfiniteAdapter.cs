@@ -14,7 +14,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
     /// <summary>
     /// The hold list: one row per resource in the hold, sliding in by index when the list opens,
     /// and a pool of craft marks for the rows. The marks show what the vessels not owned yet and the
-    /// details not installed yet need; a selection narrows them to one vessel or detail.
+    /// details not installed yet need.
     /// </summary>
     public class HoldInfiniteAdapter : MonoBehaviour
     {
@@ -29,17 +29,20 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
 
         private readonly List<ResourceItem> items = new List<ResourceItem>();
         private readonly Stack<MarkItem> marksPool = new Stack<MarkItem>();
-        private readonly Subject<Null> onSelectionUpdate = new Subject<Null>();
 
         private DiContainer container;
         private GameConfiguration configuration;
         private BathyscapheModule module;
 
-        public IObservable<Null> OnSelectionUpdate => onSelectionUpdate;
+        /// <summary>
+        /// Nothing in the program selects a vessel or detail, so the selection stays empty and
+        /// never changes.
+        /// </summary>
+        public IObservable<Null> OnSelectionUpdate { get; } = new Subject<Null>();
 
-        public Detail SelectedDetail { get; private set; }
+        public Detail SelectedDetail => null;
 
-        public Model.Gaming.Bathyscaphe SelectedBathyscaphe { get; private set; }
+        public Model.Gaming.Bathyscaphe SelectedBathyscaphe => null;
 
         public Color BathyscapheColor => bathyscapheColor;
 
@@ -89,16 +92,6 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
             {
                 items[i].Resource = null;
             }
-        }
-
-        /// <summary>
-        /// Narrows the marks to one vessel or one detail; both null shows them all.
-        /// </summary>
-        public void Select(Model.Gaming.Bathyscaphe bathyscaphe, Detail detail)
-        {
-            SelectedBathyscaphe = bathyscaphe;
-            SelectedDetail = detail;
-            onSelectionUpdate.OnNext(null);
         }
 
         public MarkItem TakeMark()
