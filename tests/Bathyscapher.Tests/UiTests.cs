@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DrasaRa.Bathyscapher.Model.Alerting;
 using DrasaRa.Bathyscapher.Model.Gaming.Shop;
 using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
 using DrasaRa.Bathyscapher.Presentation.Game;
@@ -45,7 +44,7 @@ namespace Bathyscapher.Tests
             Assert.Same(landing, top);
             Assert.Equal(2, system.GetScreenCount(QueueType.Standart));
 
-            ((IAlertingListener)system).NotEnoughSoftCurrency(100, 5, null, null, null);
+            scene.Game.AlertingProvider.RequestNotEnoughSoftCurrencyAlert(100, 5, null, null, null);
             var shop = top;
             Assert.Equal(ScreenType.Shop, shop.Type);
             Assert.Equal(QueueType.Shop, shop.QueueType);
@@ -94,6 +93,7 @@ namespace Bathyscapher.Tests
             Assert.Equal("40", Label(rows[0], "countText").text);
             Assert.StartsWith("40.", Label(rows[0], "priceText").text);
             Assert.Equal("+1", Field<Text>(rows[0], "overheadText").text);
+            Assert.InRange(Field<Slider>(Field<Component>(rows[0], "amountSlider"), "slider").value, 0.01f, 1f);
             Assert.Single(Field<RectTransform>(rows[0], "markParent").GetComponentsInChildren<MarkItem>());
 
             Field<Button>(rows[0], "buyLicenseSoftButton").onClick.Invoke();

@@ -48,10 +48,13 @@ namespace Bathyscapher.Tests
             vessel.AddComponent<ItemsCollector>();
             vessel.SetActive(true);
 
+            scene.Gaming.State.EffectProcessor.CreateEffect(8, 1f, 60f, NotificationSpace.InGame); // a soft reward per pack
+            UiScene.Run(0.05f);
             var resource = Resource(1, 60);
             Touch(vessel, resource);
             Assert.InRange((double)storage.GetResourceAmount(1), 60, 61);
             Assert.True(resource == null);
+            Assert.True((double)scene.Game.ShopingManager.CurrentSoftCurrency > 0);
 
             Touch(vessel, Resource(1, 50));
             Assert.True(storage.IsFull);
