@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using DrasaRa.Bathyscapher.Model.Gaming;
 using DrasaRa.Bathyscapher.Model.Gaming.Artifacts;
@@ -19,9 +18,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
 
         private EffectModule module;
         private ArtifactProcessor artifactProcessor;
-        private IDisposable newEffectSubscription;
-        private IDisposable effectEndSubscription;
-        private IDisposable artifactSubscription;
+        private readonly CompositeDisposable subscriptions = new CompositeDisposable();
 
         [Inject]
         private void Inject(IGamingManager gaming)
@@ -53,19 +50,17 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
                 }
             }
 
-            newEffectSubscription = module.OnNewEffect.Subscribe(OnNewEffect);
-            effectEndSubscription = module.OnEffectEnd.Subscribe(OnEffectEnd);
+            module.OnNewEffect.Subscribe(OnNewEffect).AddTo(subscriptions);
+            module.OnEffectEnd.Subscribe(OnEffectEnd).AddTo(subscriptions);
             // An artifact is announced after its effect, so the view is prepared again once it is
             // known which share of the power the ads bring.
-            artifactSubscription = artifactProcessor.OnActivateArtifact.Subscribe(OnActivateArtifact);
+            artifactProcessor.OnActivateArtifact.Subscribe(OnActivateArtifact).AddTo(subscriptions);
             PrepareView();
         }
 
         protected virtual void OnDestroy()
         {
-            RxUtils.SafeUnsubscribe(ref newEffectSubscription);
-            RxUtils.SafeUnsubscribe(ref effectEndSubscription);
-            RxUtils.SafeUnsubscribe(ref artifactSubscription);
+            subscriptions.Dispose();
         }
 
         /// <summary>
