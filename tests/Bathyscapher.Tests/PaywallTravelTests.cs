@@ -76,8 +76,9 @@ namespace Bathyscapher.Tests
         public void LongAbsenceAppliesThePenalty()
         {
             var game = new PaywallTravelTests(JSON.Parse("{\"pwll\":{\"sssn_tmr\":1200}}")).gaming;
+            game.State.EffectProcessor.CreateEffect(7, 500f, 10000f, NotificationSpace.InGame);
             game.OfflineTick(400);
-            Assert.Equal(200, game.State.PaywallManager.CurrentPaywall.PenaltyTimer);
+            Assert.Equal(100, game.State.PaywallManager.CurrentPaywall.PenaltyTimer);
             Assert.Equal(0, game.State.OfflineStatistic.MilesPassed);
         }
 

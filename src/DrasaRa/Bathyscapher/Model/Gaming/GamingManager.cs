@@ -63,10 +63,12 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
         }
 
         /// <summary>
-        /// The time the player was away: the travel and the paywall, then the effects' time.
+        /// The time the player was away: the travel and the paywall under the effects (also those
+        /// just loaded), then the effects' time.
         /// </summary>
         public void OfflineTick(float dt)
         {
+            RecalculateIfInvalid();
             state.offlineStatistic.Process(dt);
             state.EffectProcessor.Tick(dt);
             RecalculateIfInvalid();
