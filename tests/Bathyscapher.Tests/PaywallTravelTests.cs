@@ -15,7 +15,7 @@ using Xunit;
 namespace Bathyscapher.Tests
 {
     // Configuration: paywall session 900..1200 s, penalty 600 s, period 300 s for 5 hard, allowable offline 300 s;
-    // oxygen 7200 s; level 1 gives 0.07/s into a hold of 100; location 1 has 4 flags over 10..90 km;
+    // oxygen 7200 s; level 1 gives 0.07/s into a hold of 100, location 2 from km 100; location 1 has 4 flags over 10..90 km;
     // rockfalls from km 20 every 10 km, every 3rd hard.
     [Collection("Billing")]
     public class PaywallTravelTests
@@ -91,15 +91,21 @@ namespace Bathyscapher.Tests
             gaming.State.Rockfall.OnStartHardRockfall.Subscribe(_ => hardRockfalls++);
 
             gaming.State.EffectProcessor.CreateEffect(1, 2f, 10000f, NotificationSpace.InGame);
+            gaming.State.EffectProcessor.CreateEffect(2, 1.5f, 10000f, NotificationSpace.InGame);
             gaming.Tick(0);
             gaming.Tick(100);
             Assert.Equal(2 * 0.01 * 100, Distance, 6);
+            Assert.Equal(0.07 * 1.5 * 100, (double)gaming.State.BathyscapheModule.ResourceStorage.TotalAmount, 6);
             Assert.Empty(flags);
 
             gaming.Tick((float)((45 - Distance) / Speed));
             Assert.Equal(45, Distance, 3);
             Assert.Equal(new[] { 1 }, flags);
             Assert.Equal(1, hardRockfalls);
+
+            gaming.Tick(600); // the paywall's penalty, enabled on the way
+            gaming.Tick((float)((101 - Distance) / Speed));
+            Assert.Equal(2, gaming.State.Journey.LevelProcessor.MetaLevel.LocationId);
         }
 
         [Fact]
