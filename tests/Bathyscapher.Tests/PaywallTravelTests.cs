@@ -14,9 +14,9 @@ using Xunit;
 
 namespace Bathyscapher.Tests
 {
-    // Configuration: paywall session 900..1200 s, penalty 600 s, period 300 s for 5 hard, allowable offline 300 s;
-    // oxygen 7200 s; level 1 gives 0.07/s into a hold of 100, location 2 from km 100; location 1 has 4 flags over 10..90 km;
-    // rockfalls from km 20 every 10 km, every 3rd hard.
+    // Configuration: paywall session 900..1200 s, penalty 600 s, period 300 s for 5 hard, allowable offline 300 s,
+    // session reset 3600 s; oxygen 7200 s; level 1 gives 0.07/s into a hold of 100, location 2 from km 100;
+    // location 1 has 4 flags over 10..90 km; rockfalls from km 20 every 10 km, every 3rd hard.
     [Collection("Billing")]
     public class PaywallTravelTests
     {
@@ -80,6 +80,11 @@ namespace Bathyscapher.Tests
             game.OfflineTick(400);
             Assert.Equal(100, game.State.PaywallManager.CurrentPaywall.PenaltyTimer);
             Assert.Equal(0, game.State.OfflineStatistic.MilesPassed);
+
+            // Before the session time is reached, an absence of the reset time clears the session timer.
+            var rested = new PaywallTravelTests(JSON.Parse("{\"pwll\":{\"sssn_tmr\":500}}")).gaming;
+            rested.OfflineTick(3600);
+            Assert.Equal(0, rested.State.PaywallManager.CurrentPaywall.SessionTimer);
         }
 
         [Fact]
