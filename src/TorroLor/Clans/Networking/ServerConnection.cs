@@ -25,7 +25,7 @@ namespace TorroLor.Clans.Networking
 
 		internal ServerConnection(string server, string secret, int apiVersion)
 		{
-			this.server = server.TrimEnd('/');
+			this.server = server?.TrimEnd('/');
 			this.secret = secret;
 			this.apiVersion = apiVersion;
 		}
