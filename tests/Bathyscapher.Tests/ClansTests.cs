@@ -41,6 +41,8 @@ namespace Bathyscapher.Tests
         static readonly TestPlayer Player = new TestPlayer();
         static readonly ShopingManager Shop = new ShopingManager(GameConfiguration.Load());
         static readonly ClanCore Core;
+        static readonly GameServerFeature GameServer;
+        static readonly ClansGameAdapter Game = new ClansGameAdapter(Player, Shop);
 
         static ClansTests()
         {
@@ -55,19 +57,24 @@ namespace Bathyscapher.Tests
             config.Panels.Landing = Prefab<LandingClanPanel>();
             config.Panels.PlayerRegister = Prefab<PlayerRegisterClanPanel>();
             var parameters = new ClanParams(JSON.Parse("{\"create_clan_cost\": 100, \"update_player_cost\": 10, \"update_clan_cost\": 50}"));
-            BBGC.Features.Register(new GameServerFeature(Url, Secret, Player.Player));
+            GameServer = new GameServerFeature(Url, Secret, Player.Player);
             // ClanCore is one per process: drop one that another test may have made without a server.
             typeof(ClanCore).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             BBGC.Features.Register(new ClansFeature(new ClanFullSettings(config, parameters, null, null, null)));
             Core = BBGC.Features.GetFeature<ClansFeature>().Core;
-            var game = new ClansGameAdapter(Player, Shop);
-            Core.ConnectWithGame(game, game);
+        }
+
+        /// <summary>A game started by another test connects the same ClanCore to its own player and server: each test takes it back.</summary>
+        public ClansTests()
+        {
+            BBGC.Features.Register(GameServer);
+            Core.InitState(JSON.Parse("{\"status\": 3}"));
+            Core.ConnectWithGame(Game, Game);
         }
 
         [Fact]
         public void ClanLifeRunsThroughTheServer()
         {
-            Core.InitState(JSON.Parse("{\"status\": 3}"));
             Shop.SpendHardCurrency(Shop.CurrentHardCurrency);
             Shop.AddHardCurrency(500);
             Ok((s, f) => Core.RegisterPlayer("Captain", null, "DE", s, f));
@@ -93,12 +100,15 @@ namespace Bathyscapher.Tests
             Ok((s, f) => Core.PromotePlayer("p2", s, f));
             Ok((s, f) => Core.DemotePlayer("p2", s, f));
             Assert.Equal((ClanRole.Member, 0), (Core.State.Clan.GetUser("p2").Role, Core.State.JoinRequestsCount));
-            Ok((s, f) => Core.UpdateClanRequest(new ClanEdit { title = "Deep Divers", country = "DE", isOpen = true }, s, f));
-            Assert.Equal(340, Hard);
+            Ok((s, f) => Core.UpdateClanRequest(new ClanEdit { title = "Deeper Divers", country = "DE" }, s, f));
+            Assert.Equal((340, "Deeper Divers"), (Hard, Core.State.Clan.Title));
             Ok((s, f) => Core.KickFromClan("p2", s, f));
             Assert.Null(Core.State.Clan.GetUser("p2"));
             var kicked = Get<ClanUserAnswer>((s, f) => mate.GetClanUser("p2", "p2", s, f));
-            Assert.Equal((UserStatus.Kicked, "p1", "Deep Divers"), (kicked.status, kicked.kickerId, kicked.clanTitle));
+            Assert.Equal((UserStatus.Kicked, "p1", "Deeper Divers"), (kicked.status, kicked.kickerId, kicked.clanTitle));
+            Player.Player.Score = 70;
+            Ok(Core.UpdateScore);
+            Assert.Equal(70, Core.State.Clan.Score);
 
             Get<NetworkSuccessAnswer>((s, f) => Core.SendMessage("Hello, divers", s, f));
             var feed = Get<List<FeedItem>>((s, f) => Core.GetTimeline(1, s, f));
@@ -110,15 +120,25 @@ namespace Bathyscapher.Tests
             Assert.Empty(Get<TopResponse>((s, f) => Core.GetLocalTop(1, "FR", s, f)).clans);
             Assert.Equal(clanId, Get<List<Clan>>((s, f) => Core.SearchClan(new ClanSearch { title = "divers" }, 1, s, f)).Single().Id);
 
-            Ok((s, f) => Core.LeaveClan(s, f));
-            Assert.Equal((UserStatus.ClanDisbanded, "p1", "Deep Divers"), (Core.State.UserStatus, Core.State.KickerId, Core.State.ClanTitle));
+            Ok(Core.DeleteClan);
+            Assert.Equal((UserStatus.ClanDisbanded, "p1", "Deeper Divers"), (Core.State.UserStatus, Core.State.KickerId, Core.State.ClanTitle));
             Assert.Null(Core.State.Clan);
-            Assert.Empty(Get<TopResponse>((s, f) => Core.GetNewbiesTop(1, s, f)).clans);
+            var mates = Get<Clan>((s, f) => mate.CreateClan(new ClanEdit { title = "Mates", isOpen = true }, s, f));
+            Assert.Equal(mates.Id, Get<TopResponse>((s, f) => Core.GetNewbiesTop(1, s, f)).clans.Single().Id);
+            Assert.Equal(mates.Id, Get<TopResponse>(Core.GetRecommendedClans).clans.Single().Id);
+            Ok((s, f) => Core.JoinClan(mates, s, f));
+            Assert.Equal((ClanRole.Member, 2), (Core.State.User.Role, Core.State.Clan.Users.Count));
+            Ok(Core.LeaveClan);
+            Assert.Equal(UserStatus.Left, Core.State.UserStatus);
+            Ok((s, f) => Core.CreateClanRequest(new ClanEdit { title = "Solo" }, s, f));
+            Ok(Core.LeaveClan); // an administrator leaving disbands
+            Assert.Equal((UserStatus.ClanDisbanded, "Solo"), (Core.State.UserStatus, Core.State.ClanTitle));
         }
 
         [Fact]
         public void InviteRewardIsTakenOnceAndAddsCurrency()
         {
+            Assert.Equal(-1, Fails((s, f) => Core.TakeInviteReward(new RewardedItem("friend-1"), a => s(), f)));
             Server.World.AddReferral("p1", "friend-1", 2);
             BBGC.Features.Register(new ReferalsFeature(new ReferalsProgram(Url, Secret, 25)));
             Shop.SpendHardCurrency(Shop.CurrentHardCurrency);
@@ -128,11 +148,10 @@ namespace Bathyscapher.Tests
         }
 
         [Fact]
-        public void RefusalsFailWithoutARequest()
+        public void RefusalsFailWithoutARequestAndAStaleMembershipIsInvalidated()
         {
             var refused = new List<string>();
             FailBlock No(string what) => (c, m) => refused.Add(what);
-            Core.InitState(JSON.Parse("{\"status\": 3}"));
             Core.UpdatePlayerRequest("x", null, null, null, No("not registered"));
             Core.GetClan(null, null, No("null clan"));
             Core.JoinClan(null, null, No("null clan"));
@@ -143,7 +162,7 @@ namespace Bathyscapher.Tests
             Shop.SpendHardCurrency(Shop.CurrentHardCurrency);
             Core.CreateClanRequest(new ClanEdit { title = "Poor" }, null, (c, m) => refused.Add(c == (long)GameErrorCodes.NotEnoughMoney ? "no money" : m));
 
-            Core.InitState(JSON.Parse("{\"registered\": true, \"status\": 0, \"user\": {\"id\": \"p1\", \"clan_id\": \"c9\", \"role\": 1}, " +
+            Core.InitState(JSON.Parse("{\"registered\": true, \"validated\": true, \"status\": 0, \"user\": {\"id\": \"p1\", \"clan_id\": \"c9\", \"role\": 1}, " +
                 "\"clan\": {\"id\": \"c9\", \"title\": \"T\", \"users\": [{\"id\": \"p1\", \"clan_id\": \"c9\", \"role\": 1}]}}"));
             Core.SendMessage("", null, No("empty message"));
             Core.CreateClanRequest(new ClanEdit { title = "Other" }, null, No("in a clan"));
@@ -153,6 +172,8 @@ namespace Bathyscapher.Tests
             Core.DeleteClan(null, No("not an administrator"));
             Assert.Equal(13, refused.Count);
             Assert.Contains("no money", refused);
+            Assert.Equal(21, Fails((s, f) => Core.GetTimeline(1, items => s(), f))); // the server knows no clan c9
+            Assert.False(Core.State.Validated);
         }
 
         [Fact]
@@ -177,7 +198,6 @@ namespace Bathyscapher.Tests
             var shown = new List<bool>();
             using (Core.OnClansShowStateChanged.Subscribe(shown.Add))
             {
-                Core.InitState(JSON.Parse("{\"status\": 3}"));
                 Core.Show(root);
                 root.GetComponentInChildren<PlayerRegisterClanPanel>().Close();
                 Core.InitState(JSON.Parse("{\"status\": 3, \"registered\": true, \"initialized\": true}"));

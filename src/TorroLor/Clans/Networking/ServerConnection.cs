@@ -170,11 +170,14 @@ namespace TorroLor.Clans.Networking
 			Send("clans/create", edit.ToJson(), Clan.FromJson, onSuccess, onFail);
 		}
 
+		/// <summary>
+		/// The changed clan takes the place of the state's clan.
+		/// </summary>
 		internal void UdpateClan(ClanEdit edit, Clan clan, Block<Clan> onSuccess, FailBlock onFail)
 		{
 			var body = edit.ToJson();
 			body["clan_id"] = clan.Id;
-			Send("clans/update", body, Clan.FromJson, onSuccess, onFail);
+			Send("clans/update", body, json => State.Clan = Clan.FromJson(json), onSuccess, onFail);
 		}
 
 		void GetTop(string kind, string clanId, string country, int page, Block<TopResponse> onSuccess, FailBlock onFail)
