@@ -41,7 +41,7 @@ namespace Bathyscapher.Tests
         static readonly TestPlayer Player = new TestPlayer();
         static readonly ShopingManager Shop = new ShopingManager(GameConfiguration.Load());
         static readonly ClanCore Core;
-        static readonly GameServerFeature GameServer;
+        static readonly GameServerFeature PlayerServer;
         static readonly ClansGameAdapter Game = new ClansGameAdapter(Player, Shop);
 
         static ClansTests()
@@ -57,7 +57,7 @@ namespace Bathyscapher.Tests
             config.Panels.Landing = Prefab<LandingClanPanel>();
             config.Panels.PlayerRegister = Prefab<PlayerRegisterClanPanel>();
             var parameters = new ClanParams(JSON.Parse("{\"create_clan_cost\": 100, \"update_player_cost\": 10, \"update_clan_cost\": 50}"));
-            GameServer = new GameServerFeature(Url, Secret, Player.Player);
+            PlayerServer = new GameServerFeature(Url, Secret, Player.Player);
             // ClanCore is one per process: drop one that another test may have made without a server.
             typeof(ClanCore).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             BBGC.Features.Register(new ClansFeature(new ClanFullSettings(config, parameters, null, null, null)));
@@ -67,7 +67,7 @@ namespace Bathyscapher.Tests
         /// <summary>A game started by another test connects the same ClanCore to its own player and server: each test takes it back.</summary>
         public ClansTests()
         {
-            BBGC.Features.Register(GameServer);
+            BBGC.Features.Register(PlayerServer);
             Core.InitState(JSON.Parse("{\"status\": 3}"));
             Core.ConnectWithGame(Game, Game);
         }
