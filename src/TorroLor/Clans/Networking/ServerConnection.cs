@@ -66,24 +66,24 @@ namespace TorroLor.Clans.Networking
 		{
 			var body = Body("player_id", playerId, "clan_id", clanId);
 			body["score"] = score;
-			Send("clans/join", body, json => new NetworkSuccessAnswer(json), onSuccess, onFail);
+			SendOk("clans/join", body, onSuccess, onFail);
 		}
 
 		internal void LeaveClan(string playerId, string clanId, Block<NetworkSuccessAnswer> onSuccess, FailBlock onFail)
 		{
-			Send("clans/leave", Body("player_id", playerId, "clan_id", clanId), json => new NetworkSuccessAnswer(json), onSuccess, onFail);
+			SendOk("clans/leave", Body("player_id", playerId, "clan_id", clanId), onSuccess, onFail);
 		}
 
 		internal void SwitchPushes(string playerId, bool enabled, Block<NetworkSuccessAnswer> onSuccess, FailBlock onFail)
 		{
 			var body = Body("player_id", playerId);
 			body["enabled"] = enabled;
-			Send("users/pushes", body, json => new NetworkSuccessAnswer(json), onSuccess, onFail);
+			SendOk("users/pushes", body, onSuccess, onFail);
 		}
 
 		internal void DeleteClan(string clanId, string playerId, Block<NetworkSuccessAnswer> onSuccess, FailBlock onFail)
 		{
-			Send("clans/delete", Body("player_id", playerId, "clan_id", clanId), json => new NetworkSuccessAnswer(json), onSuccess, onFail);
+			SendOk("clans/delete", Body("player_id", playerId, "clan_id", clanId), onSuccess, onFail);
 		}
 
 		internal void GetWorldTop(string clanId, int page, Block<TopResponse> onSuccess, FailBlock onFail)
@@ -132,22 +132,22 @@ namespace TorroLor.Clans.Networking
 
 		internal void SendMessage(string playerId, string message, Block<NetworkSuccessAnswer> onSuccess, FailBlock onFail)
 		{
-			Send("feed/send", Body("player_id", playerId, "text", message), json => new NetworkSuccessAnswer(json), onSuccess, onFail);
+			SendOk("feed/send", Body("player_id", playerId, "text", message), onSuccess, onFail);
 		}
 
 		internal void PromoteUser(string targetId, string playerId, string clanId, Block<NetworkSuccessAnswer> onSuccess, FailBlock onFail)
 		{
-			Send("members/promote", Body("target_id", targetId, "player_id", playerId, "clan_id", clanId), json => new NetworkSuccessAnswer(json), onSuccess, onFail);
+			SendOk("members/promote", Body("target_id", targetId, "player_id", playerId, "clan_id", clanId), onSuccess, onFail);
 		}
 
 		internal void DemoteUser(string targetId, string playerId, string clanId, Block<NetworkSuccessAnswer> onSuccess, FailBlock onFail)
 		{
-			Send("members/demote", Body("target_id", targetId, "player_id", playerId, "clan_id", clanId), json => new NetworkSuccessAnswer(json), onSuccess, onFail);
+			SendOk("members/demote", Body("target_id", targetId, "player_id", playerId, "clan_id", clanId), onSuccess, onFail);
 		}
 
 		internal void KickFromClan(string targetId, string playerId, string clanId, Block<NetworkSuccessAnswer> onSuccess, FailBlock onFail)
 		{
-			Send("members/kick", Body("target_id", targetId, "player_id", playerId, "clan_id", clanId), json => new NetworkSuccessAnswer(json), onSuccess, onFail);
+			SendOk("members/kick", Body("target_id", targetId, "player_id", playerId, "clan_id", clanId), onSuccess, onFail);
 		}
 
 		internal void GetClanUser(string playerId, string targetId, Block<ClanUserAnswer> onSuccess, FailBlock onFail)
@@ -185,6 +185,11 @@ namespace TorroLor.Clans.Networking
 			var body = Body("kind", kind, "clan_id", clanId, "country", country);
 			body["page"] = page;
 			Send("tops/get", body, json => new TopResponse(json), onSuccess, onFail);
+		}
+
+		void SendOk(string path, JSONNode body, Block<NetworkSuccessAnswer> onSuccess, FailBlock onFail)
+		{
+			Send(path, body, json => new NetworkSuccessAnswer(json), onSuccess, onFail);
 		}
 
 		void Send<T>(string path, JSONNode body, Func<JSONNode, T> parse, Block<T> onSuccess, FailBlock onFail)
