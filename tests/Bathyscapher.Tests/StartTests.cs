@@ -8,6 +8,7 @@ using DrasaRa.Common;
 using SimpleJSON;
 using TorroLor.GameCore;
 using TorroLor.GameCore.Features.BackPress;
+using TorroLor.GameCore.Features.Clans;
 using UniRx;
 using UnityEngine;
 using Xunit;
@@ -83,8 +84,15 @@ namespace Bathyscapher.Tests
             var save = JSON.Parse(File.ReadAllText(path));
             save[GameController.SavedAtKey] = save[GameController.SavedAtKey].AsDouble - 600;
             File.WriteAllText(path, save.ToString());
+            var clansPath = Path.Combine(Application.persistentDataPath, "clans.json");
+            var clans = JSON.Parse(File.ReadAllText(clansPath));
+            clans["clan_title"] = "Deep";
+            File.WriteAllText(clansPath, clans.ToString());
+            PlayerLoop.SendPause(false);
+            Assert.True(game.GamingManager.State.OfflineStatistic.HasOfflineInfo);
 
             game = Start(out _).GameController;
+            Assert.Equal("Deep", BBGC.Features.GetFeature<ClansFeature>().Core.State.ClanTitle);
             Assert.Equal(soft, game.ShopingManager.CurrentSoftCurrency);
             Assert.Equal(3, game.GamingManager.State.TotalSessionTime);
             Assert.True(game.GamingManager.State.OfflineStatistic.HasOfflineInfo);
