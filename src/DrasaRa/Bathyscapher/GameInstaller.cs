@@ -36,33 +36,28 @@ namespace DrasaRa.Bathyscapher
             Container.Bind<NotificationPointsMediator>().AsSingle();
             Container.Bind<SceneChanger>().AsSingle();
 
-            var screenSystem = BindFound<ScreenSystem>();
+            var screenSystem = BindFound<ScreenSystem, ScreenSystem>();
             if (screenSystem != null)
             {
                 game.AlertingManager.SetListener(screenSystem);
             }
-            BindFound<SoundManager>();
-            BindFound<SceneLoader>();
-            BindFound<DropItemSystem>();
-            BindFound<ResourceIconContainer>();
-            var hub = FindObjectOfType<ScreenHub>();
-            if (hub != null)
-            {
-                Container.Bind<IScreenHub>().FromInstance(hub);
-            }
-            var screenData = FindObjectOfType<ScreenData>();
-            if (screenData != null)
-            {
-                Container.Bind<IScreenData>().FromInstance(screenData);
-            }
+            BindFound<SoundManager, SoundManager>();
+            BindFound<SceneLoader, SceneLoader>();
+            BindFound<DropItemSystem, DropItemSystem>();
+            BindFound<ResourceIconContainer, ResourceIconContainer>();
+            BindFound<IScreenHub, ScreenHub>();
+            BindFound<IScreenData, ScreenData>();
         }
 
-        private T BindFound<T>() where T : Object
+        /// <summary>
+        /// Binds the scene's object of type T as TContract, when the scene holds one.
+        /// </summary>
+        private T BindFound<TContract, T>() where T : Object, TContract
         {
             var found = FindObjectOfType<T>();
             if (found != null)
             {
-                Container.Bind<T>().FromInstance(found);
+                Container.Bind<TContract>().FromInstance(found);
             }
             return found;
         }
