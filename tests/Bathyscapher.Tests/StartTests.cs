@@ -8,6 +8,7 @@ using DrasaRa.Common;
 using SimpleJSON;
 using TorroLor.GameCore;
 using TorroLor.GameCore.Features.BackPress;
+using TorroLor.GameCore.Features.Clans;
 using UniRx;
 using UnityEngine;
 using Xunit;
@@ -77,15 +78,24 @@ namespace Bathyscapher.Tests
             Assert.True(distance > 0);
             game.ShopingManager.AddSoftCurrency(42);
             var soft = game.ShopingManager.CurrentSoftCurrency;
+            var player = game.PlayerProvider.Player.Id;
 
             PlayerLoop.SendPause(true);
             var path = Path.Combine(Application.persistentDataPath, "game.json");
             var save = JSON.Parse(File.ReadAllText(path));
             save[GameController.SavedAtKey] = save[GameController.SavedAtKey].AsDouble - 600;
             File.WriteAllText(path, save.ToString());
+            var clansPath = Path.Combine(Application.persistentDataPath, "clans.json");
+            var clans = JSON.Parse(File.ReadAllText(clansPath));
+            clans["clan_title"] = "Deep";
+            File.WriteAllText(clansPath, clans.ToString());
+            PlayerLoop.SendPause(false);
+            Assert.True(game.GamingManager.State.OfflineStatistic.HasOfflineInfo);
 
             game = Start(out _).GameController;
+            Assert.Equal("Deep", BBGC.Features.GetFeature<ClansFeature>().Core.State.ClanTitle);
             Assert.Equal(soft, game.ShopingManager.CurrentSoftCurrency);
+            Assert.Equal(player, game.PlayerProvider.Player.Id);
             Assert.Equal(3, game.GamingManager.State.TotalSessionTime);
             Assert.True(game.GamingManager.State.OfflineStatistic.HasOfflineInfo);
             Assert.True(game.GamingManager.Journey.Distance > distance);
