@@ -211,12 +211,7 @@ namespace Bathyscapher.Tests
             Assert.Equal(new[] { false, true, false, true, false }, shown);
         }
 
-        static T Prefab<T>() where T : Component
-        {
-            var go = new GameObject(typeof(T).Name, typeof(RectTransform));
-            go.SetActive(false);
-            return go.AddComponent<T>();
-        }
+        static T Prefab<T>() where T : Component => UiScene.Build<T>(typeof(T).Name);
 
         static long Fails(Action<Block, FailBlock> call)
         {
