@@ -14,9 +14,9 @@ using Xunit;
 
 namespace Bathyscapher.Tests
 {
-    // Configuration: paywall session 900..1200 s, penalty 600 s, period 300 s for 5 hard, allowable offline 300 s;
-    // oxygen 7200 s; level 1 gives 0.07/s into a hold of 100; location 1 has 4 flags over 10..90 km;
-    // rockfalls from km 20 every 10 km, every 3rd hard.
+    // Configuration: paywall session 900..1200 s, penalty 600 s, period 300 s for 5 hard, allowable offline 300 s,
+    // session reset 3600 s; oxygen 7200 s; level 1 gives 0.07/s into a hold of 100, location 2 from km 100;
+    // location 1 has 4 flags over 10..90 km; rockfalls from km 20 every 10 km, every 3rd hard.
     [Collection("Billing")]
     public class PaywallTravelTests
     {
@@ -76,9 +76,15 @@ namespace Bathyscapher.Tests
         public void LongAbsenceAppliesThePenalty()
         {
             var game = new PaywallTravelTests(JSON.Parse("{\"pwll\":{\"sssn_tmr\":1200}}")).gaming;
+            game.State.EffectProcessor.CreateEffect(7, 500f, 10000f, NotificationSpace.InGame);
             game.OfflineTick(400);
-            Assert.Equal(200, game.State.PaywallManager.CurrentPaywall.PenaltyTimer);
+            Assert.Equal(100, game.State.PaywallManager.CurrentPaywall.PenaltyTimer);
             Assert.Equal(0, game.State.OfflineStatistic.MilesPassed);
+
+            // Before the session time is reached, an absence of the reset time clears the session timer.
+            var rested = new PaywallTravelTests(JSON.Parse("{\"pwll\":{\"sssn_tmr\":500}}")).gaming;
+            rested.OfflineTick(3600);
+            Assert.Equal(0, rested.State.PaywallManager.CurrentPaywall.SessionTimer);
         }
 
         [Fact]
@@ -90,15 +96,21 @@ namespace Bathyscapher.Tests
             gaming.State.Rockfall.OnStartHardRockfall.Subscribe(_ => hardRockfalls++);
 
             gaming.State.EffectProcessor.CreateEffect(1, 2f, 10000f, NotificationSpace.InGame);
+            gaming.State.EffectProcessor.CreateEffect(2, 1.5f, 10000f, NotificationSpace.InGame);
             gaming.Tick(0);
             gaming.Tick(100);
             Assert.Equal(2 * 0.01 * 100, Distance, 6);
+            Assert.Equal(0.07 * 1.5 * 100, (double)gaming.State.BathyscapheModule.ResourceStorage.TotalAmount, 6);
             Assert.Empty(flags);
 
             gaming.Tick((float)((45 - Distance) / Speed));
             Assert.Equal(45, Distance, 3);
             Assert.Equal(new[] { 1 }, flags);
             Assert.Equal(1, hardRockfalls);
+
+            gaming.Tick(600); // the paywall's penalty, enabled on the way
+            gaming.Tick((float)((101 - Distance) / Speed));
+            Assert.Equal(2, gaming.State.Journey.LevelProcessor.MetaLevel.LocationId);
         }
 
         [Fact]
