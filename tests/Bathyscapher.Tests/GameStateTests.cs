@@ -8,9 +8,6 @@ using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
 using DrasaRa.Bathyscapher.Model.Saving;
 using DrasaRa.Bathyscapher.Model.Shoping;
 using SimpleJSON;
-using TorroLor.Clans;
-using TorroLor.GameCore;
-using TorroLor.GameCore.Features.Clans;
 using UniRx;
 using Xunit;
 
@@ -26,11 +23,7 @@ namespace Bathyscapher.Tests
 
         public GameStateTests()
         {
-            if (BBGC.Features.GetFeature<ClansFeature>() == null)
-                BBGC.Features.Register(new ClansFeature(new ClanFullSettings(new ClansConfiguration { Server = "http://localhost" }, new ClanParams(JSON.Parse("{}")), null, null, null)));
-            GameConfiguration configuration = GameConfiguration.Load();
-            shop = new ShopingManager(configuration);
-            game = new GamingManager(configuration, null, new TestRepository(shop));
+            game = TestRepository.NewGame(null, out shop);
         }
 
         private EffectProcessor Effects => game.State.EffectProcessor;

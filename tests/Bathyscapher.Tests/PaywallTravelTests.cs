@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using Billing;
-using DrasaRa.Bathyscapher.Model.Core.Configuration;
 using DrasaRa.Bathyscapher.Model.Gaming.Effects;
 using DrasaRa.Bathyscapher.Model.Gaming;
 using DrasaRa.Bathyscapher.Model.Gaming.Shop;
 using DrasaRa.Bathyscapher.Model.Shoping;
 using SimpleJSON;
-using TorroLor.Clans;
-using TorroLor.GameCore;
-using TorroLor.GameCore.Features.Clans;
 using UniRx;
 using Xunit;
 
@@ -27,16 +23,9 @@ namespace Bathyscapher.Tests
         {
         }
 
-        static PaywallTravelTests()
-        {
-            BBGC.Features.Register(new ClansFeature(new ClanFullSettings(new ClansConfiguration { Server = "http://localhost" }, new ClanParams(JSON.Parse("{}")), null, null, null)));
-        }
-
         private PaywallTravelTests(JSONNode save)
         {
-            var configuration = GameConfiguration.Load();
-            shop = new ShopingManager(configuration);
-            gaming = new GamingManager(configuration, save, new TestRepository(shop));
+            gaming = TestRepository.NewGame(save, out shop);
         }
 
         private double Distance => gaming.State.Journey.Distance;
