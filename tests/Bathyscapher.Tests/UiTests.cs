@@ -50,9 +50,9 @@ namespace Bathyscapher.Tests
             Assert.Equal(QueueType.Shop, shop.QueueType);
             system.ShowHold();
             Assert.Same(shop, top);
-            system.CloseScreen(shop);
+            Assert.True(BBGC.Features.GetFeature<BackPressFeature>().BackPress());
             Assert.IsType<HoldScreen>(top);
-            system.CloseScreen(top);
+            top.Close();
             Assert.Same(landing, top);
             Assert.True(landing.IsShowed);
 
@@ -168,6 +168,8 @@ namespace Bathyscapher.Tests
             Assert.True(BBGC.Features.GetFeature<BackPressFeature>().BackPress());
             UiScene.Run(0.5f);
             Assert.False(panel.gameObject.activeSelf);
+            Assert.True(BBGC.Features.GetFeature<BackPressFeature>().BackPress());
+            Assert.Equal(0, scene.Screens.GetScreenCount(QueueType.Standart));
 
             scene.Gaming.Tick(4500f); // to km 45: the first flag, then the hard rockfall of km 40
             UiScene.Run(0.1f);

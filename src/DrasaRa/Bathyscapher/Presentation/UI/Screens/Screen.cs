@@ -1,14 +1,16 @@
 using System.Collections.Generic;
+using TorroLor.GameCore;
+using TorroLor.GameCore.Features.BackPress;
 using UnityEngine;
 
 namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
 {
     /// <summary>
     /// A screen shown by ScreenSystem in one of its layers. Screens close themselves through
-    /// ScreenSystem.CloseScreen(this).
+    /// ScreenSystem.CloseScreen(this), by Close or by the back key while shown.
     /// </summary>
     [RequireComponent(typeof(RectTransform))]
-    public class Screen : MonoBehaviour
+    public class Screen : MonoBehaviour, IBackPressListener
     {
         [SerializeField]
         private ScreenType type;
@@ -45,6 +47,15 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
         {
             gameObject.SetActive(true);
             IsShowed = true;
+            BBGC.Features.GetFeature<BackPressFeature>().AddListener(this);
+        }
+
+        /// <summary>
+        /// What a close button inside the screen's prefab calls.
+        /// </summary>
+        public void Close()
+        {
+            ScreenSystem.CloseScreen(this);
         }
 
         /// <summary>
@@ -56,6 +67,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
         {
             IsShowed = false;
             gameObject.SetActive(false);
+            BBGC.Features.GetFeature<BackPressFeature>().RemoveListener(this);
 
             if (ScreenSystem != null)
             {
@@ -65,6 +77,20 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
             {
                 Destroy(gameObject);
             }
+        }
+
+        /// <summary>
+        /// A screen covered by a higher layer leaves the key to that layer's screens.
+        /// </summary>
+        bool IBackPressListener.OnBackPress()
+        {
+            if (ScreenSystem.HasScreenInHigherQueues(QueueType))
+            {
+                return false;
+            }
+
+            Close();
+            return true;
         }
     }
 }

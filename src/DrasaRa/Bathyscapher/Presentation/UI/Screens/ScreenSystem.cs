@@ -857,7 +857,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
         /// Layers are ordered by QueueType index, and a higher index is drawn above a lower one
         /// because its container was created later in Awake.
         /// </summary>
-        private bool HasScreenInHigherQueues(QueueType queueType) {
+        public bool HasScreenInHigherQueues(QueueType queueType) {
             for(int i = (int) queueType + 1; i < queueRectTransforms.Length; ++i) {
                 LinkedList<Screen> queue = GetQueueByType((QueueType) i);
 
