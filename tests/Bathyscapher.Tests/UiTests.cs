@@ -106,6 +106,8 @@ namespace Bathyscapher.Tests
 
             Field<Button>(rows[1], "dropButton").onClick.Invoke();
             Assert.Equal(9, (double)storage.GetResourceAmount(2), 0);
+            Field<Button>(rows[1], "buyLicenseSoftButton").onClick.Invoke();
+            Assert.Equal(1, system.GetScreenCount(QueueType.Shop));
             shop.AddSoftCurrency(460);
             Field<Button>(rows[1], "buyLicenseSoftButton").onClick.Invoke();
             Assert.True(storage.Licensor.IsBought(storage.Licensor.GetLicenseById(2)));
@@ -117,6 +119,8 @@ namespace Bathyscapher.Tests
             Field<Button>(rows[1], "partialSaleButton").onClick.Invoke();
             Assert.Equal(4.5, (double)storage.GetResourceAmount(2), 1);
 
+            Field<Button>(rows[2], "buyLicenseHardButton").onClick.Invoke();
+            Assert.Equal(2, system.GetScreenCount(QueueType.Shop));
             shop.AddHardCurrency(50);
             Field<Button>(rows[2], "buyLicenseHardButton").onClick.Invoke();
             Assert.Equal(0, (double)shop.CurrentHardCurrency);

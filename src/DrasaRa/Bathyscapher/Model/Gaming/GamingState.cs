@@ -81,7 +81,8 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
             EffectProcessor = new EffectProcessor(EffectsFactory, saved ? saveData[effectsKey] : null);
             ArtifactProcessor = new ArtifactProcessor(configuration.data.artifacts, EffectProcessor);
 
-            var storage = new ResourceStorage(configuration, repository?.ShopingProvider, saved ? saveData[storageKey] : null);
+            var storage = new ResourceStorage(configuration, repository?.ShopingProvider, saved ? saveData[storageKey] : null,
+                repository?.AlertingProvider);
             BathyscapheModule = new BathyscapheModule(configuration, storage);
             Journey = new Journey(configuration, BathyscapheModule, storage, new ChestsProcessor(),
                 saved ? saveData[journeyKey] : null);

@@ -14,10 +14,14 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
         private readonly Dictionary<int, License> licenses = new Dictionary<int, License>();
         private readonly HashSet<int> bought = new HashSet<int>();
         private readonly IShopingProvider shop;
+        private readonly IAlertingProvider alerting;
 
-        public Licensor(JSONNode node, IShopingProvider shop, JSONNode saveData)
+        /// <param name="alerting">Asked for the shop alert when the wallet is short; with none the purchase
+        /// fails through onFail.</param>
+        public Licensor(JSONNode node, IShopingProvider shop, JSONNode saveData, IAlertingProvider alerting)
         {
             this.shop = shop;
+            this.alerting = alerting;
             foreach (JSONNode licenseNode in node.Children)
             {
                 var license = new License(licenseNode);
@@ -47,7 +51,13 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
             if (license == null || IsBought(license))
                 return;
 
-            shop.SpendSoftCurrency(license.baseData.softPrice, () => OnBought(license, onSuccess), onFail);
+            CurrencyAmount missing = license.baseData.softPrice - shop.CurrentSoftCurrency;
+            if (alerting != null && missing > 0)
+                alerting.RequestNotEnoughSoftCurrencyAlert(missing, license.baseData.hardPrice,
+                    () => BuyLicenseBySoftCurrency(licenseId, onSuccess, onFail),
+                    () => BuyLicenseByHardCurrency(licenseId, onSuccess, onFail), onFail);
+            else
+                shop.SpendSoftCurrency(license.baseData.softPrice, () => OnBought(license, onSuccess), onFail);
         }
 
         public void BuyLicenseByHardCurrency(int licenseId, Block onSuccess, FailBlock onFail = null)
@@ -56,7 +66,11 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
             if (license == null || IsBought(license))
                 return;
 
-            shop.SpendHardCurrency(license.baseData.hardPrice, () => OnBought(license, onSuccess), onFail);
+            CurrencyAmount missing = license.baseData.hardPrice - shop.CurrentHardCurrency;
+            if (alerting != null && missing > 0)
+                alerting.RequestNotEnoughHardCurrencyAlert(missing, () => BuyLicenseByHardCurrency(licenseId, onSuccess, onFail), onFail);
+            else
+                shop.SpendHardCurrency(license.baseData.hardPrice, () => OnBought(license, onSuccess), onFail);
         }
 
         JSONNode IEncodable.ToJSON()

@@ -62,7 +62,8 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
         /// </summary>
         public float RewardCoefficientRecalc { get; set; }
 
-        public ResourceStorage(GameConfiguration configuration, IShopingProvider shop, JSONNode saveData)
+        public ResourceStorage(GameConfiguration configuration, IShopingProvider shop, JSONNode saveData,
+            IAlertingProvider alerting = null)
         {
             this.shop = shop;
             JSONNode node = configuration.Node;
@@ -70,7 +71,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Storaging
             partialSaleShare = node["storage"]["partial_sale"].AsDouble;
             foreach (JSONNode resourceNode in node["resources"].Children)
                 resourcesData[resourceNode["id"].AsInt] = resourceNode;
-            Licensor = new Licensor(node["licenses"], shop, saveData != null ? saveData[licensorKey] : null);
+            Licensor = new Licensor(node["licenses"], shop, saveData != null ? saveData[licensorKey] : null, alerting);
             if (saveData == null)
                 return;
             foreach (string id in saveData[resourcesKey].Keys)
