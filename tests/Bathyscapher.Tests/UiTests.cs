@@ -75,7 +75,7 @@ namespace Bathyscapher.Tests
             var system = scene.Screens;
             var storage = scene.Gaming.State.BathyscapheModule.ResourceStorage;
             var shop = scene.Game.ShopingManager;
-            storage.AddResourcePack(new Dictionary<int, ResourceAmount> { [1] = 40, [2] = 10, [3] = 1 });
+            storage.AddResourcePack(new Dictionary<int, ResourceAmount> { [1] = 40, [2] = 10 });
             var drops = scene.Drops;
             var item = UiScene.Build<ResourceItem>("Row");
             Field<Component>(item, "partialSaleButton").gameObject.AddComponent<CanvasGroup>();
@@ -83,6 +83,7 @@ namespace Bathyscapher.Tests
             var adapter = UiScene.Build<HoldInfiniteAdapter>("Adapter");
             UiScene.Set(adapter, "itemPrefab", item);
             adapter.gameObject.SetActive(true);
+            storage.AddResourcePack(new Dictionary<int, ResourceAmount> { [3] = 1 });
 
             var rows = Field<RectTransform>(adapter, "content").GetComponentsInChildren<ResourceItem>();
             Assert.Equal(3, rows.Length);

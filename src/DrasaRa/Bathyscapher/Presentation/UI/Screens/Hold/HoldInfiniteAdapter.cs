@@ -33,6 +33,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         private DiContainer container;
         private GameConfiguration configuration;
         private BathyscapheModule module;
+        private IDisposable newResourceSubscription;
 
         /// <summary>
         /// Nothing in the program selects a vessel or detail, so the selection stays empty and
@@ -59,7 +60,8 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         }
 
         /// <summary>
-        /// Rebuilds the rows for the hold's resources each time the list opens.
+        /// Rebuilds the rows for the hold's resources each time the list opens; while it is open a new
+        /// resource gets its row.
         /// </summary>
         private void OnEnable()
         {
@@ -69,28 +71,40 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
             int index = 0;
             foreach (Resource resource in module.ResourceStorage.Resources)
             {
-                if (items.Count <= index)
-                {
-                    items.Add(container.InstantiatePrefabForComponent<ResourceItem>(itemPrefab, content));
-                }
-
-                ResourceItem item = items[index];
-                item.Adapter = this;
-                item.Resource = resource;
-
-                ResourceItemShowAnimator animator = item.GetComponent<ResourceItemShowAnimator>();
-                if (animator != null)
-                {
-                    animator.currentIndex = index;
-                    animator.Animate(content.rect.height);
-                }
-
+                ShowRow(index, resource);
                 index++;
             }
 
             for (int i = index; i < items.Count; i++)
             {
                 items[i].Resource = null;
+            }
+
+            newResourceSubscription = module.ResourceStorage.OnNewResource
+                .Subscribe(resource => ShowRow(module.ResourceStorage.Resources.Count - 1, resource));
+        }
+
+        private void OnDisable()
+        {
+            RxUtils.SafeUnsubscribe(ref newResourceSubscription);
+        }
+
+        private void ShowRow(int index, Resource resource)
+        {
+            if (items.Count <= index)
+            {
+                items.Add(container.InstantiatePrefabForComponent<ResourceItem>(itemPrefab, content));
+            }
+
+            ResourceItem item = items[index];
+            item.Adapter = this;
+            item.Resource = resource;
+
+            ResourceItemShowAnimator animator = item.GetComponent<ResourceItemShowAnimator>();
+            if (animator != null)
+            {
+                animator.currentIndex = index;
+                animator.Animate(content.rect.height);
             }
         }
 
