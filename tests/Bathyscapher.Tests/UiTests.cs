@@ -245,6 +245,9 @@ namespace Bathyscapher.Tests
             text.text = "";
             UiScene.Run(1.1f);
             Assert.NotEqual("", text.text);
+
+            subscriptions.Activate(new ShopSubscription(JSON.Parse("{\"iap\":\"sub\",\"duration\":1}")));
+            Assert.True(PlayerLoop.RunUntil(() => !text.gameObject.activeSelf, 3f));
         }
     }
 }

@@ -61,6 +61,7 @@ namespace DrasaRa.Bathyscapher
         {
             GamingManager.Tick(deltaTime);
             DiscreteTimer.Tick(deltaTime);
+            ShopingManager.State.SubscriptionModule.Tick();
         }
 
         public JSONNode ToJSON()

@@ -7,7 +7,7 @@ namespace DrasaRa.Bathyscapher.Model.Shoping
     public interface ISubscriptionModule
     {
         /// <summary>
-        /// Fires when a subscription starts.
+        /// Fires when a subscription starts and once when its bonus ends.
         /// </summary>
         IObservable<Null> OnChangeBonus { get; }
 

@@ -11,6 +11,7 @@ namespace DrasaRa.Bathyscapher.Model.Shoping
     public class SubscriptionModule : ISubscriptionModule
     {
         private readonly Subject<Null> onChangeBonus = new Subject<Null>();
+        private bool bonusEndPending;
 
         public ShopSubscription Subscription { get; private set; }
 
@@ -29,7 +30,20 @@ namespace DrasaRa.Bathyscapher.Model.Shoping
         {
             Subscription = subscription;
             BonusEnd = (long)Chronometer.TimeModule.ActualTime + subscription.duration;
+            bonusEndPending = true;
             onChangeBonus.OnNext(null);
+        }
+
+        /// <summary>
+        /// Called each frame: fires OnChangeBonus once when the bonus has ended.
+        /// </summary>
+        public void Tick()
+        {
+            if (bonusEndPending && !BonusIsActive)
+            {
+                bonusEndPending = false;
+                onChangeBonus.OnNext(null);
+            }
         }
     }
 }
