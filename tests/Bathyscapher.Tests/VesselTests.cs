@@ -173,7 +173,6 @@ namespace Bathyscapher.Tests
         public void EffectVisualsFollowSpeedAndExtractionEffects()
         {
             using var scene = new UiScene();
-            var effects = scene.Gaming.State.EffectProcessor;
             var glitch = UiScene.Make("Glitch").AddComponent<AnalogGlitch>();
             var fx = UiScene.Make("Fx");
             UiScene.Add<BoostGlitchEffects>(fx, "analogGlitch", glitch);
@@ -194,10 +193,10 @@ namespace Bathyscapher.Tests
             UiScene.Run(0.1f);
             Assert.False(dotGo.activeSelf);
 
-            effects.CreateEffect(1, 3f, 10f, NotificationSpace.InGame | NotificationSpace.WithShader);
+            scene.Gaming.State.ArtifactProcessor.Activate(1);
             UiScene.Run(0.2f);
             Assert.True(glitch.enabled && glitch.scanLineJitter > 0.5f);
-            Assert.Equal(3f, engine.GetComponent<SkeletonGraphic>().AnimationState.Tracks[0].TimeScale);
+            Assert.Equal(2f, engine.GetComponent<SkeletonGraphic>().AnimationState.Tracks[0].TimeScale);
             UiScene.Run(1f);
             Assert.False(glitch.enabled);
 
