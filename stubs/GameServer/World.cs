@@ -90,6 +90,7 @@ namespace GameServer
                 case "clans/update":
                     var edited = ClanOf(q);
                     if (edited == null || !IsIn(me, edited, Moderator)) return Error(403, "not a moderator");
+                    if (string.IsNullOrWhiteSpace(Str(q, "title"))) return Error(400, "no title");
                     Edit(edited, q);
                     return ClanJson(edited);
                 case "clans/get":

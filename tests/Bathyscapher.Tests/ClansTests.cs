@@ -101,6 +101,7 @@ namespace Bathyscapher.Tests
             Ok((s, f) => Core.DemotePlayer("p2", s, f));
             Assert.Equal((ClanRole.Member, 0), (Core.State.Clan.GetUser("p2").Role, Core.State.JoinRequestsCount));
             Ok((s, f) => Core.UpdateClanRequest(new ClanEdit { title = "Deeper Divers", country = "DE" }, s, f));
+            Assert.Equal(400, Fails((s, f) => Core.UpdateClanRequest(new ClanEdit { title = "" }, s, f)));
             Assert.Equal((340, "Deeper Divers"), (Hard, Core.State.Clan.Title));
             Ok((s, f) => Core.KickFromClan("p2", s, f));
             Assert.Null(Core.State.Clan.GetUser("p2"));
