@@ -13,6 +13,7 @@ using DrasaRa.Bathyscapher.Presentation.UI.ShopButton;
 using SimpleJSON;
 using TorroLor.GameCore;
 using TorroLor.GameCore.Features.BackPress;
+using TorroLor.GameCore.Features.Clans;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -184,11 +185,15 @@ namespace Bathyscapher.Tests
         {
             using var scene = new UiScene();
             var storage = scene.Gaming.State.BathyscapheModule.ResourceStorage;
+            var clans = BBGC.Features.GetFeature<ClansFeature>().Core;
+            clans.InitState(JSON.Parse("{\"status\": 3}"));
             var controller = UiScene.Build<NotificationPointController>("Dot");
             var glow = UiScene.Make("Glow").AddComponent<Image>();
             UiScene.Set(controller, "glows", new List<Image> { glow });
             UiScene.Set(controller, "observeDetails", true);
-            UiScene.Set(controller, "numberOfActivePointsForGlows", 1);
+            UiScene.Set(controller, "observeBathyscaphes", true);
+            UiScene.Set(controller, "observeClans", true);
+            UiScene.Set(controller, "numberOfActivePointsForGlows", 2);
             controller.gameObject.SetActive(true);
             UiScene.Run(0.1f);
             var point = Field<Image>(controller, "point");
@@ -196,10 +201,21 @@ namespace Bathyscapher.Tests
 
             storage.AddResourcePack(new Dictionary<int, ResourceAmount> { [1] = 40, [2] = 10 });
             UiScene.Run(1f);
-            Assert.True(point.enabled && glow.gameObject.activeSelf);
-            storage.TakeoutResource(2, 5f);
+            Assert.True(point.enabled && !glow.gameObject.activeSelf);
+            storage.AddResourcePack(new Dictionary<int, ResourceAmount> { [1] = 40, [2] = 5 }); // vessel 2's pack as well
+            UiScene.Run(1f);
+            Assert.True(glow.gameObject.activeSelf);
+            storage.TakeoutResource(2, 10f);
             UiScene.Run(1f);
             Assert.False(point.enabled || glow.gameObject.activeSelf);
+
+            clans.InitState(JSON.Parse("{\"unread\": 2}"));
+            Assert.True(point.enabled);
+            var moderator = "{\"user\": {\"id\": \"p1\", \"role\": 2}, \"clan\": {\"id\": \"c1\", \"users\": [{\"id\": \"p1\", \"role\": 2}";
+            clans.InitState(JSON.Parse(moderator + ", {\"id\": \"p3\", \"role\": 0}]}}"));
+            Assert.True(point.enabled); // a join request, no unread message
+            clans.InitState(JSON.Parse(moderator + "]}}"));
+            Assert.False(point.enabled);
         }
 
         [Fact]

@@ -5,21 +5,25 @@ using DrasaRa.Bathyscapher.Model.Gaming.Details;
 using DrasaRa.Bathyscapher.Model.Gaming.Storaging;
 using DrasaRa.Common;
 using TorroLor;
+using TorroLor.Clans;
+using TorroLor.GameCore;
+using TorroLor.GameCore.Features.Clans;
 using UniRx;
 
 namespace DrasaRa.Bathyscapher.Model.Gaming
 {
     /// <summary>
     /// Gathers the reasons for notification dots and reports when any of them changes. It checks
-    /// every second whether the hold has all a not installed detail or a not owned vessel needs.
-    /// The program has no lucky wheel, artifact offers, clan news, map news or rewarded ads, so
-    /// those flags stay false.
+    /// every second whether the hold has all a not installed detail or a not owned vessel needs, and
+    /// follows the clans' unread messages and join requests. The program has no lucky wheel,
+    /// artifact offers, map news or rewarded ads, so those flags stay false.
     /// </summary>
     public class NotificationPointsMediator
     {
         private readonly Subject<Null> onChange = new Subject<Null>();
         private readonly GameConfiguration configuration;
         private readonly BathyscapheModule module;
+        private readonly IState clans;
 
         public IObservable<Null> OnChange => onChange;
 
@@ -31,7 +35,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
 
         public bool ArtifactsReady => false;
 
-        public bool ClansNotification => false;
+        public bool ClansNotification => clans.UnreadedMessageCount > 0 || clans.JoinRequestsCount > 0;
 
         public bool MapNotification => false;
 
@@ -41,6 +45,9 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
         {
             this.configuration = configuration;
             module = gaming.State.BathyscapheModule;
+            clans = BBGC.Features.GetFeature<ClansFeature>().Core.State;
+            clans.OnNewMessagesCountChanged += () => onChange.OnNext(null);
+            clans.OnJoinRequestsCountChanged += () => onChange.OnNext(null);
             timer.OnSecondPassed.Subscribe(_ => Recalculate());
             Recalculate();
         }
