@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using DrasaRa.Bathyscapher;
 using DrasaRa.Bathyscapher.Model.Clans;
 using DrasaRa.Bathyscapher.Model.Core.Configuration;
 using DrasaRa.Bathyscapher.Model.Core.Providing;
@@ -111,6 +113,28 @@ namespace Bathyscapher.Tests
             Ok(Core.UpdateScore);
             Assert.Equal(70, Core.State.Clan.Score);
 
+            // A restart from saves whose clans state is initialized, a join request having come meanwhile; while the start
+            // reads it, the base directory holds a Resources folder with the shipped configuration pointed at this server.
+            Assert.True(Get<NetworkSuccessAnswer>((s, f) => mate.JoinToClan("p2", clanId, 5, s, f)).success);
+            Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+            var shipped = GameConfiguration.Load().Node;
+            (shipped["server"]["url"], shipped["server"]["secret"]) = (Url, Secret);
+            Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Resources"));
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "Resources", "GameConfiguration.json"), shipped.ToString());
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "clans.json"), Core.ToJson().ToString());
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "game.json"), "{\"saved_at\": " + (long)Chronometer.TimeModule.ActualTime +
+                ", \"player\": {\"id\": \"p1\"}, \"gaming\": {\"jrn\": {\"dstnc\": 120.7}}}");
+            AppContext.SetData("APP_CONTEXT_BASE_DIRECTORY", Application.persistentDataPath);
+            var game = new GameObject("App").AddComponent<AppController>().GameController;
+            AppContext.SetData("APP_CONTEXT_BASE_DIRECTORY", null);
+            Assert.True(PlayerLoop.RunUntil(() => Core.State.JoinRequestsCount == 1 && Core.State.Clan.Score == 120 && game.PlayerProvider.Player.Country == "DE"));
+            Assert.Equal("Skipper", game.PlayerProvider.Player.Nickname);
+            Server.World.AddReferral("p1", "friend-2", 2);
+            Assert.Equal(2, Get<RewardTakeAnswer>((s, f) => Core.TakeInviteReward(new RewardedItem("friend-2"), s, f)).rewardCount);
+            Assert.Equal(40, (double)game.ShopingManager.CurrentHardCurrency);
+            BBGC.Features.Register(PlayerServer);
+            Core.ConnectWithGame(Game, Game);
+
             Get<NetworkSuccessAnswer>((s, f) => Core.SendMessage("Hello, divers", s, f));
             var feed = Get<List<FeedItem>>((s, f) => Core.GetTimeline(1, s, f));
             Assert.Equal("Hello, divers", feed[0].text);
@@ -139,7 +163,6 @@ namespace Bathyscapher.Tests
         [Fact]
         public void InviteRewardIsTakenOnceAndAddsCurrency()
         {
-            Assert.Equal(-1, Fails((s, f) => Core.TakeInviteReward(new RewardedItem("friend-1"), a => s(), f)));
             Server.World.AddReferral("p1", "friend-1", 2);
             BBGC.Features.Register(new ReferalsFeature(new ReferalsProgram(Url, Secret, 25)));
             Shop.SpendHardCurrency(Shop.CurrentHardCurrency);

@@ -9,6 +9,8 @@ using TorroLor.GameCore;
 using TorroLor.GameCore.Features.BackPress;
 using TorroLor.GameCore.Features.Clans;
 using TorroLor.GameCore.Features.GameServer;
+using TorroLor.GameCore.Features.Referals;
+using TorroLor.Referals;
 using UniRx;
 using UnityEngine;
 
@@ -80,8 +82,16 @@ namespace DrasaRa.Bathyscapher
             gameController = new GameController(configuration, save);
             BBGC.Features.Register(new GameServerFeature(server["url"], server["secret"],
                 gameController.PlayerProvider.Player));
+            BBGC.Features.Register(new ReferalsFeature(new ReferalsProgram(server["url"], server["secret"],
+                configuration.Node["referals"]["reward_per_invite"].AsDouble)));
             var adapter = new ClansGameAdapter(gameController.PlayerProvider, gameController.ShopingManager);
             clansFeature.Core.ConnectWithGame(adapter, adapter);
+            // The saved state comes back initialized, so a registered player's clan and profile are read anew.
+            if (clansFeature.Core.State.Registered)
+            {
+                clansFeature.Core.CheckCounters();
+                gameController.PlayerProvider.UpdatePlayer();
+            }
 
             if (save != null)
             {

@@ -61,6 +61,7 @@ namespace DrasaRa.Bathyscapher
         {
             GamingManager.Tick(deltaTime);
             DiscreteTimer.Tick(deltaTime);
+            playerProvider.Player.Score = (long)GamingManager.Journey.Distance;
         }
 
         public JSONNode ToJSON()
