@@ -62,6 +62,7 @@ namespace DrasaRa.Bathyscapher
             GamingManager.Tick(deltaTime);
             DiscreteTimer.Tick(deltaTime);
             ShopingManager.State.SubscriptionModule.Tick();
+            playerProvider.Player.Score = (long)GamingManager.Journey.Distance;
         }
 
         public JSONNode ToJSON()
