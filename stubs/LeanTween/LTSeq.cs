@@ -5,14 +5,12 @@ using UnityEngine;
 public class LTSeq
 {
     float total;
-    GameObject last;
 
     /// <summary>The tween starts after everything appended before it (its own delay is replaced).</summary>
     public LTSeq append(LTDescr tween)
     {
         tween.delay = total;
         total += tween.time;
-        if (tween.keyed) last = tween.target;
         return this;
     }
 
@@ -22,11 +20,11 @@ public class LTSeq
         return this;
     }
 
-    /// <summary>The callback runs once the earlier items are done; it is keyed to the GameObject of the
-    /// last appended tween, so cancelling that GameObject drops it too.</summary>
+    /// <summary>The callback runs once the earlier items are done; as in LeanTween, it is keyed to no
+    /// GameObject, so no cancel(GameObject) drops it.</summary>
     public LTSeq append(Action callback)
     {
-        return append(last, callback);
+        return append(null, callback);
     }
 
     public LTSeq append(GameObject gameObject, Action callback)

@@ -166,7 +166,9 @@ namespace Bathyscapher.Tests
             Assert.Equal(ScreenType.Hold, scene.Screens.GetComponentInChildren<Screen>().Type);
             UiScene.Run(0.5f);
             Assert.Equal("BOOST ON", title.text);
-            UiScene.Run(6f);
+            UiScene.Run(4f); // past the closed message's hold: the new one keeps its own
+            Assert.True(panel.gameObject.activeSelf);
+            UiScene.Run(2f);
             Assert.False(panel.gameObject.activeSelf);
 
             scene.Gaming.State.ArtifactProcessor.Activate(2);

@@ -219,7 +219,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Notification
             // follows.
             seq.append(() => { showing = false; });
             seq.append(4f);
-            seq.append(Hide);
+            seq.append(gameObject, Hide);
         }
 
         private void Hide()
