@@ -120,6 +120,9 @@ namespace Bathyscapher.Tests
             Assert.Equal(9, (double)storage.GetResourceAmount(2), 0);
             Field<Button>(rows[1], "partialSaleButton").onClick.Invoke();
             Assert.Equal(4.5, (double)storage.GetResourceAmount(2), 1);
+            rows[1].SellButton.onClick.Invoke(); // the rest, which ends the sale state
+            Assert.Equal(0, (double)storage.GetResourceAmount(2), 1);
+            Assert.True(Field<Image>(rows[1], "iconImage").gameObject.activeSelf);
 
             Field<Button>(rows[2], "buyLicenseHardButton").onClick.Invoke();
             Assert.Equal(2, system.GetScreenCount(QueueType.Shop));

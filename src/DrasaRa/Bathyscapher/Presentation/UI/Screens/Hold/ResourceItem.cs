@@ -385,6 +385,24 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         }
 
         /// <summary>
+        /// Leaves sale state once everything is sold or the row is bound anew: the sell button gets
+        /// its caption back, the icon shows again and the partial button fades out.
+        /// </summary>
+        private void ResetSaleState()
+        {
+            if (!saleState)
+            {
+                return;
+            }
+
+            saleState = false;
+            sellButton.Label = LocalizationUtils.Instance.GetString(sellTextKey).ToUpperInvariant();
+            iconImage.gameObject.SetActive(true);
+            LeanTween.cancel(partialSaleButton.gameObject);
+            LeanTween.alphaCanvas(partialSaleButton.GetComponent<CanvasGroup>(), 0f, 0.2f);
+        }
+
+        /// <summary>
         /// Partial sale works only after the sell button has put the row into sale state and only
         /// while the feature is still available.
         /// </summary>
@@ -684,6 +702,8 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         /// </summary>
         private void UpdateAll()
         {
+            ResetSaleState();
+
             if (Resource == null)
             {
                 license = null;
@@ -772,6 +792,11 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
             soundManager.Play(TypesOfSound.SellResource, -1);
             amountSlider.SetEmptySliderMode(sellEmptySliderStep, sellEmptySliderPeriod);
             UpdateAllItemsAmount();
+
+            if (!part)
+            {
+                ResetSaleState();
+            }
 
             dropSystem.DropItem(new SoftCurrencyDropItemData(part ? softCurrencyPartDropStart.position : softCurrencyDropStart.position));
         }
