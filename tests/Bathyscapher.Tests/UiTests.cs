@@ -51,6 +51,10 @@ namespace Bathyscapher.Tests
             Assert.Equal(QueueType.Shop, shop.QueueType);
             system.ShowHold();
             Assert.Same(shop, top);
+            scene.Game.AlertingProvider.RequestNotEnoughSoftCurrencyAlert(100, 5, null, null, null);
+            var second = top;
+            system.CloseScreen(shop); // buried under the second: the second stays on top
+            Assert.Same(second, top);
             Assert.True(BBGC.Features.GetFeature<BackPressFeature>().BackPress());
             Assert.IsType<HoldScreen>(top);
             top.Close();

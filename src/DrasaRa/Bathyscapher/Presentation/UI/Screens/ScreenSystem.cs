@@ -697,8 +697,8 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
         /// <summary>
         /// Removes a screen from its layer and restores what was under it. If the closed screen was
         /// the top and has a predecessor, that predecessor is re-shown, and its ShowScreen call
-        /// raises the change event. Otherwise the top of the nearest lower non-empty layer is
-        /// reported, or null if there is none, which feeds OnAllScreenClosed.
+        /// raises the change event. Otherwise the top of the highest non-empty layer is reported,
+        /// or null if there is none, which feeds OnAllScreenClosed.
         /// </summary>
         public void CloseScreen(Screen screen) {
             if(screen == null)
@@ -729,7 +729,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
                     isQueueUpdated = true;
 
                     if(!isScreenOnTopUpdated) {
-                        var topScreen = GetScreenFromLowerQueue(screen.QueueType);
+                        var topScreen = GetScreenFromLowerQueue((QueueType) queueRectTransforms.Length);
                         onScreenChanged.OnNext(topScreen);
                     }
                 }
