@@ -168,6 +168,14 @@ namespace Bathyscapher.Tests
             UiScene.Run(1.4f);
             Assert.Equal(0f, rect.anchoredPosition.x);
             Assert.NotEqual(0f, Field<GameObject>(grip, "grip").transform.localEulerAngles.z);
+            for (int i = 0; i < 3; i++) // turned off and on while the button dips: it dips no lower
+            {
+                grip.gameObject.SetActive(false);
+                grip.gameObject.SetActive(true);
+                UiScene.Run(0.15f);
+            }
+            UiScene.Run(0.3f);
+            Assert.Equal(-1f, Field<GameObject>(grip, "btn").transform.localPosition.y, 2);
 
             Field<Button>(panel, "closeButton").onClick.Invoke();
             Assert.Equal(ScreenType.Hold, scene.Screens.GetComponentInChildren<Screen>().Type);

@@ -15,9 +15,11 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Notification
         private GameObject btn;
 
         private bool started;
+        private float restPositionY;
 
         void Start()
         {
+            restPositionY = btn.transform.localPosition.y;
             Animate();
             // started is set after the first run, because OnEnable runs before Start on first
             // activation and would otherwise start a second loop.
@@ -42,9 +44,9 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Notification
 
         private void Animate()
         {
-            // The offset is relative to the current position, so cancelling mid-move can leave the
-            // button shifted.
-            var startPos =  btn.transform.localPosition.y - 1;
+            // The dip is taken from the resting position read at Start, so a loop cancelled
+            // mid-move starts again from the same place.
+            var startPos =  restPositionY - 1;
             LeanTween.moveLocalY(btn, startPos, 0.3f);
 
             LeanTween.rotateZ(grip, -6.0f, 0.3f).setEaseOutBack().setOnComplete(AnimateStep2);
@@ -59,7 +61,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Notification
 
         private void AnimateStep3()
         {
-            var endPos =  btn.transform.localPosition.y + 1;
+            var endPos =  restPositionY;
             LeanTween.moveLocalY(btn, endPos, 0.3f);
             
             LeanTween.rotateZ(grip, 0.0f, 0.3f).setEaseOutQuad().setOnComplete(Animate);
