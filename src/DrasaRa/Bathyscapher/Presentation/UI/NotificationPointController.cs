@@ -148,9 +148,9 @@ namespace DrasaRa.Bathyscapher.Presentation.UI
                 return;
             }
 
-            // Only the flag is cleared. The already scheduled loop sees it and stops after the
-            // current blink.
+            // The scheduled loop and its blink are dropped too, so a restart runs a single loop.
             animatedPoint = false;
+            LeanTween.cancel(point.gameObject);
         }
         
         private void StartGlowsAnimation()
@@ -185,10 +185,10 @@ namespace DrasaRa.Bathyscapher.Presentation.UI
             }
 
             animatedGlows = false;
-            // This also cancels the point tweens and the delayed calls on this object. A running
-            // point loop is then dropped while animatedPoint stays true, so it does not restart
-            // until StopPointAnimation is called.
+            // This also cancels the point tweens and the point loop, so a running point loop
+            // starts again.
             AnimationCancel();
+            PointLoopAnimation();
         }
 
         private void AnimationCancel()
@@ -242,7 +242,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI
             seq.append(LeanTween.alphaGraphic(point, 1f, 0.5f));
 
             // The blink takes 1 s and repeats every 1.4 s.
-            LeanTween.delayedCall(gameObject, 1.4f, PointLoopAnimation);
+            LeanTween.delayedCall(point.gameObject, 1.4f, PointLoopAnimation);
         }
     }
 }
