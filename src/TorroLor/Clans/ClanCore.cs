@@ -315,11 +315,9 @@ namespace TorroLor.Clans {
 				return;
 			}
 
-			// Flips the local flag rather than setting it to the requested value, so the request
-			// and the flag must start out matching.
 			connection.SwitchPushes(state.Game.PlayerId, enabled, (answer) => {
 				if (answer.success) {
-					state.User.PushesEnabled = !state.User.PushesEnabled;
+					state.User.PushesEnabled = enabled;
 					DelegateUtils.SafeInvoke(onSuccess);
 				} else {
 					DelegateUtils.SafeInvoke(onFail);
@@ -492,10 +490,6 @@ namespace TorroLor.Clans {
 			}, onFail);
 		}
 
-		/// <summary>
-		/// Unlike promote, the answer's success flag is not checked here; any answer that arrives
-		/// is treated as success.
-		/// </summary>
 		internal void DemotePlayer(string playerId, Block onSuccess, FailBlock onFail) {
 			if (!state.IsUserInClan || !state.User.Role.IsModerator()) {
 				DelegateUtils.SafeInvoke(onFail);
@@ -503,6 +497,10 @@ namespace TorroLor.Clans {
 			}
 
 			connection.DemoteUser(playerId, state.Game.PlayerId, state.Clan.Id, (answer) => {
+				if (!answer.success) {
+					DelegateUtils.SafeInvoke(onFail);
+					return;
+				}
 				var user = state.Clan.GetUser(playerId);
 				if (user != null) {
 					user.Demote();
