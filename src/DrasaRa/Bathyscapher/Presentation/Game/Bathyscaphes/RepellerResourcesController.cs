@@ -26,6 +26,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes
             // Stops tweens that would otherwise keep calling UpdateColor and scaling the hold
             // after destruction.
             LeanTween.cancel(gameObject);
+            LeanTween.cancel(hold);
         }
 
 
@@ -56,6 +57,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes
                 // Cancels a running flash so rapid hits restart the animation rather than stacking
                 // tweens.
                 LeanTween.cancel(gameObject);
+                LeanTween.cancel(hold);
 
                 // Scales up and back over animationSpeed in total, each half taking half the time.
                 LTSeq sequence = LeanTween.sequence(true);
