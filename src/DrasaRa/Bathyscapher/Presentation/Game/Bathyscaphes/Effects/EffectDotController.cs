@@ -116,6 +116,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
             
             // The factor text shows the full power; only the scaling below is capped at maxPower.
             factorText.text = string.Format(factorTextFormat, value);
+            var onlyAds = Mathf.Approximately(value, adValue);
             value = Mathf.Min(value, maxPower);
             
             // With defaults, power 8 of max 16 gives a root scale of 0.75.
@@ -144,7 +145,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
 
 
             // When all power comes from ads, the dot collapses to just the small point.
-            if (Mathf.Approximately(value, adValue))
+            if (onlyAds)
             {
                 LeanTween.scale(root, Vector3.forward, 0.2f);
                 LeanTween.scale(text.gameObject, Vector3.forward, 0.2f);
