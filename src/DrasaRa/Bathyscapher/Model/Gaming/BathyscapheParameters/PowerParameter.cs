@@ -248,7 +248,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.BathyscapheParameters
                 weight += detail.Weight;
             }
 
-            return CalculateSpeed(power, weight);
+            return CalculateSpeed(power, ValidateWeight(weight));
         }
 
         private double ValidateWeight(double weight)
