@@ -18,16 +18,12 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
 
         bool CanUnlockDetailBySoftCurrency(Detail detail);
 
-        /// <summary>
-        /// In SpendResources below, the С of withoutСhecking is Cyrillic, so a named argument typed
-        /// with a Latin C will not compile.
-        /// </summary>
         void SpendHardCurrency(Bathyscaphe bathyscaphe, CurrencyAmount amount, Block onSuccess, FailBlock onFail);
 
         /// <summary>
         /// Снимает указанное количество ресурсов из общего хранилища.
         /// </summary>
-        bool SpendResources(Bathyscaphe bathyscaphe, IDictionary<int, ResourceAmount> pack, bool withoutСhecking = false);
+        bool SpendResources(Bathyscaphe bathyscaphe, IDictionary<int, ResourceAmount> pack, bool withoutChecking = false);
         
         /// <summary>
         /// Проверяет, можно ли снять указанное количество ресурсов из общего хранилища.

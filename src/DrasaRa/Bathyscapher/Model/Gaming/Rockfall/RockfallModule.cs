@@ -11,7 +11,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Rockfall
     /// </summary>
     public class RockfallModule
     {
-        private readonly RockfallsСommon common;
+        private readonly RockfallsCommon common;
         private readonly double interval;
         private readonly int hardEvery;
         private readonly Subject<Null> onStartHardRockfall = new Subject<Null>();
@@ -22,7 +22,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Rockfall
 
         public RockfallModule(JSONNode node)
         {
-            common = new RockfallsСommon(node);
+            common = new RockfallsCommon(node);
             interval = node["interval"].AsDouble;
             hardEvery = node["hard_every"].AsInt;
         }

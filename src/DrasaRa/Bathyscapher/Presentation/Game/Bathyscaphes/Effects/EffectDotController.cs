@@ -38,7 +38,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
         [SerializeField] private float minScaleGlowCenterCircle = 0.7f;
         [SerializeField] private float minScalePoint = 0.97f;
 
-        private float speedСhangePosition  = 1.5f;
+        private float speedChangePosition  = 1.5f;
 
         [Inject]
         private void Inject(IGamingManager gamingManager)
@@ -55,7 +55,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
             smallPoint.transform.localScale = Vector3.forward;
             // Each dot follows its anchor at its own random speed between 1 and 5.1, so several
             // dots do not move in lockstep.
-            speedСhangePosition = 1f + UnityEngine.Random.Range(0f, 4.1f);
+            speedChangePosition = 1f + UnityEngine.Random.Range(0f, 4.1f);
             base.Start();
         }
 
@@ -70,7 +70,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
                 sliders[i].value = selectedEffect.condition.TimeLeft;
             }
             // Eases toward the anchor each frame instead of snapping to it.
-            transform.position = Vector3.Lerp(transform.position, position.position, speedСhangePosition * Time.deltaTime);
+            transform.position = Vector3.Lerp(transform.position, position.position, speedChangePosition * Time.deltaTime);
         }
 
         Effect selectedEffect;
@@ -172,7 +172,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
                 // left.
                 sliders[i].maxValue = selectedEffect.condition.startTime;
             }
-            speedСhangePosition  = 1f + UnityEngine.Random.Range(0f, 4.1f);
+            speedChangePosition  = 1f + UnityEngine.Random.Range(0f, 4.1f);
             Update();
         }
 

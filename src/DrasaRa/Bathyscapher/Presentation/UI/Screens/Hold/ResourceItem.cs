@@ -338,11 +338,11 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         /// <summary>
         /// With the partial-sale feature, the first click only enters sale state: it shows the
         /// partial button, relabels the sell button "100%" and hides the icon. A second click sells
-        /// everything. Passing commonСlick skips that two-step flow and sells at once.
+        /// everything. Passing commonClick skips that two-step flow and sells at once.
         /// </summary>
-        public void OnSellButtonClicked(bool commonСlick = false)
+        public void OnSellButtonClicked(bool commonClick = false)
         {
-            if (!commonСlick && shopingManager.State.SubscriptionModule.IsThisFeatureAvailable(Model.Gaming.Shop.SubscriptionFeature.PARTIAL_SALE))
+            if (!commonClick && shopingManager.State.SubscriptionModule.IsThisFeatureAvailable(Model.Gaming.Shop.SubscriptionFeature.PARTIAL_SALE))
             {
                 if (saleState)
                 {
