@@ -168,7 +168,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI
                 glows[i].gameObject.SetActive(true);
                 // Each glow starts at zero scale and the configured alpha, ready to expand and
                 // fade.
-                glows[i].transform.localScale = new Vector3(0f, 0f, 1f);
+                glows[i].transform.localScale = Vector3.forward;
                 Color color = glows[i].color;
                 color.a = startAlphaGlow;
                 glows[i].color = color;
@@ -215,10 +215,10 @@ namespace DrasaRa.Bathyscapher.Presentation.UI
             Image glow = glows[currentIndexGlow];
             LeanTween.alphaGraphic(glow, 0f, 4f);
             LeanTween
-                .scale(glow.gameObject, new Vector3(1f, 1f, 1f), 4f)
+                .scale(glow.gameObject, Vector3.one, 4f)
                 .setOnComplete(()=>
                 {
-                    glow.transform.localScale = new Vector3(0f, 0f, 1f);
+                    glow.transform.localScale = Vector3.forward;
                     Color color = glow.color;
                     color.a = startAlphaGlow;
                     glow.color = color;

@@ -243,10 +243,8 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Effects {
 			// Looks up the key "EFFECT_{id}" with the power put in place of "VALUE". For example,
 			// id 7 with power 1.5 gives the key "EFFECT_7" and the value "1.5". power.ToString()
 			// formats using the current culture.
-			string resultName = LocalizationUtils.Instance.GetStringWithValue(
+			return LocalizationUtils.Instance.GetStringWithValue(
 				string.Format("EFFECT_{0}", effectId), power.ToString(), "VALUE");
-
-			return resultName;
 		}
 
 		/// <summary>
@@ -257,9 +255,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Effects {
 		/// <param name="time">Время.</param>
 		/// <returns></returns>
 		public static string GetEffectDesc(int effectId, float power, float time) {
-			string resultDesc = LocalizationUtils.Instance.GetEffectDesc(effectId, power, time);
-
-			return resultDesc;
+			return LocalizationUtils.Instance.GetEffectDesc(effectId, power, time);
 		}
 
 		/// <summary>

@@ -42,7 +42,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming.Effects {
 				time = condition.TimeLeft;
 				// Any time at or below 0.001 would be rebuilt as constant. 0.002 keeps an
 				// almost-expired effect temporary, so it ends on the next tick.
-				if (time < 0.001f) {
+				if (time < EffectCondition.constantTimeEps) {
 					time = 0.002f;
 				}
 			}

@@ -62,7 +62,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes
                 // Scales up and back over animationSpeed in total, each half taking half the time.
                 LTSeq sequence = LeanTween.sequence(true);
                 sequence.append(LeanTween.scale(hold, new Vector3(scale, scale, 1), animationSpeed / 2));
-                sequence.append(LeanTween.scale(hold, new Vector3(1, 1, 1), animationSpeed / 2));
+                sequence.append(LeanTween.scale(hold, Vector3.one, animationSpeed / 2));
 
                 // Sets red immediately, then fades back to normal over animationSpeed.
                 UpdateColor(redColor);

@@ -46,8 +46,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Notification
         {
             // The dip is taken from the resting position read at Start, so a loop cancelled
             // mid-move starts again from the same place.
-            var startPos =  restPositionY - 1;
-            LeanTween.moveLocalY(btn, startPos, 0.3f);
+            LeanTween.moveLocalY(btn, restPositionY - 1, 0.3f);
 
             LeanTween.rotateZ(grip, -6.0f, 0.3f).setEaseOutBack().setOnComplete(AnimateStep2);
         }
@@ -61,8 +60,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Notification
 
         private void AnimateStep3()
         {
-            var endPos =  restPositionY;
-            LeanTween.moveLocalY(btn, endPos, 0.3f);
+            LeanTween.moveLocalY(btn, restPositionY, 0.3f);
             
             LeanTween.rotateZ(grip, 0.0f, 0.3f).setEaseOutQuad().setOnComplete(Animate);
         }

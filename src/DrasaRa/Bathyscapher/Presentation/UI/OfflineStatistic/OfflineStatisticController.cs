@@ -177,7 +177,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.OfflineStatistic
         {
             var amount = statistic.ResourceCollected.Floor();
             // The amount is floored first, so a fraction below one counts as nothing collected.
-            if (amount <= (ResourceAmount)0)
+            if (amount <= 0)
             {
                 resourceAmountRoot.SetActive(false);
                 return false;

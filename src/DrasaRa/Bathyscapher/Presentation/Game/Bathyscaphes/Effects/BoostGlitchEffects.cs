@@ -28,9 +28,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
 
         protected override bool IsValidEffect(Effect effect)
         {
-            bool result;
-            result = effect != null && effect.ShowWithShader && effect is BathyscapheSpeedEffect;
-            return result;
+            return effect != null && effect.ShowWithShader && effect is BathyscapheSpeedEffect;
         }
 
         /// <summary>
@@ -51,7 +49,6 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
                 LeanTween.cancel(gameObject);
             }
             
-            StartAnimation();
             coroutine = StartCoroutine(StartAnimation());
         }
 
@@ -83,7 +80,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
             // Colour drift is scaled to a fifth of the jitter, e.g. value 1 gives drift 0.2 and
             // jitter 1.
             analogGlitch.colorDrift = value * 0.2f;
-            analogGlitch.scanLineJitter = value * 1f;
+            analogGlitch.scanLineJitter = value;
         }
         
         private void StopAnimation()

@@ -76,18 +76,18 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
         Effect selectedEffect;
         protected override void PrepareView()
         {
-            Effect closedEffect = null;
+            Effect closestEffect = null;
             foreach (Effect effect in effects)
             {
                 // Picks the effect with the least time left; on ties the earlier one in the list
                 // is kept.
-                if (closedEffect == null || closedEffect.condition.TimeLeft > effect.condition.TimeLeft)
+                if (closestEffect == null || closestEffect.condition.TimeLeft > effect.condition.TimeLeft)
                 {
-                    closedEffect = effect;
+                    closestEffect = effect;
                 }
             }
 
-            selectedEffect = closedEffect;
+            selectedEffect = closestEffect;
             if (selectedEffect != null)
             {
                 Show();
@@ -104,14 +104,14 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
             // drawn differently.
             var value = GetActualPower();
             float adValue = 0;
-            foreach (var artifacts in artifactProcessor.ActiveArtifacts)
+            foreach (var artifact in artifactProcessor.ActiveArtifacts)
             {
-                if (!artifacts.baseData.isForAds)
+                if (!artifact.baseData.isForAds)
                 {
                     continue;
                 }
 
-                adValue += artifacts.baseData.power;
+                adValue += artifact.baseData.power;
             }
             
             // The factor text shows the full power; only the scaling below is capped at maxPower.
@@ -120,11 +120,11 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
             value = Mathf.Min(value, maxPower);
             
             // With defaults, power 8 of max 16 gives a root scale of 0.75.
-            var _value = Mathf.Lerp(minScale, maxScale, value / maxPower);
+            var rootScale = Mathf.Lerp(minScale, maxScale, value / maxPower);
             var whiteCircleScale = minScaleWhiteCircle + (maxScale - minScaleWhiteCircle) * (value/ maxPower);
             var glowCenterCircleScale = minScaleGlowCenterCircle + (maxScale - minScaleGlowCenterCircle) * (value/ maxPower);
             var pointScale = minScalePoint + (maxScale - minScalePoint) * (value/ maxPower);
-            Vector3 vector3 = new Vector3(_value,_value, 1);
+            Vector3 scaleRoot = new Vector3(rootScale,rootScale, 1);
             Vector3 scaleWhiteCircle = new Vector3(whiteCircleScale,whiteCircleScale, 1);
             Vector3 scaleGlowCenterCircle = new Vector3(glowCenterCircleScale,glowCenterCircleScale, 1);
             Vector3 scalePoint = new Vector3(pointScale, pointScale, 1);
@@ -157,11 +157,11 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
             }
             
             LeanTween.scale(smallPoint, Vector3.forward, 0.2f);
-            LeanTween.scale(root, vector3, 0.2f).setEaseInOutQuad();
+            LeanTween.scale(root, scaleRoot, 0.2f).setEaseInOutQuad();
             LeanTween.scale(whiteCircle, scaleWhiteCircle, 0.2f).setEaseInOutQuad();
-            foreach (var glowPending in glows)
+            foreach (var glow in glows)
             {
-                LeanTween.scale(glowPending, scaleGlowCenterCircle, 0.2f).setEaseInOutQuad();
+                LeanTween.scale(glow, scaleGlowCenterCircle, 0.2f).setEaseInOutQuad();
             }
             LeanTween.scale(point, scalePoint, 0.2f).setEaseInOutQuad();
 

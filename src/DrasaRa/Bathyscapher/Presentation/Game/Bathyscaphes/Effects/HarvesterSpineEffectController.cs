@@ -16,9 +16,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
 
         protected override bool IsValidEffect(Effect effect)
         {
-            bool result;
-            result =  effect != null && effect.ShowInGame && effect is BathyscapheExtractionEffect;
-            return result;
+            return effect != null && effect.ShowInGame && effect is BathyscapheExtractionEffect;
         }
     }
 }

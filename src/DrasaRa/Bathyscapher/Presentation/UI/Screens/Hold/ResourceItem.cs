@@ -34,7 +34,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         /// These cache the upper-cased localized captions once for the whole process, so a language
         /// change after the first read is not picked up.
         /// </summary>
-        private static string _buyString;
+        private static string _exploreString;
         private static string _buyRemainingString;
 
         [SerializeField]
@@ -152,7 +152,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
 
         private static string ExploreString
         {
-            get { return _buyString ?? (_buyString = LocalizationUtils.Instance.GetString(exploreKey).ToUpperInvariant()); }
+            get { return _exploreString ?? (_exploreString = LocalizationUtils.Instance.GetString(exploreKey).ToUpperInvariant()); }
         }
 
         private static string BuyRemainingString
@@ -307,12 +307,12 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
             {
                 // Selling is blocked while the total price is below one currency unit. For
                 // example, a price of 0.75 leaves both sell buttons unpressable.
-                sellButton.Pressable = price >= (CurrencyAmount)1;
+                sellButton.Pressable = price >= 1;
             }
 
             if (partialSaleButton.isActiveAndEnabled)
             {
-                partialSaleButton.Pressable = price >= (CurrencyAmount)1;
+                partialSaleButton.Pressable = price >= 1;
             }
         }
 
@@ -351,10 +351,10 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
                         storage.SellResource(
                             resource.Id,
                             false,
-                            new Block(() =>
+                            () =>
                             {
                                 OnSellCompleted(false);
-                            }));
+                            });
                     }
                 }
                 else
@@ -377,10 +377,10 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
                 storage.SellResource(
                     resource.Id,
                     false,
-                    new Block(() =>
+                    () =>
                     {
                         OnSellCompleted(false);
-                    }));
+                    });
             }
         }
 
@@ -416,10 +416,10 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
             storage.SellResource(
                 resource.Id,
                 true,
-                new Block(() =>
+                () =>
                 {
                     OnSellCompleted(true);
-                }));
+                });
 
         }
 
@@ -469,18 +469,18 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         /// </summary>
         private void UpdateFill(ResourceAmount inAmount, bool animated = true, bool normalized = false)
         {
-            ResourceAmount supossedAmount = CalculateSupposedAmount();
+            ResourceAmount supposedAmount = CalculateSupposedAmount();
 
-            if (supossedAmount <= ResourceAmount.zero)
+            if (supposedAmount <= ResourceAmount.zero)
             {
-                supossedAmount = ResourceAmount.one;
+                supposedAmount = ResourceAmount.one;
             }
 
-            ResourceAmount normalAmount = normalized ? inAmount : inAmount / supossedAmount;
+            ResourceAmount normalAmount = normalized ? inAmount : inAmount / supposedAmount;
             amountSlider.currentFill = (float)normalAmount;
             amountSlider.UpdateValues(!animated);
 
-            UpdateMarks(supossedAmount);
+            UpdateMarks(supposedAmount);
         }
 
         /// <summary>
@@ -499,15 +499,13 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
                 return resource.Amount;
             }
 
-            ResourceAmount timeRatio = (ResourceAmount)gamingState.BathyscapheModule.Bathyscaphe.ExtractionSpeedParam.Value;
-            ResourceAmount dayLackAmount = level.TotalResourcePerSecond * timeRatio;
-            // A zero level rate makes dayLackAmount zero here, and the result then depends on
+            ResourceAmount timeRatio = gamingState.BathyscapheModule.Bathyscaphe.ExtractionSpeedParam.Value;
+            ResourceAmount levelProductionSpeed = level.TotalResourcePerSecond * timeRatio;
+            // A zero level rate makes levelProductionSpeed zero here, and the result then depends on
             // ResourceAmount division.
-            ResourceAmount timeToFullCapacity = (storage.Capacity - storage.TotalAmount) / dayLackAmount;
+            ResourceAmount timeToFullCapacity = (storage.Capacity - storage.TotalAmount) / levelProductionSpeed;
 
-            ResourceAmount supossedAmount = provider.ProductionSpeed * timeRatio * timeToFullCapacity + storage.GetResourceAmount(resource.Id);
-
-            return supossedAmount;
+            return provider.ProductionSpeed * timeRatio * timeToFullCapacity + storage.GetResourceAmount(resource.Id);
         }
 
         /// <summary>
@@ -557,8 +555,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
 
             // The foreground covers the row when something is selected but this resource has no
             // visible mark for it.
-            var foregroundValue = index == 0 && (adapter.SelectedDetail != null || adapter.SelectedBathyscaphe != null);
-            foreground.SetActive(foregroundValue);
+            foreground.SetActive(index == 0 && (adapter.SelectedDetail != null || adapter.SelectedBathyscaphe != null));
 
             // Requirements above the projected amount are not placed on the bar; they are only
             // counted in a "+N" badge.
@@ -627,11 +624,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         /// </summary>
         private float CalculateMarkPercentage(ResourceAmount needed, ResourceAmount supposed)
         {
-            float markPercentage = (float)(needed / supposed);
-
-            markPercentage = Mathf.Max(markPercentage, 0f);
-
-            return markPercentage;
+            return Mathf.Max((float)(needed / supposed), 0f);
         }
 
         private bool CheckForOverhead(float percentage)
@@ -816,14 +809,14 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         {
             storage.Licensor.BuyLicenseBySoftCurrency(
                 license.Id,
-                new Block(UpdateLicenseInfo));
+                UpdateLicenseInfo);
         }
 
         private void OnBuyLicenseHardClicked(Unit unit)
         {
             storage.Licensor.BuyLicenseByHardCurrency(
                 license.Id,
-                new Block(UpdateLicenseInfo));
+                UpdateLicenseInfo);
         }
 
         private void OnSelectionChanged(TorroLor.Null @null)

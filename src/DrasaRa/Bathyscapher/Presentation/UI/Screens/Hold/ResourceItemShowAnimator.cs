@@ -20,9 +20,9 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens.Hold
         /// <summary>
         /// With the defaults, item 3 starts moving after 0.2 + 0.1 × 3 = 0.5 s.
         /// </summary>
-        public void Animate(float screnHeight)
+        public void Animate(float screenHeight)
         {
-            itemTransform.anchoredPosition = new Vector2(0, -screnHeight);
+            itemTransform.anchoredPosition = new Vector2(0, -screenHeight);
             LeanTween.moveAnchored(itemTransform, Vector2.zero, animationTime).setDelay(startDelay + indexDelay * currentIndex).setEaseOutCirc();
         }
     }
