@@ -210,8 +210,8 @@ namespace Bathyscapher.Tests
             Assert.True(state.IsUserInClan);
             Assert.Equal(1, state.JoinRequestsCount);
             var restored = new State();
-            restored.FromJson(JSON.Parse(state.ToJSon().ToString()));
-            Assert.Equal(state.ToJSon().ToString(), restored.ToJSon().ToString());
+            restored.FromJson(JSON.Parse(state.ToJson().ToString()));
+            Assert.Equal(state.ToJson().ToString(), restored.ToJson().ToString());
             Assert.Equal((true, 7L, 2L, 40L), (restored.Validated, restored.LastFeedItemId, restored.UnreadedMessageCount, restored.Clan.Score));
         }
 

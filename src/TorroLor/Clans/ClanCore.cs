@@ -92,7 +92,7 @@ namespace TorroLor.Clans {
 		}
 
 		public JSONNode ToJson () {
-			return state.ToJSon ();
+			return state.ToJson ();
 		}
 
 		/// <summary>
@@ -208,8 +208,8 @@ namespace TorroLor.Clans {
 			connection.GetIncomingPlayers(state.ProfileCache.LocalPlayer.Id, state.Clan, onSuccess, onFail);
 		}
 
-		internal void GetClanAndValidateProfiles(string clanId, Block<Clan, bool> onSucces, FailBlock onFail) {
-			GetClanAndValidateProfiles(new Clan(clanId), onSucces, onFail);
+		internal void GetClanAndValidateProfiles(string clanId, Block<Clan, bool> onSuccess, FailBlock onFail) {
+			GetClanAndValidateProfiles(new Clan(clanId), onSuccess, onFail);
 		}
 
 		internal void GetClanAndValidateProfiles (Clan clan, Block<Clan, bool> onSuccess, FailBlock onFail) {
@@ -594,7 +594,7 @@ namespace TorroLor.Clans {
 		}
 
 		void UpdateClan (ClanEdit edit, Block onSuccess, FailBlock onFail) {
-			connection.UdpateClan (edit, state.Clan, (_) => {
+			connection.UpdateClan (edit, state.Clan, (_) => {
 				state.Game.SpendCurrency (Params.updateClanCost, PlaceOfSpendResources.UpdateClan);
 				DelegateUtils.SafeInvoke (onSuccess);
 				UpdateScore(null, null);

@@ -9,7 +9,7 @@ namespace TorroLor.Clans {
 	public class ClanFullSettings {
 		internal readonly ClansConfiguration configuration;
 		internal readonly ClanParams parameters;
-		internal readonly SpritePack hadrCurPack;
+		internal readonly SpritePack hardCurPack;
 		internal readonly SpritePack scoreIconPack;
 		internal readonly SubscriptionSpritesContainer subsSprites;
 
@@ -18,7 +18,7 @@ namespace TorroLor.Clans {
 
 			this.configuration = configuration;
 			this.parameters = parameters;
-			this.hadrCurPack = hardPack;
+			this.hardCurPack = hardPack;
 			this.scoreIconPack = scoreIconPack;
 			this.subsSprites = subsSprites;
 		}

@@ -110,7 +110,7 @@ namespace TorroLor.Clans
 			OnUserPerformImportantAction?.Invoke();
 		}
 
-		internal JSONNode ToJSon()
+		internal JSONNode ToJson()
 		{
 			var json = new JSONObject();
 			json["registered"] = Registered;

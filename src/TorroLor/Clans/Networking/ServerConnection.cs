@@ -173,7 +173,7 @@ namespace TorroLor.Clans.Networking
 		/// <summary>
 		/// The changed clan takes the place of the state's clan.
 		/// </summary>
-		internal void UdpateClan(ClanEdit edit, Clan clan, Block<Clan> onSuccess, FailBlock onFail)
+		internal void UpdateClan(ClanEdit edit, Clan clan, Block<Clan> onSuccess, FailBlock onFail)
 		{
 			var body = edit.ToJson();
 			body["clan_id"] = clan.Id;

@@ -93,10 +93,10 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Screens
         }
 
         [Inject]
-        private void Init(DiContainer container, IScreenHub hub, SceneChanger surfacingController) {
+        private void Init(DiContainer container, IScreenHub hub, SceneChanger sceneChanger) {
             this.container = container;
             this.hub = hub;
-            this.sceneChanger = surfacingController;
+            this.sceneChanger = sceneChanger;
         }
 
         /// <summary>
