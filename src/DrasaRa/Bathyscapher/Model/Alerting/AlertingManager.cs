@@ -27,7 +27,7 @@ namespace DrasaRa.Bathyscapher.Model.Alerting
             listener.NotEnoughHardCurrency(neededHardCurrency, onPurchase, onFail);
         }
 
-        public void RequestNotEnoughSoftCurrencyAlert(CurrencyAmount needeSoftCurrency, CurrencyAmount hardCost,
+        public void RequestNotEnoughSoftCurrencyAlert(CurrencyAmount neededSoftCurrency, CurrencyAmount hardCost,
             Block onPurchase, Block onSoftPlusHardPurchase, FailBlock onFail)
         {
             if (listener == null)
@@ -35,7 +35,7 @@ namespace DrasaRa.Bathyscapher.Model.Alerting
                 onFail.SafeInvoke();
                 return;
             }
-            listener.NotEnoughSoftCurrency(needeSoftCurrency, hardCost, onPurchase, onSoftPlusHardPurchase, onFail);
+            listener.NotEnoughSoftCurrency(neededSoftCurrency, hardCost, onPurchase, onSoftPlusHardPurchase, onFail);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
         /// Takes soft and hard amounts together, like the two-amount SpendSoftCurrency in
         /// IShopingProvider.
         /// </summary>
-        void SpendSoftCurrency(Bathyscaphe bathyscaphe, CurrencyAmount softCurrenctAmount, CurrencyAmount hardCurrenctAmount, Block onSuccess, FailBlock onFail);
+        void SpendSoftCurrency(Bathyscaphe bathyscaphe, CurrencyAmount softCurrencyAmount, CurrencyAmount hardCurrencyAmount, Block onSuccess, FailBlock onFail);
 
         bool CanUnlockDetailBySoftCurrency(Detail detail);
 

@@ -11,7 +11,7 @@ namespace DrasaRa.Bathyscapher.Model.Core.Providing
         /// Same callback shape as IAlertingListener.NotEnoughSoftCurrency, with onPurchase in place
         /// of onSuccess.
         /// </summary>
-        void RequestNotEnoughSoftCurrencyAlert(CurrencyAmount needeSoftCurrency, CurrencyAmount hardCost,
+        void RequestNotEnoughSoftCurrencyAlert(CurrencyAmount neededSoftCurrency, CurrencyAmount hardCost,
             Block onPurchase, Block onSoftPlusHardPurchase, FailBlock onFail);
     }
 }
