@@ -1,3 +1,5 @@
+using TorroLor.SQBA.Utils;
+
 namespace TorroLor
 {
 	/// <summary>
@@ -31,7 +33,7 @@ namespace TorroLor
 		/// <summary>
 		/// With no code given, the code is Common (-1) and the message is null, as in PurchasesGlobalBlock.
 		/// </summary>
-		public static void SafeInvoke(this FailBlock block, long code = -1, string message = null)
+		public static void SafeInvoke(this FailBlock block, long code = (long)FailCode.Common, string message = null)
 		{
 			if (block != null) {
 				block(code, message);

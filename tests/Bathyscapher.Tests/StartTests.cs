@@ -65,7 +65,7 @@ namespace Bathyscapher.Tests
             var app = Start(out var probe);
             var game = app.GameController;
             AppController seen = null;
-            app.OnInitalizeComplete.Subscribe(a => seen = a);
+            app.OnInitializeComplete.Subscribe(a => seen = a);
             Assert.Same(app, seen);
             Assert.Equal(new object[] { game.GamingManager, game.ShopingManager, game.TutorialManager, game.DiscreteTimer, app }, probe.Got);
 

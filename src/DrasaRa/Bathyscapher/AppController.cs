@@ -38,7 +38,7 @@ namespace DrasaRa.Bathyscapher
         /// <summary>
         /// Fires once the game is built, also to subscribers that come later.
         /// </summary>
-        public IObservable<AppController> OnInitalizeComplete => initialized.Where(app => app != null);
+        public IObservable<AppController> OnInitializeComplete => initialized.Where(app => app != null);
 
         /// <summary>
         /// Built on first use, so the installer can bind the managers before any Awake.

@@ -2,6 +2,7 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using SimpleJSON;
+using TorroLor.SQBA.Utils;
 using UnityEngine.Networking;
 
 namespace TorroLor.GameCore.Networking
@@ -39,7 +40,7 @@ namespace TorroLor.GameCore.Networking
 						answer = JSONNode.Parse(request.downloadHandler.text);
 					} catch (Exception e) {
 						request.Dispose();
-						onFail.SafeInvoke(-1, e.Message);
+						onFail.SafeInvoke((long)FailCode.Common, e.Message);
 						return;
 					}
 				}
@@ -48,7 +49,7 @@ namespace TorroLor.GameCore.Networking
 				request.Dispose();
 
 				if (answer == null) {
-					onFail.SafeInvoke(code > 0 ? code : -1, error);
+					onFail.SafeInvoke(code > 0 ? code : (long)FailCode.Common, error);
 				} else if (answer.HasKey("error")) {
 					onFail.SafeInvoke(answer["error"].AsLong, answer["message"]);
 				} else {

@@ -26,7 +26,7 @@ namespace DrasaRa.Bathyscapher.Presentation.UI.Notification
             var controller = FindObjectOfType<AppController>();
             // Setup waits for app initialization, because the manager and back-press feature are
             // only fetched then.
-            subscription = controller.OnInitalizeComplete
+            subscription = controller.OnInitializeComplete
                 .Subscribe(AppInitialized);
             
             DontDestroyOnLoad(gameObject);
