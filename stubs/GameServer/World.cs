@@ -138,9 +138,9 @@ namespace GameServer
                     return Top(ranked.ToList(), Str(q, "clan_id"), (int)q["page"]);
                 case "clans/recommended":
                     long score = (long)q["score"];
-                    string own = Str(q, "clan_id"), where = Str(q, "country");
+                    string own = Str(q, "clan_id"), recommendCountry = Str(q, "country");
                     var recommended = clans.Values.Where(c => c.Open && c.Id != own && Members(c).Count() < MaxMembers)
-                        .OrderBy(c => c.Country == where ? 0 : 1).ThenBy(c => Math.Abs(Average(c) - score)).ToList();
+                        .OrderBy(c => c.Country == recommendCountry ? 0 : 1).ThenBy(c => Math.Abs(Average(c) - score)).ToList();
                     return Top(recommended, own, 1);
                 case "clans/search":
                     string title = Str(q, "title") ?? "", searchCountry = Str(q, "country");

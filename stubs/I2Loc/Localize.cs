@@ -25,8 +25,8 @@ namespace I2.Loc
             var text = GetComponent<Text>();
             var translation = LocalizationManager.GetTranslation(mTerm);
             if (text == null || translation == null) return;
-            var parameters = GetComponent<LocalizationParamsManager>();
-            if (parameters != null) translation = LocalizationManager.ApplyParameters(translation, parameters.parameters);
+            var paramsManager = GetComponent<LocalizationParamsManager>();
+            if (paramsManager != null) translation = LocalizationManager.ApplyParameters(translation, paramsManager.parameters);
             if (PrimaryTermModifier == TermModification.ToUpper) translation = translation.ToUpperInvariant();
             text.text = translation;
         }

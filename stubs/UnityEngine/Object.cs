@@ -113,7 +113,7 @@ namespace UnityEngine
         {
             switch (value)
             {
-                case Object o: return o is not null && map.TryGetValue(o, out var clone) ? clone : o;
+                case Object o: return map.TryGetValue(o, out var clone) ? clone : o;
                 case Array a:
                     var arr = (Array)a.Clone();
                     for (int i = 0; i < arr.Length; i++) arr.SetValue(Remap(arr.GetValue(i), map), i);

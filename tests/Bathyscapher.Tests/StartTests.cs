@@ -78,7 +78,7 @@ namespace Bathyscapher.Tests
             Assert.True(distance > 0);
             game.ShopingManager.AddSoftCurrency(42);
             var soft = game.ShopingManager.CurrentSoftCurrency;
-            var player = game.PlayerProvider.Player.Id;
+            var playerId = game.PlayerProvider.Player.Id;
 
             PlayerLoop.SendPause(true);
             var path = Path.Combine(Application.persistentDataPath, "game.json");
@@ -95,7 +95,7 @@ namespace Bathyscapher.Tests
             game = Start(out _).GameController;
             Assert.Equal("Deep", BBGC.Features.GetFeature<ClansFeature>().Core.State.ClanTitle);
             Assert.Equal(soft, game.ShopingManager.CurrentSoftCurrency);
-            Assert.Equal(player, game.PlayerProvider.Player.Id);
+            Assert.Equal(playerId, game.PlayerProvider.Player.Id);
             Assert.Equal(3, game.GamingManager.State.TotalSessionTime);
             Assert.True(game.GamingManager.State.OfflineStatistic.HasOfflineInfo);
             Assert.True(game.GamingManager.Journey.Distance > distance);

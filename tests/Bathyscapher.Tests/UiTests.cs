@@ -151,8 +151,8 @@ namespace Bathyscapher.Tests
                 new ShortMessage { type = ShortMessageType.NewFlag, titleKey = "MESSAGE_NEW_FLAG", textKey = "MESSAGE_NEW_FLAG_TEXT", spriteName = "flag" },
                 new ShortMessage { type = ShortMessageType.Rockfall, titleKey = "MESSAGE_ROCKFALL", textKey = "MESSAGE_ROCKFALL_TEXT", spriteName = "rockfall" }
             });
-            var grip = UiScene.Build<TelegraphAnimator>("Telegraph", panel.transform);
-            UiScene.Active(grip.gameObject);
+            var telegraph = UiScene.Build<TelegraphAnimator>("Telegraph", panel.transform);
+            UiScene.Active(telegraph.gameObject);
             scene.Container.Inject(panel);
             UiScene.Active(UiScene.Add<ShortMessageMetaController>(UiScene.Make("Meta"), "shortMessageController", panel).gameObject);
             UiScene.Active(UiScene.Make("Notices")).AddComponent<NotificationMessagesController>();
@@ -167,15 +167,15 @@ namespace Bathyscapher.Tests
             Assert.True(rect.anchoredPosition.x > 0);
             UiScene.Run(1.4f);
             Assert.Equal(0f, rect.anchoredPosition.x);
-            Assert.NotEqual(0f, Field<GameObject>(grip, "grip").transform.localEulerAngles.z);
+            Assert.NotEqual(0f, Field<GameObject>(telegraph, "grip").transform.localEulerAngles.z);
             for (int i = 0; i < 3; i++) // turned off and on while the button dips: it dips no lower
             {
-                grip.gameObject.SetActive(false);
-                grip.gameObject.SetActive(true);
+                telegraph.gameObject.SetActive(false);
+                telegraph.gameObject.SetActive(true);
                 UiScene.Run(0.15f);
             }
             UiScene.Run(0.3f);
-            Assert.Equal(-1f, Field<GameObject>(grip, "btn").transform.localPosition.y, 2);
+            Assert.Equal(-1f, Field<GameObject>(telegraph, "btn").transform.localPosition.y, 2);
 
             Field<Button>(panel, "closeButton").onClick.Invoke();
             Assert.Equal(ScreenType.Hold, scene.Screens.GetComponentInChildren<Screen>().Type);

@@ -185,7 +185,7 @@ namespace Bathyscapher.Tests
             var dotGo = UiScene.Make("Dot");
             var factor = UiScene.Make("Factor").AddComponent<Text>();
             var slider = UiScene.Make("Slider").AddComponent<Slider>();
-            var dot = UiScene.Add<ExtractEffectDotController>(dotGo, "sliders", new[] { slider }, "root", UiScene.Make("Root"), "point", UiScene.Make("Point"),
+            UiScene.Add<ExtractEffectDotController>(dotGo, "sliders", new[] { slider }, "root", UiScene.Make("Root"), "point", UiScene.Make("Point"),
                 "smallPoint", UiScene.Make("Small"), "whiteCircle", UiScene.Make("Circle"), "glows", new List<GameObject>(),
                 "factorText", factor, "text", UiScene.Make("Text").AddComponent<Text>(), "position", fx.transform);
             foreach (var go in new[] { fx, engine, harvester, dotGo })

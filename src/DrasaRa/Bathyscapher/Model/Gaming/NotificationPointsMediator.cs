@@ -54,25 +54,25 @@ namespace DrasaRa.Bathyscapher.Model.Gaming
 
         private void Recalculate()
         {
-            bool detail = false;
+            bool detailAvailable = false;
             foreach (Detail.Base baseData in configuration.data.details.Entities)
             {
-                detail |= !module.HasInstalled(baseData) && HoldHas(baseData.craftPack);
+                detailAvailable |= !module.HasInstalled(baseData) && HoldHas(baseData.craftPack);
             }
 
-            bool bathyscaphe = false;
+            bool bathyscapheAvailable = false;
             foreach (Bathyscaphe.Base baseData in configuration.data.bathyscaphes.Entities)
             {
-                bathyscaphe |= !module.Owns(baseData) && HoldHas(baseData.craftPack);
+                bathyscapheAvailable |= !module.Owns(baseData) && HoldHas(baseData.craftPack);
             }
 
-            if (detail == AvailableDetail && bathyscaphe == AvailableBathyscaphe)
+            if (detailAvailable == AvailableDetail && bathyscapheAvailable == AvailableBathyscaphe)
             {
                 return;
             }
 
-            AvailableDetail = detail;
-            AvailableBathyscaphe = bathyscaphe;
+            AvailableDetail = detailAvailable;
+            AvailableBathyscaphe = bathyscapheAvailable;
             onChange.OnNext(null);
         }
 

@@ -169,9 +169,9 @@ namespace DrasaRa.Bathyscapher.Model.Shoping
         /// <summary>
         /// Raises the soft currency by the given percentage of itself.
         /// </summary>
-        public void MultiplySoftCurrency(float percentages)
+        public void MultiplySoftCurrency(float percentage)
         {
-            State.SoftCurrency += State.SoftCurrency * (percentages / 100.0);
+            State.SoftCurrency += State.SoftCurrency * (percentage / 100.0);
         }
 
         public ShopItem FindShopItemByIapName(string iapName)

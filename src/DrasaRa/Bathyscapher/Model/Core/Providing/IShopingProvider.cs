@@ -53,7 +53,7 @@ namespace DrasaRa.Bathyscapher.Model.Core.Providing
 
         void EnableSale(float salePower, long saleTime);
 
-        void MultiplySoftCurrency(float percentages);
+        void MultiplySoftCurrency(float percentage);
 
         ShopItem FindShopItemByIapName(string iapName);
     }

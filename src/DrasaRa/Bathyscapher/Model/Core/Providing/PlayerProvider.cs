@@ -4,6 +4,7 @@ using TorroLor;
 using TorroLor.GameCore;
 using TorroLor.GameCore.Features.GameServer;
 using TorroLor.GameServer;
+using TorroLor.SQBA.Utils;
 using UniRx;
 
 namespace DrasaRa.Bathyscapher.Model.Core.Providing
@@ -49,7 +50,7 @@ namespace DrasaRa.Bathyscapher.Model.Core.Providing
                         return;
                     }
                 }
-                onFail.SafeInvoke(-1, "The player is not registered");
+                onFail.SafeInvoke((long)FailCode.Common, "The player is not registered");
             }, onFail);
         }
 
