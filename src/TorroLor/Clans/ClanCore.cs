@@ -44,8 +44,8 @@ namespace TorroLor.Clans {
 			this.state = new State();
 			this.settings = settings;
 
-			var sets = settings.configuration;
-			this.connection = new Networking.ServerConnection(sets.Server, sets.Secret, sets.ServerApiVersion);
+			var configuration = settings.configuration;
+			this.connection = new Networking.ServerConnection(configuration.Server, configuration.Secret, configuration.ServerApiVersion);
 			this.controller = new ClansController(this, settings);
 
 			connection.State = state;

@@ -35,7 +35,7 @@ namespace DrasaRa.Bathyscapher.Presentation.Game.Bathyscaphes.Effects
         /// Restarts the pulse from zero each time, so any running coroutine and tween on this
         /// object are cleared first.
         /// </summary>
-        protected override void SetNewEffect(float pwr)
+        protected override void SetNewEffect(float power)
         {
             if (gameObject == null)
             {
